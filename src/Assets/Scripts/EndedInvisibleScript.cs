@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EndedInvisibleScript : MonoBehaviour {
+	void EndAnimation(){
+		GetComponent<Renderer>().enabled = false;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PUArokWeapon2 : MonoBehaviour
+{
+    void Start()
+    {
+        WeaponManager.instance.weaponType = 2;
+    }
+}

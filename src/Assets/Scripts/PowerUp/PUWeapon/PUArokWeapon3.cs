@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PUArokWeapon3 : MonoBehaviour
+{
+    void Start()
+    {
+        WeaponManager.instance.weaponType = 3;
+    }
+}

@@ -1,0 +1,292 @@
+using System;
+using System.Runtime.CompilerServices;
+using DG.Tweening;
+using OPS;
+using OPS.AntiCheat.Field;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Token: 0x020000DD RID: 221
+public class SoulManager : MonoBehaviour
+{
+	// Token: 0x060009D0 RID: 2512 RVA: 0x00060A58 File Offset: 0x0005EC58
+	private void Awake()
+	{
+		if (SoulManager.instance == null)
+		{
+			SoulManager.instance = this;
+		}
+		else if (SoulManager.instance != this)
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+		}
+	}
+
+	// Token: 0x060009D1 RID: 2513 RVA: 0x00060A90 File Offset: 0x0005EC90
+	private void Start()
+	{
+		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		if (RelicManager.instance.startSoul > 0)
+		{
+			this.SetSoul(RelicManager.instance.startSoul);
+		}
+		if (LevelManager.instance != null)
+		{
+			SoulFragmentPool.Preload(LevelManager.instance.soulFragment, 45);
+			TxtSoul.instance.SetText(this.soul.ToString());
+			if (50 + RelicManager.instance.longerChanceGreenSoul > 0)
+			{
+				LevelManager.instance.duration.AddDuration("DelayHealth", 50 + RelicManager.instance.longerChanceGreenSoul);
+			}
+		}
+		this.chanceMiniHealth += RelicManager.instance.addChanceGreenSoul;
+		this.chanceBigHealth += Mathf.RoundToInt((float)(RelicManager.instance.addChanceGreenSoul / 2));
+	}
+
+	// Token: 0x060009D2 RID: 2514 RVA: 0x00060B70 File Offset: 0x0005ED70
+	public void SpawnGreenSoul(Vector2 spawnPos, int totMinisoul, int totBigSoul)
+	{
+		if (!GlobalCfg.instance.isChallenge || (ChallengeCfg.instance.questMode && !RelicManager.instance.noGreenSoul))
+		{
+			if (totBigSoul > 0)
+			{
+				LevelManager.instance.duration.AddDuration("DelayHealth", 80 + RelicManager.instance.longerChanceGreenSoul);
+				SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 2, false, true, false, false, true, false);
+			}
+			if (totMinisoul > 0)
+			{
+				LevelManager.instance.duration.AddDuration("DelayHealth", 80 + RelicManager.instance.longerChanceGreenSoul);
+				SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 1, false, true, false, false, true, false);
+			}
+		}
+	}
+
+	public void SpawnTimeExtend(Vector2 spawnPos, int tipe)
+	{
+		ChallengeCfg.instance.ctrSpawnTime++;
+		if (tipe >= 2)
+		{
+			SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, tipe, false, false, false, false, false, true);
+		}
+		else
+		{
+			if (ChallengeCfg.instance.ctrSpawnTime >= DeathRushCfg.instance.ctrEnemySpawnBonus[ChallengeCfg.instance.difficultySelected])
+			{
+				SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, tipe, false, false, false, false, false, true);
+				ChallengeCfg.instance.ctrSpawnTime = 0;
+			}
+		}
+	}
+
+	// Token: 0x060009D3 RID: 2515 RVA: 0x00060CAC File Offset: 0x0005EEAC
+	public void SpawnSoul(Vector2 spawnPos, int totMinisoul, int totBigSoul, bool isBossSoul = false, bool isMinion = true)
+	{
+		if (GameManager.instance.isBossStage && GameManager.instance.world != 4 && isMinion)
+		{
+			totMinisoul = 2;
+			totBigSoul = 0;
+		}
+		if (GlobalCfg.instance.isChallenge && !ChallengeCfg.instance.questMode)
+		{
+			return;
+		}
+		int num = UnityEngine.Random.Range(0, 100);
+		if (totMinisoul > 0)
+		{
+			for (int i = 0; i < totMinisoul; i++)
+			{
+				int num2 = UnityEngine.Random.Range(1, 100);
+				if (CharStatsManager.instance.addChanceBigRedsoul > num2)
+				{
+					SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 3, this.isMultiply, false, isBossSoul, false, true, false);
+				}
+				else
+				{
+					SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 1, this.isMultiply, false, isBossSoul, false, true, false);
+				}
+			}
+		}
+		if (totBigSoul > 0)
+		{
+			for (int j = 0; j < totBigSoul; j++)
+			{
+				int num3 = UnityEngine.Random.Range(1, 100);
+				if (CharStatsManager.instance.addChanceBigRedsoul > num3)
+				{
+					SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 3, this.isMultiply, false, isBossSoul, false, true, false);
+				}
+				else
+				{
+					SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 2, this.isMultiply, false, isBossSoul, false, true, false);
+				}
+			}
+		}
+		if (!LevelManager.instance.duration.IsRunning("DelayHealth") && !RelicManager.instance.noGreenSoul)
+		{
+			if (num <= this.chanceBigHealth)
+			{
+				LevelManager.instance.duration.AddDuration("DelayHealth", 80 + RelicManager.instance.longerChanceGreenSoul);
+				SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 2, false, true, isBossSoul, false, true, false);
+			}
+			else if (num <= this.chanceMiniHealth)
+			{
+				LevelManager.instance.duration.AddDuration("DelayHealth", 80 + RelicManager.instance.longerChanceGreenSoul);
+				SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 1, false, true, isBossSoul, false, true, false);
+			}
+		}
+		if ((float)HPManager.instance.GetHp() <= (float)HPManager.instance.GetFullHp() * CharStatsManager.instance.limitDeathcrisis && !RelicManager.instance.noGreenSoul && num <= CharStatsManager.instance.chanceDeathcrisis)
+		{
+			LevelManager.instance.duration.AddDuration("DelayHealth", 80 + RelicManager.instance.longerChanceGreenSoul);
+			SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 1, false, true, isBossSoul, false, true, false);
+		}
+		if (totMinisoul > 0 || totBigSoul > 0)
+		{
+			if (!RelicManager.instance.noBlight && Mathf.FloorToInt((float)(ScoreManager.instance.GetScore() / (ScoreManager.instance.scoreBlight - RelicManager.instance.subtractScoreBlight))) > ScoreManager.instance.ctrBlight && !GlobalCfg.instance.expoBuildRelease)
+			{
+				ScoreManager.instance.ctrBlight = Mathf.FloorToInt((float)(ScoreManager.instance.GetScore() / (ScoreManager.instance.scoreBlight - RelicManager.instance.subtractScoreBlight)));
+				SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 1, false, false, false, true, true, false);
+			}
+		}
+		if (CharStatsManager.instance.buffTalentChanceSoul > 0 && UnityEngine.Random.Range(1, 101) <= CharStatsManager.instance.buffTalentChanceSoul)
+		{
+			for (int k = 0; k < CharStatsManager.instance.buffTalentTotSoul; k++)
+			{
+				SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 1, true, false, isBossSoul, false, false, false);
+			}
+		}
+	}
+
+	// Token: 0x060009D4 RID: 2516 RVA: 0x000610CC File Offset: 0x0005F2CC
+	public int GetSoul()
+	{
+		return this.soul;
+	}
+
+	// Token: 0x060009D5 RID: 2517 RVA: 0x000610D4 File Offset: 0x0005F2D4
+	public void SetSoul(int value)
+	{
+		this.soul = value;
+	}
+
+	// Token: 0x060009D6 RID: 2518 RVA: 0x000610E4 File Offset: 0x0005F2E4
+	public void AddSoul(int value)
+	{
+		this.soul += value;
+		TxtSoul.instance.SetText(this.GetSoul().ToString());
+	}
+
+	// Token: 0x060009D7 RID: 2519 RVA: 0x00061108 File Offset: 0x0005F308
+	public void IncreaseSoulByType(int tipe, bool isSoulMultiply, int value = 1)
+	{
+		int num = 0;
+		int num2 = 0;
+		int num3 = 0;
+		if (CharStatsManager.instance.bloodEaterSoul > 0)
+		{
+			num = ScoreManager.instance.soulsGathered % CharStatsManager.instance.bloodEaterSoul;
+		}
+		if (CharStatsManager.instance.atrociousSoul > 0)
+		{
+			num2 = ScoreManager.instance.soulsGathered % CharStatsManager.instance.atrociousSoul;
+		}
+		if (CharStatsManager.instance.grimhandTalentSoul > 0)
+		{
+			num3 = ScoreManager.instance.soulsGathered % CharStatsManager.instance.grimhandTalentSoul;
+		}
+		if (tipe == 1)
+		{
+			this.soul += value;
+			num += value;
+			num3 += value;
+			if (isSoulMultiply)
+			{
+				this.soul += value;
+				num += value;
+				num2 += value;
+				num3 += value;
+				ScoreManager.instance.soulsGathered += value;
+			}
+			ScoreManager.instance.soulsGathered += value;
+		}
+		else if (tipe == 2)
+		{
+			this.soul += 2 * value;
+			num += 2 * value;
+			num2 += 2 * value;
+			num3 += 2 * value;
+			if (isSoulMultiply)
+			{
+				this.soul += 2 * value;
+				num += 2 * value;
+				num2 += 2 * value;
+				num3 += 2 * value;
+				ScoreManager.instance.soulsGathered += 2 * value;
+			}
+			ScoreManager.instance.soulsGathered += 2 * value;
+		}
+		else if (tipe == 3)
+		{
+			this.soul += 3 * value;
+			num += 3 * value;
+			num2 += 3 * value;
+			num3 += 3 * value;
+			if (isSoulMultiply)
+			{
+				this.soul += 3 * value;
+				num += 3 * value;
+				num2 += 3 * value;
+				num3 += 3 * value;
+				ScoreManager.instance.soulsGathered += 3 * value;
+			}
+			ScoreManager.instance.soulsGathered += 3 * value;
+		}
+		if (CharStatsManager.instance.bloodEaterSoul > 0 && num >= CharStatsManager.instance.bloodEaterSoul)
+		{
+			HPManager.instance.RestoreHp((float)HPManager.instance.GetFullHp() * CharStatsManager.instance.bloodEaterRestore, false);
+			LevelManager.instance.GreenFlashing(1f, 1f);
+		}
+		if (CharStatsManager.instance.atrociousSoul > 0 && num2 >= CharStatsManager.instance.atrociousSoul)
+		{
+			CharStatsManager.instance.atrociousDmg += 0.01f;
+		}
+		if (CharStatsManager.instance.grimhandTalentSoul > 0 && num3 >= CharStatsManager.instance.grimhandTalentSoul)
+		{
+			CharManager.instance.duration.AddDuration("GrimhandAtk", (float)CharStatsManager.instance.durGrimhand);
+		}
+		if (TxtSoul.instance != null)
+		{
+			TxtSoul.instance.SetText(this.GetSoul().ToString());
+			TxtSoul.instance.gameObject.GetComponent<RectTransform>().DOKill(false);
+			TxtSoul.instance.gameObject.GetComponent<RectTransform>().DOScale(3f, 0f);
+			TxtSoul.instance.gameObject.GetComponent<RectTransform>().DOScale(1.021702f, 0.1f);
+		}
+	}
+
+	// Token: 0x060009D8 RID: 2520 RVA: 0x00061440 File Offset: 0x0005F640
+	public void DecreaseSoul(int subtractSoul)
+	{
+		this.soul -= subtractSoul;
+		TxtSoul.instance.SetText(this.GetSoul().ToString());
+	}
+
+	// Token: 0x04000A5F RID: 2655
+	public static SoulManager instance;
+
+	// Token: 0x04000A60 RID: 2656
+	private ProtectedInt32 soul;
+
+	// Token: 0x04000A61 RID: 2657
+	public bool isMultiply;
+
+	// Token: 0x04000A62 RID: 2658
+	public bool isTimeExtend;
+
+	// Token: 0x04000A63 RID: 2659
+	public int chanceMiniHealth;
+
+	// Token: 0x04000A64 RID: 2660
+	public int chanceBigHealth;
+
+	// Token: 0x04000A65 RID: 2661
+	public int tempSoul;
+}

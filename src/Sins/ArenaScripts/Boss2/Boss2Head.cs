@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using TMPro;
+using UnityEngine.SceneManagement;
+using System.Linq.Expressions;
+using Random = UnityEngine.Random;
+using FMODUnity;
+
+public class Boss2Head : MonoBehaviour
+{
+    public int destroyed;
+    public Enemy myEnemy;
+    public void FixedUpdate()
+    {
+        if (myEnemy.hp <= 0 && destroyed == 0)
+        {
+            destroyed = 1;
+        }
+        if (destroyed == 1)
+        {
+            destroyed = -1;
+            Boss.instance.bossFase = 1;
+			if (Boss2.instance.isActiveAndEnabled)
+			{
+				Boss2.instance.StartCoroutine(Boss2.instance.ChangeFase());
+			}
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class RiftwalkTalent : ComponentTalent
+{
+    void Start()
+    {
+        CharStatsManager.instance.haveTLRiftwalk = true;
+        talentName = "Riftwalk";
+    }
+
+    void OnDestroy()
+    {
+        CharStatsManager.instance.haveTLRiftwalk = false;
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ShockwrathTalent : ComponentTalent
+{
+    void Start()
+    {
+        talentName = "Shockwrath";
+        CharStatsManager.instance.haveTLShockwrath = true;
+    }
+
+    void OnDestroy()
+    {
+    }
+}

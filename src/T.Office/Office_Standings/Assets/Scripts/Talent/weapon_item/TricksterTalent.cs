@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class TricksterTalent : ComponentTalent
+{
+    void Start()
+    {
+        talentName = "Trickster";
+    }
+
+    void OnDestroy()
+    {
+    }
+}
