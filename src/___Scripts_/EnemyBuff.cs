@@ -30,7 +30,7 @@ public class EnemyBuff : MonoBehaviour {
 					if (myEnemy.hp <= 0) {
                         AchievementCfg.instance.SubmitStats("STA_Scorcher", 1);
                         MainCamera.instance.CamShakePreset(false, "DeadShake");
-						myEnemy.Dead();
+						myEnemy.Dead(0);
 					}
 				}
 			} else {

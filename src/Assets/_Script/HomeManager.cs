@@ -390,7 +390,7 @@ public class HomeManager : MonoBehaviour
                 LeaderboardCfg.instance.showingMode = ChallengeCfg.instance.challengeTitle + " III";
 
 
-            LeaderboardCfg.instance.Init(LeaderboardCfg.instance.showingMode);
+            LeaderboardCfg.instance.Init(LeaderboardCfg.instance.showingMode, "Global");
             GlobalCfg.instance.isWeeklyChallenge = false;
         }
         else if (SceneManager.GetActiveScene().name == "Scene_WeeklyChallenge")
@@ -402,7 +402,7 @@ public class HomeManager : MonoBehaviour
                 GlobalCfg.instance.isWeeklyChallenge = true;
 
                 LeaderboardCfg.instance.showingMode = "Weekly " + ModifierCfg.instance.GetCurrentWeekly().ToString("ddMMyy");
-                LeaderboardCfg.instance.Init(LeaderboardCfg.instance.showingMode);
+                LeaderboardCfg.instance.Init(LeaderboardCfg.instance.showingMode, "Global");
 
                 WeeklyChallengeScene.instance.ChangeStatsByModifier();
             }
@@ -415,7 +415,7 @@ public class HomeManager : MonoBehaviour
             GlobalCfg.instance.isWeeklyChallenge = false;
 
             LeaderboardCfg.instance.showingMode = "Quest Mode";
-            LeaderboardCfg.instance.Init(LeaderboardCfg.instance.showingMode);
+            LeaderboardCfg.instance.Init(LeaderboardCfg.instance.showingMode, "Global");
             GameCfg.instance.SetDifficulty();
         }
 

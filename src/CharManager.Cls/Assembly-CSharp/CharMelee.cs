@@ -120,7 +120,7 @@ public class CharMelee : MonoBehaviour
 	public void ShowClawSide()
 	{
 		WeaponManager.instance.SubtractAmmo(Char1Cfg.instance.c1SubNormWpnAmmo[WeaponManager.instance.weaponType]);
-		MainCamera.instance.CamShakePreset(onlyPop: false, "ClawShake");
+		MainCamera.instance.CamShakePreset(false, "ClawShake");
 		if (CharManager.instance.attackType == 1)
 		{
 			CharManager.instance.currentAttackType = 1;

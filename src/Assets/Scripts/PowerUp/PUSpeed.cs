@@ -17,7 +17,7 @@ public class PUSpeed : MonoBehaviour
         TimeScaleManager.instance.pauseParticleDust = true;
         MainCamera.instance.GetComponent<CameraFilterPack_Colors_Adjust_ColorRGB>().enabled = true;
         MainCamera.instance.GetComponent<CameraFilterPack_Vision_Aura>().enabled = true;
-        LevelManager.instance.WhiteFlash(0.8f);
+        LevelManager.instance.WhiteFlash(0.8f, 1);
         CharManager.instance.invincible = true;
         PowerUpManager.instance.speedActive = true;
         FMODMusicScript.instance.ChangeParameter("vol",0.7f,0.1f,1);
@@ -34,7 +34,7 @@ public class PUSpeed : MonoBehaviour
                 MainCamera.instance.GetComponent<CameraFilterPack_Vision_Aura>().enabled = false;
             }
             PowerUpManager.instance.RemovePowerUp("Speed", "Item");
-            LevelManager.instance.WhiteFlash(0.8f);
+            LevelManager.instance.WhiteFlash(0.8f, 1);
             CharManager.instance.invincible = false;
             FMODMusicScript.instance.ChangeParameter("vol",1,0.1f,0.7f);
         }
@@ -50,7 +50,7 @@ public class PUSpeed : MonoBehaviour
             MainCamera.instance.GetComponent<CameraFilterPack_Colors_Adjust_ColorRGB>().enabled = false;
             MainCamera.instance.GetComponent<CameraFilterPack_Vision_Aura>().enabled = false;
             PowerUpManager.instance.RemovePowerUp("Speed", "Item");
-            LevelManager.instance.WhiteFlash(0.8f);
+            LevelManager.instance.WhiteFlash(0.8f, 1);
             CharManager.instance.invincible = false;
             FMODMusicScript.instance.ChangeParameter("vol",1,0.1f,0.7f);
         }

@@ -215,7 +215,7 @@ public class GlobalCfg : MonoBehaviour
 	void Start ()
 	{
 		if ((int)build >= (int)publishEnum.Xbox) {
-			InputGameManager.instance.deviceName = "Gamepad";
+			InputGameManager.instance.deviceType = "Gamepad";
 		}
 	}
 }

@@ -130,11 +130,14 @@ public class RelicManager : MonoBehaviour
         portalCostLife = 0;
         startHp = 0;
         startMultiplyHp = 0;
+        noGreenSoul = false;
+        longerChanceGreenSoul = 0;
     }
 
     public void AddRelic(string relicName){
         ClearVarRelic();
         if(arrRelicComponent.Count >0){
+           foreach(Component relic in arrRelicComponent) Destroy(relic);
            arrRelicComponent.Clear();
         }
         

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RelicBareFang : MonoBehaviour
+{
+    void Awake(){
+        RelicManager.instance.noArtifact = true;
+        RelicManager.instance.chanceDoubleDmg = 25;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RelicVerdantHeart : MonoBehaviour
+{
+    void Awake(){
+        RelicManager.instance.addChanceGreenSoul = 10;
+        RelicManager.instance.longerChanceGreenSoul = -20;
+    }
+}
