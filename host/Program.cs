@@ -5,7 +5,7 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-static class Program
+public static class Program
 {
 	static readonly Type[] firstScene = {
 		typeof(GlobalCfg), typeof(GameCfg), typeof(Char1Cfg), typeof(Char2Cfg), typeof(Char3Cfg), typeof(Char4Cfg),
@@ -28,6 +28,7 @@ static class Program
 			}
 			Console.WriteLine("save data: " + Application.persistentDataPath);
 			Boot();
+			new GameObject("LogoRensarexManager").AddComponent<LogoRensarexManager>().changeScene = "Scene_Intro";
 			if (args.Length == 0) args = new[] { "wait:5" };
 			foreach (string arg in args)
 			{
@@ -47,14 +48,13 @@ static class Program
 		}
 	}
 
-	// The first scene: the persistent objects, each on its own GameObject, then the logo.
+	// The first scene's persistent objects, each on its own GameObject, in an order where each Awake finds what it reads.
 	public static void Boot()
 	{
 		foreach (Type t in firstScene) new GameObject(t.Name).AddComponent(t);
 		GameObject oneSecond = new GameObject("OneSecondScript");
 		oneSecond.AddComponent<DurationObj>();
 		oneSecond.AddComponent<OneSecondScript>();
-		new GameObject("LogoRensarexManager").AddComponent<LogoRensarexManager>().changeScene = "Scene_Intro";
 	}
 
 	static void Tap(Action press, Action release)

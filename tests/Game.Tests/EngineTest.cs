@@ -14,6 +14,15 @@ public abstract class EngineTest : IDisposable
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 	}
 
+	// A key pressed for one frame and released on the next, as a player taps it.
+	protected static void Tap(KeyCode key)
+	{
+		EngineHost.Press(key);
+		EngineHost.Step(1);
+		EngineHost.Release(key);
+		EngineHost.Step(1);
+	}
+
 	public void Dispose()
 	{
 		EngineHost.Reset();
