@@ -4,6 +4,6 @@ public class RelicDoomSigil : MonoBehaviour
 {
     void Awake(){
         RelicManager.instance.setDmgHellbreak = 300;
-        RelicManager.instance.hellbreakCostLife = 0.05f;
+        RelicManager.instance.hellbreakHeal = 0.1f;
     }
 }

@@ -4,6 +4,7 @@ public class RelicWitheredHeart : MonoBehaviour
 {
     void Awake(){
         RelicManager.instance.noGreenSoul = true;
-        RelicManager.instance.hellbreakHeal = 0.1f;
+        RelicManager.instance.multiplyHp = 1.5f;
+        RelicManager.instance.startMultiplyHp = 0.5f;
     }
 }

@@ -4,20 +4,8 @@ using System.Net;
 
 public partial class ModifierCfg {
 
-	// where the date is asked from: the request for the fixed address below goes here
-	// (env MODIFIER_DATE_URL, or set this field; the default is the address itself)
-	public const string defaultDateUrl = "http://www.google.com";
-	public static string dateUrl = Environment.GetEnvironmentVariable ("MODIFIER_DATE_URL") ?? defaultDateUrl;
-
-	class DateRequestCreator : IWebRequestCreate {
-		public WebRequest Create (Uri uri) {
-			return WebRequest.CreateHttp (dateUrl);
-		}
-	}
-
-	static ModifierCfg () {
-		WebRequest.RegisterPrefix (defaultDateUrl, new DateRequestCreator ());
-	}
+	// where the date is asked from (default: the address the game used; env MODIFIER_DATE_URL or this field point it elsewhere)
+	public static string dateUrl = Environment.GetEnvironmentVariable ("MODIFIER_DATE_URL") ?? "http://www.google.com";
 
 	// the server's Date header is the current date; FixedUpdate then picks the week's modifiers
 	static void ReadGetDateAndTimeCallback (IAsyncResult ar) {

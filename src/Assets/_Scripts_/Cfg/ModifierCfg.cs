@@ -110,7 +110,7 @@ public partial class ModifierCfg : MonoBehaviour {
 		return currentDate;
 	}
 	public static void GetCurrentDateAndTimeFromInternetAsync() {
-		HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create ("http://www.google.com");
+		HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create (dateUrl);
 		webRequest.Method = "GET"; 
 		webRequest.Proxy = null;
 		webRequest.BeginGetResponse (new AsyncCallback (ReadGetDateAndTimeCallback), webRequest);
