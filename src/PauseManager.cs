@@ -1043,7 +1043,7 @@ public class PauseManager : MonoBehaviour
 		{
 			if (k != 5 && k != 6)
 			{
-				this.arrBtnSelect[this.selectUp].GetComponent<Animator>().Play("Default");
+				this.arrBtnSelect[k].GetComponent<Animator>().Play("Default");
 			}
 		}
 		this.txtBlight.text = SaveDataGame.instance.GetBlight().ToString();

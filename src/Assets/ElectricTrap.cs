@@ -22,6 +22,7 @@ public class ElectricTrap : MonoBehaviour
         {
             duration.AddDuration("delay", Random.Range(0, 4));
         }
+        else duration.AddDuration("delay", delay);
         GetComponent<SpriteRenderer>().enabled = false;
         GetComponent<BoxCollider2D>().enabled = false;
         for (int i = 0; i < 2; i++)

@@ -67,6 +67,9 @@ public static class InputPlayerManager
 			ResetSetting = CreatePlayerAction("ResetSetting");
 			AutoHellbreak = CreatePlayerAction("AutoHellbreak");
 			Vibration = CreatePlayerAction("Vibration");
+			//a new key replaces the action's key (ControlOptions puts the fixed ones back); pad buttons may be shared
+			ListenOptions.MaxAllowedBindingsPerType = 1;
+			ListenOptions.AllowDuplicateBindingsPerSet = true;
 		}
 
 		public static InputPlayerActions CreateWithDefaultBindings()

@@ -261,8 +261,8 @@ public class LevelResultScene : MonoBehaviour {
 		SetTextReward ();
 		yield return new WaitForSeconds (1f);
 
-		if (LevelCfg.instance.typeReward [select] == "STA_TalentsOwned") {
-			AchievementCfg.instance.SubmitStats ("STA_GamesCompleted", 1);
+		if (LevelCfg.instance.typeReward [select] == "Talent") {
+			AchievementCfg.instance.SubmitStats ("STA_TalentsOwned", 1);
 		}
 		scroll.transform.DOKill (false);
 		bar.GetComponent<RectTransform> ().DOTogglePause ();
@@ -279,7 +279,7 @@ public class LevelResultScene : MonoBehaviour {
 			}
 		}
 
-		if (levelUp && !shockwaveShowed && rewardExpTween >= SaveDataGame.instance.gameData.totNextExp + (LevelCfg.instance.incExpNextLevel-1) * SaveDataGame.instance.GetLevelExp ()) {
+		if (levelUp && !shockwaveShowed && rewardExpTween >= SaveDataGame.instance.gameData.totNextExp + LevelCfg.instance.incExpNextLevel * (SaveDataGame.instance.GetLevelExp ()-1)) {
 			shockwaveShowed = true;
 			StartCoroutine (ShockwaveShowed ());
 		}

@@ -19,11 +19,12 @@ public class EnemyBuff : MonoBehaviour {
 					} else {
 						myEnemy.duration.AddDuration("dmgFireDPS", 0.25f);
 					}
-					myEnemy.hp -= Char1Cfg.instance.c1FireDpsDmg;
+					int fireDmg = GlobalCfg.instance.heroSelected == 2 ? Char2Cfg.instance.c2FireDpsDmg : GlobalCfg.instance.heroSelected == 3 ? Char3Cfg.instance.c3FireDpsDmg : Char1Cfg.instance.c1FireDpsDmg;
+					myEnemy.hp -= fireDmg;
 					if (myEnemy.centerPoint != null) {
-						LevelManager.instance.ShowDamageNumber((Vector2)myEnemy.centerPoint.position, Mathf.RoundToInt(Char1Cfg.instance.c1FireDpsDmg), 0, false);
+						LevelManager.instance.ShowDamageNumber((Vector2)myEnemy.centerPoint.position, fireDmg, 0, false);
 					} else {
-                        LevelManager.instance.ShowDamageNumber(myEnemy.transform.position, Mathf.RoundToInt(Char1Cfg.instance.c1FireDpsDmg), 0, false);
+                        LevelManager.instance.ShowDamageNumber(myEnemy.transform.position, fireDmg, 0, false);
 					}
 					myEnemy.ColorToRed(0.3f);
 					myEnemy.CheckBossMiniBossDead();

@@ -14,6 +14,7 @@ namespace InControl
 		public bool IncludeKeys = true;
 		public bool IncludeModifiersAsFirstClassKeys = false;
 		public uint MaxAllowedBindings = 0;
+		public uint MaxAllowedBindingsPerType = 0;
 		public bool AllowDuplicateBindingsPerSet = false;
 		public bool UnsetDuplicateBindingsOnSet = false;
 		public bool RejectRedundantBindings = false;

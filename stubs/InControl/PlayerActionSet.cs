@@ -171,6 +171,19 @@ namespace InControl
 			OnBindingFound(action, binding, options);
 		}
 
+		static int CountOfType(PlayerAction action, BindingSourceType type)
+		{
+			int n = 0;
+			foreach (var b in action.Bindings) if (b.BindingSourceType == type) n++;
+			return n;
+		}
+
+		static BindingSource FirstOfType(PlayerAction action, BindingSourceType type)
+		{
+			foreach (var b in action.Bindings) if (b.BindingSourceType == type) return b;
+			return null;
+		}
+
 		void OnBindingFound(PlayerAction action, BindingSource binding, BindingListenOptions options)
 		{
 			if (options.OnBindingFound != null && !options.OnBindingFound(action, binding)) return;
@@ -207,7 +220,10 @@ namespace InControl
 			}
 			else
 			{
-				if (options.MaxAllowedBindings > 0)
+				if (options.MaxAllowedBindingsPerType > 0)
+					while (CountOfType(action, binding.BindingSourceType) >= options.MaxAllowedBindingsPerType)
+						action.RemoveBinding(FirstOfType(action, binding.BindingSourceType));
+				else if (options.MaxAllowedBindings > 0)
 					while (action.Bindings.Count >= options.MaxAllowedBindings) action.RemoveBindingAt(0);
 				action.AddBinding(binding);
 			}

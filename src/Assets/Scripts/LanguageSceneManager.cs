@@ -131,7 +131,7 @@ public class LanguageSceneManager : MonoBehaviour
     }  
     public System.Collections.IEnumerator ChangeScene()
     {
-        LocalizationManager.CurrentLanguageCode = "en-US";
+        SaveDataGame.instance.optionData.lang = LocalizationManager.CurrentLanguageCode;
         onChangeScene = true;
         whiteFlashUI.DOKill();
         whiteFlashUI.color = new Color(1, 1, 1, 0.8f);

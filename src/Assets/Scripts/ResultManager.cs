@@ -209,7 +209,7 @@ public class ResultManager : MonoBehaviour
         if (GameManager.instance.isWin)
         {
             ScoreManager.instance.AddScore(600 - ScoreManager.instance.time);
-            ScoreManager.instance.AddScoreWorld(0 - ScoreManager.instance.time);
+            ScoreManager.instance.AddScoreWorld(600 - ScoreManager.instance.time);
         }
 
         yield return new WaitForSeconds(0.1f);
@@ -377,7 +377,7 @@ public class ResultManager : MonoBehaviour
 
             for(int idxTalentfind = 0; idxTalentfind < TalentManager.instance.arrTalentComponent.Count; idxTalentfind++) {
                 for(int idxTalentCfg = 0; idxTalentCfg < TalentCfg.instance.totTalent; idxTalentCfg++) {
-                    if(idxTalentCfg < 25) {
+                    if(idxTalentfind < 17) {
                         if(TalentCfg.instance.nameTalent[idxTalentCfg] == TalentManager.instance.arrTalentName[idxTalentfind]) {
                             arrParamCharacter[idxTalentfind + 8] = idxTalentCfg + 1;
                         }

@@ -21,6 +21,7 @@ public class Boss1 : MonoBehaviour {
 	// Public unity transforms
 	public Transform						topLeftPos, botRightPos;
 	public int								dmgLaser, dmgMiniBullet, dmgBigBullet;
+	Coroutine spawning;
 
 	void Awake() {
 		// Check for instance
@@ -345,7 +346,7 @@ public class Boss1 : MonoBehaviour {
 				// Search random portal
 				foreach (GameObject portal in Boss.instance.portal) {
 					if (portalCtr == portalRD) {
-						StartCoroutine(SpawnEnemy(portal));
+						spawning = StartCoroutine(SpawnEnemy(portal));
 						Boss.instance.lastPortal = portalCtr;
 					}
 					portalCtr++;
@@ -355,7 +356,7 @@ public class Boss1 : MonoBehaviour {
 			// Duration up
 			if (myEnemy.duration.OnEnded("SpawnWaveEnemy")) {
 				Boss.instance.portal[Boss.instance.lastPortal].transform.DOKill();
-				StopCoroutine(SpawnEnemy(Boss.instance.portal[Boss.instance.lastPortal]));
+				StopCoroutine(spawning);
 				Boss.instance.portal[Boss.instance.lastPortal].SetActive(false);
 				StartCoroutine(BackToFase());
 			}

@@ -17,7 +17,7 @@ public class EnemyAttackFlyMelee6 : MonoBehaviour {
     void Start () {
         enemyPlatform = GetComponent<EnemyFlyMove1>();
         myEnemy = GetComponent<Enemy>();
-        mySlashColider = GetComponent<BoxCollider2D> ();
+        mySlashColider = mySlash.GetComponent<BoxCollider2D> ();
 		initFase = fase;
         myEnemy.charging = false;
         for (int i = 0; i < 1; i++) {

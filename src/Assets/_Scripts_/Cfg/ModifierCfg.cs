@@ -136,7 +136,7 @@ public partial class ModifierCfg : MonoBehaviour {
 				}
 			}
 			count++;
-			idxModifierNegativeHigh.Remove (currIdx2);
+			if (!canAdd) idxModifierNegativeHigh.RemoveAt (currIdx2);
 		}
 		idxModifierPicked.Add (idxModifierNegativeHigh [currIdx2]);
 		// force the negative low 2x
@@ -154,9 +154,10 @@ public partial class ModifierCfg : MonoBehaviour {
 					}
 				}
 				count++;
-				idxModifierNegativeLow.Remove (currIdx2);
+				if (!canAdd) idxModifierNegativeLow.RemoveAt (currIdx2);
 			}
 			idxModifierPicked.Add (idxModifierNegativeLow [currIdx2]);
+			idxModifierNegativeLow.RemoveAt (currIdx2);
 		}
 		if ((SceneManager.GetActiveScene ().name == "Scene_MainMenu") || (SceneManager.GetActiveScene ().name == "Scene_WeeklyChallenge")) {
 			GlobalCfg.instance.heroSelectedChallenge = UnityEngine.Random.Range (1, 4);

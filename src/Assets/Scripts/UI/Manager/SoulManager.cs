@@ -197,6 +197,7 @@ public class SoulManager : MonoBehaviour
 		{
 			this.soul += value;
 			num += value;
+			num2 += value;
 			num3 += value;
 			if (isSoulMultiply)
 			{

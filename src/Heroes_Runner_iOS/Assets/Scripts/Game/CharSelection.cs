@@ -176,7 +176,7 @@ public class CharSelection : MonoBehaviour
         barSpeed.DOScaleX(1f * speed[GlobalCfg.instance.heroSelected - 1] / 10f, 0.5f);
 
         charTitle.gameObject.GetComponent<I2.Loc.Localize>().SetTerm("TitleChar" + GlobalCfg.instance.heroSelected);
-        priceHero.text = GlobalCfg.instance.priceHero[1].ToString();
+        priceHero.text = GlobalCfg.instance.priceHero[GlobalCfg.instance.heroSelected - 1].ToString();
 
         if (HomeManager.instance.charSelection == false)
         {

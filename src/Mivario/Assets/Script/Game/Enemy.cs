@@ -149,7 +149,7 @@ public class Enemy : MonoBehaviour
 				if(EnemyCfg.instance.damage[tipe] != 0){
 					damage = EnemyCfg.instance.damage[tipe] * GlobalCfg.instance.gameCycle;
 				}
-				if(EnemyCfg.instance.damage[tipe] != 0){
+				if(EnemyCfg.instance.score[tipe] != 0){
 					score = EnemyCfg.instance.score[tipe];
 				}
 
@@ -220,7 +220,7 @@ public class Enemy : MonoBehaviour
 			}else if(GameManager.instance.world == 4){
 				hp *= (0.5f + GlobalCfg.instance.gameCycle * 0.5f);
 			}
-			fullHp = hp - (hp * CharStatsManager.instance.decBossMiniHp);
+			hp = hp - (hp * CharStatsManager.instance.decBossMiniHp);
 
 			if(isBoss){
 				if(tipe == 1){

@@ -99,7 +99,7 @@ public class EnemyAttackRange2 : MonoBehaviour
                     BulletEnemyPool.Spawn(LevelManager.instance.bulletEnemy, new Vector3(transform.position.x, transform.position.y, transform.position.z), angle, 1, bulletScale, bulletThroughJumpPltf).GetComponent<BulletBehavior>().damage = myEnemy.damage;
                 }
                 SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("smallBullet"));
-                for (int i = -1; i <= totalBullet - 2; i++)
+                for (int i = -1; i <= totalBullet - 2 && totalBullet > 1; i++)
                 {
                     float angle = Mathf.Atan2(CharManager.instance.transform.position.y - transform.position.y + randOffset, CharManager.instance.transform.position.x - transform.position.x + randOffset) * 180 / Mathf.PI;
 

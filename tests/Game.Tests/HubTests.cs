@@ -1,0 +1,272 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// The scene's UI objects a screen script is wired to in the editor: each unset GameObject/Text/Image/Animator/Toggle/
+// Transform field gets an active child object carrying what such a UI object carries (text with its Localize, image,
+// animator, sprite); lists of GameObjects get the count given.
+static class SceneParts
+{
+	static readonly Type[] ui = { typeof(Text), typeof(I2.Loc.Localize), typeof(Image), typeof(Animator), typeof(Toggle), typeof(SpriteRenderer) };
+
+	public static GameObject Ui(string name, Component owner = null)
+	{
+		GameObject go = new GameObject(name, typeof(RectTransform));
+		foreach (Type t in ui) go.AddComponent(t);
+		if (owner != null) go.transform.SetParent(owner.transform, false);
+		return go;
+	}
+
+	public static void Fill(Component c, params (string field, int count)[] lists)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			Type t = f.FieldType;
+			if (t == typeof(List<GameObject>))
+			{
+				foreach (var (field, count) in lists)
+				{
+					if (field != f.Name) continue;
+					List<GameObject> list = new List<GameObject>();
+					for (int i = 0; i < count; i++) list.Add(Ui(f.Name + i, c));
+					f.SetValue(c, list);
+				}
+				continue;
+			}
+			if (f.GetValue(c) is UnityEngine.Object o && o != null) continue;
+			if (t == typeof(GameObject)) f.SetValue(c, Ui(f.Name, c));
+			else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(c, Ui(f.Name, c).transform);
+			else if (Array.IndexOf(ui, t) >= 0) f.SetValue(c, Ui(f.Name, c).GetComponent(t));
+		}
+	}
+}
+
+public class HubTests : EngineTest
+{
+	// The first scene, with the scene-held values the hub reads from GlobalCfg (the hero set in the editor, hero prices).
+	static void Boot(int blight)
+	{
+		Program.Boot();
+		GlobalCfg.instance.heroSelected = 1;
+		GlobalCfg.instance.priceHero = new[] { 0, 300, 600 };
+		SaveDataGame.instance.AddBLight(blight);
+		EngineHost.Step(1);
+	}
+
+	// The relic prefabs under Resources/Relic: the icon with its price, name, image and equip mark.
+	static void RelicPrefabs()
+	{
+		foreach (string name in RelicCfg.instance.nameRelic)
+		{
+			if (name == null) continue;
+			GameObject prefab = (GameObject)Resources.Load("Relic/Relic" + name);
+			if (prefab.GetComponent<RelicIcon>() != null) continue;
+			prefab.AddComponent<Image>();
+			RelicIcon icon = prefab.AddComponent<RelicIcon>();
+			icon.relicName = name.Replace(" ", "");
+			GameObject equip = new GameObject("Equip");
+			equip.transform.SetParent(prefab.transform, false);
+			icon.equip = equip.AddComponent<Image>();
+		}
+	}
+
+	// Scene_Home (hero select and the relic page) or Scene_Challenge (hero select and the gauntlet rows).
+	static HomeManager Hub(string scene)
+	{
+		SceneManager.LoadScene(scene);
+		EngineHost.Step(1);
+		GameObject page = new GameObject("Page2");                 // made first: its Update runs before the hub's, as the game expects
+		page.SetActive(false);
+		RelicSceneManager relics = null;
+		ChallengeSceneManager challenge = null;
+		if (scene == "Scene_Home")
+		{
+			RelicPrefabs();
+			page.AddComponent<DurationObj>();
+			relics = page.AddComponent<RelicSceneManager>();
+			SceneParts.Fill(relics, ("arrPosRelic", 5));
+			relics.panelConfirm.SetActive(false);
+		}
+		else
+		{
+			challenge = page.AddComponent<ChallengeSceneManager>();
+			challenge.enabled = false;                              // enabled when a hero is picked
+			SceneParts.Fill(challenge, ("arrPos", 3), ("arrBar", 3), ("arrLockBar", 2));
+		}
+		GameObject home = new GameObject("HomeManager");
+		home.SetActive(false);
+		home.AddComponent<DurationObj>();
+		HomeManager h = home.AddComponent<HomeManager>();
+		CharSelection cs = home.AddComponent<CharSelection>();
+		SceneParts.Fill(h);
+		SceneParts.Fill(cs, ("arrCharImage", 3), ("arrCharSkin", 3));
+		cs.durability = new List<int> { 6, 4, 8 };
+		cs.power = new List<int> { 6, 8, 4 };
+		cs.agility = new List<int> { 5, 6, 7 };
+		cs.speed = new List<int> { 5, 7, 6 };
+		h.panelLeaderboard.SetActive(false);
+		h.panelConsole.SetActive(false);
+		h.relicScene = relics;
+		h.challengeScene = challenge;
+		page.SetActive(true);
+		home.SetActive(true);
+		EngineHost.Step(1);
+		return h;
+	}
+
+	static void Wait(float s) => EngineHost.RunSeconds(s);
+
+	[Fact]
+	public void HomeStartResetsTheRunAndShowsProgressThenAHeroAndARelicStartTheQuestInTheFirstWorld()
+	{
+		Boot(500);
+		SaveDataGame.instance.gameData.exp = 60;
+		SaveDataGame.instance.gameData.maxDifficulty = 4;
+		GameCfg.instance.addMinionDmg = 1f;                         // left from the last run
+		GameCfg.instance.assistMode = true;
+		HomeManager h = Hub("Scene_Home");
+		Assert.Equal((0f, false, 8), (GameCfg.instance.addMinionDmg, GameCfg.instance.assistMode, GameCfg.instance.totChunkPerLevel));
+		Assert.Equal(("1", "500"), (h.txtLevel.text, h.txtBlight.text));
+		Assert.Equal(60f / (100 + LevelCfg.instance.incExpNextLevel), h.barExp.transform.localScale.x, 4);
+		Assert.Equal(4, GlobalCfg.instance.questDifficulty);
+
+		Tap(KeyCode.Return);                                        // Arok: on to the relic page
+		Assert.Equal(1, h.warriorPage);
+		Wait(0.6f);
+		Tap(KeyCode.Escape);                                        // back to the heroes
+		Assert.Equal(0, h.warriorPage);
+		Wait(0.6f);
+		Tap(KeyCode.Return);
+		Wait(0.6f);
+		Tap(KeyCode.Return);                                        // Hellbane, owned: the run starts
+		Assert.False(h.controlEnabled);
+		Assert.Equal("Quest Mode", LeaderboardCfg.instance.showingMode);
+		Assert.False(GlobalCfg.instance.isChallenge || GlobalCfg.instance.isWeeklyChallenge);
+		Assert.NotNull(RelicManager.instance.GetComponent<RelicHellbane>());
+		Assert.Equal(5f, RelicManager.instance.relicDamage);
+		Assert.Equal((0.25f, 0.1f, 0.25f, 8), (GameCfg.instance.addMinionDmg, GameCfg.instance.addTalentCost, GameCfg.instance.addBossDmg, GameCfg.instance.totChunkPerLevel));
+		Wait(2.1f);
+		Assert.Equal("Scene_InGame1", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void CancelOnTheHeroPageGoesBackToTheMainMenu()
+	{
+		Boot(0);
+		Hub("Scene_Home");
+		Tap(KeyCode.Escape);
+		Assert.Equal("Scene_MainMenu", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void HeroesTurnWithLeftRightAndALockedHeroIsBoughtWithBlightOnlyWhenAffordable()
+	{
+		Boot(400);
+		GlobalCfg.instance.heroSelected = 3;                        // a locked hero last picked: back to Arok
+		HomeManager h = Hub("Scene_Home");
+		CharSelection cs = CharSelection.instance;
+		Assert.Equal(1, GlobalCfg.instance.heroSelected);
+		Assert.Equal("0", cs.priceHero.text);                       // Arok's price, not Zelos's
+		Tap(KeyCode.LeftArrow);                                     // wraps round to Sydna (600)
+		Assert.Equal(3, GlobalCfg.instance.heroSelected);
+		Assert.Equal("600", cs.priceHero.text);
+		Assert.True(cs.lockChar.activeSelf && cs.txtMoreBlight.activeSelf);
+		Tap(KeyCode.Return);                                        // a mistake: 400 blight is not enough
+		Assert.Equal(400, SaveDataGame.instance.GetBlight());
+		Assert.Equal("1000000000", SaveDataGame.instance.gameData.unlockHero);
+		Assert.Equal(0, h.warriorPage);
+		Tap(KeyCode.RightArrow);                                    // Arok, then Zelos (300)
+		Tap(KeyCode.RightArrow);
+		Assert.Equal((2, "300"), (GlobalCfg.instance.heroSelected, cs.priceHero.text));
+		Assert.False(cs.txtMoreBlight.activeSelf);
+		Tap(KeyCode.Return);                                        // bought and saved
+		Assert.Equal(100, SaveDataGame.instance.GetBlight());
+		Assert.Equal("1100000000", SaveDataGame.instance.gameData.unlockHero);
+		Assert.False(cs.lockChar.activeSelf);
+		SaveDataGame.GameData saved = BayatGames.SaveGameFree.SaveGame.Load<SaveDataGame.GameData>("GameData");
+		Assert.Equal(("1100000000", 100), (saved.unlockHero, saved.blight));
+		Tap(KeyCode.Return);                                        // now owned: on to the relics
+		Assert.Equal(1, h.warriorPage);
+	}
+
+	[Fact]
+	public void RelicsListFromTheCatalogueALockedOneIsBoughtWithBlightAndPickingOneStartsTheRunWithItsEffect()
+	{
+		Boot(300);
+		SaveDataGame.instance.gameData.boughtRelic[9] = true;      // Veiled Eye: not on sale, but owned
+		HomeManager h = Hub("Scene_Home");
+		RelicSceneManager r = h.relicScene;
+		Assert.Equal(8, r.arrRelic.Count);
+		Assert.Equal("1/8", r.txtPaging.text);
+		Assert.Equal("VeiledEye", r.arrRelic[7].GetComponent<RelicIcon>().relicName);
+		Tap(KeyCode.Return);                                        // hero chosen: the relic page
+		Wait(0.6f);
+		Tap(KeyCode.RightArrow);                                    // Pyrebrand, 150, not owned
+		Assert.Equal(("2/8", "150"), (r.txtPaging.text, r.txtPrice.text));
+		Assert.True(r.lockObject.activeSelf);
+		Tap(KeyCode.Return);                                        // asks first; Cancel keeps the blight
+		Assert.True(r.panelConfirm.activeSelf);
+		Tap(KeyCode.Escape);
+		Assert.False(r.panelConfirm.activeSelf);
+		Assert.Equal(1, h.warriorPage);
+		Tap(KeyCode.Return); Tap(KeyCode.Return);                   // bought and saved
+		Assert.Equal(150, SaveDataGame.instance.GetBlight());
+		Assert.True(BayatGames.SaveGameFree.SaveGame.Load<SaveDataGame.GameData>("GameData").boughtRelic[1]);
+		Assert.False(r.panelConfirm.activeSelf || r.lockObject.activeSelf);
+		Tap(KeyCode.RightArrow); Tap(KeyCode.RightArrow);           // Ethereal Cloak, 200: a mistake, too dear
+		Assert.True(r.txtMoreBlight.activeSelf);
+		Tap(KeyCode.Return);
+		Assert.False(r.panelConfirm.activeSelf);
+		Assert.Equal(150, SaveDataGame.instance.GetBlight());
+		Tap(KeyCode.LeftArrow); Tap(KeyCode.LeftArrow);
+		Tap(KeyCode.Return);                                        // Pyrebrand picked: the run starts with it
+		Assert.Equal("Pyrebrand", RelicManager.instance.relicName);
+		Assert.Equal((2, 1.5f), (RelicManager.instance.defaultWeapon, RelicManager.instance.multiplyCapacityWeapon));
+		Assert.NotNull(RelicManager.instance.GetComponent<RelicPyrebrand>());
+		Wait(2.1f);
+		Assert.Equal("Scene_InGame1", SceneManager.GetActiveScene().name);
+		Assert.Equal(2, RelicManager.instance.defaultWeapon);
+	}
+
+	static string Effect(RelicManager m)
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		foreach (FieldInfo f in typeof(RelicManager).GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (f.Name != "idxRelic" && f.Name != "relicName" && f.Name != "arrRelicComponent") sb.Append(f.Name).Append('=').Append(f.GetValue(m)).Append(';');
+		}
+		return sb.ToString();
+	}
+
+	[Fact]
+	public void EveryCatalogueRelicTakenByNameSetsItsOwnEffectAndReplacesTheOneBefore()
+	{
+		Boot(0);
+		RelicManager m = RelicManager.instance;
+		List<string> names = new List<string>(Array.FindAll(RelicCfg.instance.nameRelic, n => n != null));
+		Assert.Equal(25, names.Count);
+		string none = Effect(m);
+		Dictionary<string, string> effects = new Dictionary<string, string>();
+		foreach (string name in names)
+		{
+			m.AddRelic("Relic" + name);
+			EngineHost.Step(1);
+			Component only = Assert.Single(m.GetComponents<MonoBehaviour>(), c => c != m);
+			Assert.Equal("Relic" + name.Replace(" ", ""), only.GetType().Name);
+			effects[name] = Effect(m);
+			Assert.NotEqual(none, effects[name]);
+		}
+		Assert.Equal(25, new HashSet<string>(effects.Values).Count);  // each relic its own effect
+		names.Reverse();
+		foreach (string name in names)                                 // the one before leaves nothing behind
+		{
+			m.AddRelic("Relic" + name);
+			EngineHost.Step(1);
+			Assert.Equal(effects[name], Effect(m));
+		}
+	}
+}
