@@ -36,6 +36,7 @@ static class Arena
 		ui.framePressSkip = new GameObject("framePressSkip");
 		ui.txtHpChar = Ui<Text>("txtHpChar");
 		ui.barHp2 = new GameObject("barHp2");
+		ui.frameUI = new GameObject("frameUI");
 
 		GameObject lmGo = new GameObject("LevelManager");
 		lmGo.SetActive(false);
@@ -49,6 +50,12 @@ static class Arena
 		lm.fireDps = Prefab("FireDps");
 		lm.bulletEnemy = Prefab("BulletEnemy", typeof(DurationObj), typeof(SpriteRenderer), typeof(Animator), typeof(BoxCollider2D), typeof(BulletBehavior));
 		lm.bulletEnemy.tag = "BulletEnemy";
+		BulletBehavior bullet = lm.bulletEnemy.GetComponent<BulletBehavior>();
+		bullet.speed = 0.15f;
+		bullet.size = 1f;
+		bullet.lyrPlatform = LayerMask.GetMask("Platform");
+		bullet.lyrPlatformThrough = LayerMask.GetMask("JumpThrough");
+		lm.bulletEnemy.AddComponent<BulletEnemy>().lyrChar = LayerMask.GetMask("Char");
 		lm.vfx = new GameObject("vfx");
 		lm.shockwave = new GameObject("shockwave");
 		lm.shockwaveRenderer = lm.shockwave.AddComponent<SpriteRenderer>();
@@ -78,7 +85,10 @@ static class Arena
 		new GameObject("SoulManager").AddComponent<SoulManager>();
 		new GameObject("HPManager").AddComponent<HPManager>();
 		new GameObject("WeaponManager").AddComponent<WeaponManager>();
-		new GameObject("VfxCharGetHit").AddComponent<VfxCharGetHit>();
+		GameObject vfxHit = new GameObject("VfxCharGetHit");
+		vfxHit.AddComponent<SpriteRenderer>();
+		vfxHit.AddComponent<Animator>();
+		vfxHit.AddComponent<VfxCharGetHit>();
 		GameObject cam = new GameObject("MainCamera");
 		cam.AddComponent<Camera>();
 		cam.AddComponent<DurationObj>();
@@ -94,6 +104,7 @@ static class Arena
 		GameObject hero = new GameObject("Char");
 		hero.SetActive(false);
 		hero.tag = "Player";
+		hero.layer = 8;
 		hero.AddComponent<SpriteRenderer>();
 		hero.AddComponent<Animator>();
 		hero.AddComponent<Rigidbody2D>().gravityScale = 0f;
@@ -264,5 +275,183 @@ public class EnemyTests : EngineTest
 		Assert.True(e.animator.enabled);
 		EngineHost.RunSeconds(1.1f);
 		Assert.False(e.duration.IsRunning("RunningMoving"));
+	}
+
+	// A solid block of the Platform layer (9), as the stage's tiles.
+	internal static GameObject Block(Vector2 center, Vector2 size)
+	{
+		GameObject g = new GameObject("Block");
+		g.layer = 9;
+		g.transform.position = center;
+		g.AddComponent<BoxCollider2D>().size = size;
+		return g;
+	}
+
+	internal static Transform Point(Enemy e, string name, Vector2 local)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.SetParent(e.transform);
+		g.transform.localPosition = local;
+		return g.transform;
+	}
+
+	[Fact]
+	public void GroundEnemyPatrolsTurningAtEdgesAndWallsAndFlyingEnemyChasesTheHeroInRange()
+	{
+		Arena.Build();
+		Block(new Vector2(0, -0.5f), new Vector2(6, 1));
+		Block(new Vector2(-2.75f, 1), new Vector2(0.5f, 2));
+		Enemy walker = Arena.Enemy(0, new Vector2(0, 0.5f), false);
+		walker.isAlwaysMove = true;
+		EnemyGroundMove1 ground = walker.gameObject.AddComponent<EnemyGroundMove1>();
+		ground.floorCheck = Point(walker, "FloorCheck", new Vector2(0.6f, -0.6f));
+		ground.wallCheck = Point(walker, "WallCheck", new Vector2(0.6f, 0));
+		ground.lyrPlatform = LayerMask.GetMask("Platform");
+		ground.lyrJumpThrough = LayerMask.GetMask("JumpThrough");
+		walker.gameObject.SetActive(true);
+
+		Enemy chaser = Arena.Enemy(1, new Vector2(5, 4), false, typeof(EnemyFlyMove1));
+		Enemy wanderer = Arena.Enemy(1, new Vector2(40, 4), false, typeof(EnemyFlyMove1));
+		foreach (Enemy f in new[] { chaser, wanderer })
+		{
+			f.isChasingType = true;
+			f.rangeChasing = 8;
+			f.rangeAttack = -1;
+			f.GetComponent<EnemyFlyMove1>().acceleration = 10;
+			f.gameObject.SetActive(true);
+		}
+
+		int turns = 0;
+		float lastVx = 0, minX = 0, maxX = 0;
+		bool wandererMoved = false, wandererStopped = false;
+		for (int i = 0; i < 60 * 8; i++)
+		{
+			EngineHost.Step(1);
+			float vx = walker.myRigidbody.velocity.x;
+			if (vx != 0 && lastVx != 0 && Mathf.Sign(vx) != Mathf.Sign(lastVx)) turns++;
+			if (vx != 0) lastVx = vx;
+			minX = Mathf.Min(minX, walker.transform.position.x);
+			maxX = Mathf.Max(maxX, walker.transform.position.x);
+			Assert.False(wanderer.isChasing);
+			if (wanderer.isMoving) wandererMoved = true; else wandererStopped = true;
+			if (i == 60) Assert.True(chaser.isChasing);
+		}
+		Assert.True(turns >= 3, "turns " + turns);
+		Assert.InRange(minX, -2f, -1.2f);
+		Assert.InRange(maxX, 2.2f, 3f);
+		Assert.Equal(Mathf.Sign(walker.myRigidbody.velocity.x), Mathf.Sign(walker.transform.localScale.x));
+		Assert.True(Vector2.Distance(chaser.transform.position, new Vector2(2, 1)) < 1f, chaser.transform.position + " " + chaser.isChasing + chaser.isAttackingPose + chaser.speed);
+		Assert.True(wandererMoved && wandererStopped);
+		Assert.True(Vector2.Distance(wanderer.transform.position, new Vector2(40, 4)) < 20f);
+	}
+
+	static GameObject Part(Enemy e, string name, Vector2 local, params System.Type[] comps)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.SetParent(e.transform);
+		g.transform.localPosition = local;
+		foreach (System.Type t in comps) g.AddComponent(t);
+		return g;
+	}
+
+	[Fact]
+	public void GroundMeleeSlashHurtsTheHeroOnlyOnItsDamageFrame()
+	{
+		CharManager hero = Arena.Build();
+		hero.transform.position = new Vector2(108, 0);
+		float hp = HPManager.instance.GetHp();
+
+		Enemy melee = Arena.Enemy(2, new Vector2(108.8f, 0), false, typeof(EnemyGroundMove1), typeof(EnemyAttackMelee1));
+		melee.isStay = true;
+		melee.GetComponent<EnemyGroundMove1>().floorCheck = Point(melee, "FloorCheck", new Vector2(0.6f, -0.6f));
+		melee.GetComponent<EnemyGroundMove1>().wallCheck = Point(melee, "WallCheck", new Vector2(0.6f, 0));
+		melee.gameObject.SetActive(true);
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(hp, HPManager.instance.GetHp());	// posing, not yet damaging
+		while (!melee.isAttack) EngineHost.Step(1);
+		melee.GetComponent<EnemyAttackMelee1>().AttackDamage();	// the slash frame's animation event
+		EngineHost.Step(2);
+		Assert.Equal(hp - melee.damage, HPManager.instance.GetHp());
+		Assert.True(hero.platform.isGetHit);
+	}
+
+	[Fact]
+	public void RangedEnemyShootsOneBulletOrASpreadThatHurtsTheHeroOrStopsAtAWall()
+	{
+		CharManager hero = Arena.Build();
+		hero.transform.position = new Vector2(108, 0);
+		float hp = HPManager.instance.GetHp();
+
+		// a ranged miniboss aims one bullet (or a spread) at the hero on its attack frame
+		Enemy shooter = Arena.Enemy(1, new Vector2(103, 0), false, typeof(EnemyFlyMove1));
+		shooter.isMiniBoss = true;
+		shooter.hp = 100;
+		shooter.damage = 6;
+		EnemyAttackRange2 range = shooter.gameObject.AddComponent<EnemyAttackRange2>();
+		range.fase = "0";
+		range.chargeObj = Arena.Prefab("charge");
+		range.chargeObj2 = Arena.Prefab("charge2");
+		range.laserObject = Part(shooter, "Laser", Vector2.zero, typeof(OverlapHitChar), typeof(LaserEnemy), typeof(Animator), typeof(SpriteRenderer), typeof(BoxCollider2D));
+		shooter.gameObject.SetActive(true);
+		EngineHost.Step(1);
+		shooter.GetComponent<EnemyFlyMove1>().enabled = false;	// held in place for the shot
+		shooter.myRigidbody.velocity = Vector2.zero;
+		while (!range.chargeObj2.activeSelf) EngineHost.Step(1);
+		range.SpawnBullet();
+		List<GameObject> shots = Spawned("BulletEnemy");
+		Assert.Single(shots);
+		Assert.Equal(6, shots[0].GetComponent<BulletBehavior>().damage);
+		EngineHost.RunSeconds(1f);
+		Assert.InRange(HPManager.instance.GetHp(), hp - 7, hp - 5);
+		Assert.True(shots[0].GetComponent<BulletBehavior>().isDestroyed);
+
+		hp = HPManager.instance.GetHp();
+		Block(new Vector2(105.5f, 0), new Vector2(0.5f, 8));
+		range.totalBullet = 3;
+		range.SpawnBullet();
+		shots = Spawned("BulletEnemy").FindAll(b => !b.GetComponent<BulletBehavior>().isDestroyed);
+		Assert.Equal(3, shots.Count);
+		float a0 = shots[0].GetComponent<BulletBehavior>().angleMoveDeg;
+		Assert.Equal(15f, shots[1].GetComponent<BulletBehavior>().angleMoveDeg - a0, 3);
+		Assert.Equal(30f, shots[2].GetComponent<BulletBehavior>().angleMoveDeg - a0, 3);
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(hp, HPManager.instance.GetHp());
+		foreach (GameObject b in shots)
+		{
+			Assert.True(b.GetComponent<BulletBehavior>().isDestroyed);
+			Assert.InRange(b.transform.position.x, 103.5f, 105.5f);
+		}
+	}
+
+	[Fact]
+	public void FlyingScytheSlashHurtsTheHeroWhereTheSlashIsNotWhereTheBodyIs()
+	{
+		CharManager hero = Arena.Build();
+		hero.transform.position = new Vector2(108, 0);
+		float hp = HPManager.instance.GetHp();
+		Enemy reaper = Arena.Enemy(3, new Vector2(105.5f, 0), false, typeof(EnemyFlyMove1));
+		reaper.isMiniBoss = true;
+		reaper.damage = 9;
+		EnemyAttackFlyMelee6 scythe = reaper.gameObject.AddComponent<EnemyAttackFlyMelee6>();
+		scythe.fase = "0";
+		scythe.charge = Arena.Prefab("charge");
+		scythe.mySlash = Part(reaper, "Slash", new Vector2(2, 0), typeof(BoxCollider2D));
+		scythe.mySlash.GetComponent<BoxCollider2D>().size = new Vector2(2, 2);
+		scythe.myBullet.Add(Part(reaper, "Feather", Vector2.zero, typeof(DurationObj), typeof(Animator), typeof(BulletBehavior)).GetComponent<BulletBehavior>());
+		reaper.gameObject.SetActive(true);
+		EngineHost.Step(2);
+		Assert.Equal(MiniBossCfg.instance.damage[3], scythe.myBullet[0].damage);
+		reaper.GetComponent<EnemyFlyMove1>().enabled = false;
+
+		scythe.mySlash.transform.localPosition = new Vector2(-2, 0);	// slash swung away from the hero
+		scythe.AttackStart();
+		EngineHost.Step(3);
+		Assert.Equal(hp, HPManager.instance.GetHp());
+		scythe.AttackEnded();
+
+		scythe.mySlash.transform.localPosition = new Vector2(2, 0);
+		scythe.AttackStart();
+		EngineHost.Step(3);
+		Assert.InRange(HPManager.instance.GetHp(), hp - 10, hp - 8);
 	}
 }

@@ -7,6 +7,10 @@ using Xunit;
 public static class HeroStage
 {
 	public const int Platform = 9, EnemyLayer = 10;
+	public const float X0 = 108f; // the stage's chunks lie between x 97.5 and 119 (BulletBehavior ends shots outside)
+
+	// a point of the stage, from the hero's starting place
+	public static Vector3 At(float x, float y) { return new Vector3(X0 + x, y); }
 
 	public static GameObject Go(string name, params Type[] comps)
 	{
@@ -39,7 +43,7 @@ public static class HeroStage
 	{
 		GameObject go = Go("Block");
 		go.layer = layer;
-		go.transform.position = new Vector3((x0 + x1) / 2f, (y0 + y1) / 2f);
+		go.transform.position = At((x0 + x1) / 2f, (y0 + y1) / 2f);
 		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
 		box.size = new Vector2(x1 - x0, y1 - y0);
 		return box;
@@ -52,7 +56,7 @@ public static class HeroStage
 		go.SetActive(false);
 		go.tag = "Enemies";
 		go.layer = EnemyLayer;
-		go.transform.position = pos;
+		go.transform.position = At(pos.x, pos.y);
 		go.AddComponent<SpriteRenderer>();
 		go.AddComponent<Animator>();
 		go.AddComponent<DurationObj>();
@@ -169,6 +173,7 @@ public static class HeroStage
 		lv.bloodScreen = Img("BloodScreen");
 		lv.whiteFlashUI = Img("WhiteFlashUI");
 		lv.initChunk = Go("InitChunk");
+		lv.initChunk.transform.position = At(0f, 0f);
 		lv.shockwave = Go("Shockwave", typeof(SpriteRenderer));
 		lv.fireExplosion = Go("FireExplosion");
 		lv.fireExplosion.SetActive(false);
@@ -211,7 +216,11 @@ public static class HeroStage
 		BoxCollider2D col = b.AddComponent<BoxCollider2D>();
 		col.isTrigger = true;
 		col.size = new Vector2(0.3f, 0.3f);
-		b.AddComponent<BulletBehavior>();
+		BulletBehavior bb = b.AddComponent<BulletBehavior>();
+		bb.lyrPlatform = 1 << Platform;
+		bb.lyrPlatformThrough = 1 << 16;
+		bb.size = 0.1f;
+		bb.isThroughJumpThr = true;
 		b.AddComponent<BulletChar>();
 		return b;
 	}
@@ -261,6 +270,8 @@ public static class HeroStage
 			m.lyrEnemy = 1 << EnemyLayer;
 			m.lyrPlatform = 1 << Platform;
 		}
+		if (hero == 2) h.AddComponent<CharRange>().bulletSpawner = Child<Transform>(h, "BulletSpawner", new Vector3(0.6f, 1f)).gameObject;
+		if (hero == 3) Balls(h);
 		CharManager cm = h.AddComponent<CharManager>();
 		cm.attackEnable = true;
 		cm.shieldVFX = Child<Animator>(h, "ShieldVFX", Vector3.zero).gameObject;
@@ -272,6 +283,47 @@ public static class HeroStage
 		h.SetActive(true);
 		EngineHost.Step(2);
 		return h;
+	}
+
+	// the stand-in's bodies pass through floors (no collision response): without gravity the hero stands on the floor line
+	public static void NoGravity() { Physics2D.gravity = Vector2.zero; }
+
+	public static ClawSide[] Claws() { return Array.FindAll(UnityEngine.Object.FindObjectsOfType<ClawSide>(), c => c.gameObject.activeSelf); }
+
+	// Sydna's six balls (three orbit; six with the fire weapon), each a thrown bullet that sticks and explodes
+	static void Balls(GameObject h)
+	{
+		Char3Attack a = h.AddComponent<Char3Attack>();
+		a.ballPos2 = Child<Transform>(h, "BallPos2", new Vector3(0f, 2f));
+		a.ballPos2Init = Child<Transform>(h, "BallPos2Init", new Vector3(0f, 2f));
+		a.ballPosInit = Child<Transform>(h, "BallPosInit", new Vector3(-0.5f, 1.5f));
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject b = Child<Transform>(h, "BallChar3-" + i, new Vector3(-0.5f, 1.5f)).gameObject;
+			b.AddComponent<DurationObj>();
+			b.AddComponent<Animator>();
+			b.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+			CircleCollider2D col = b.AddComponent<CircleCollider2D>();
+			col.isTrigger = true;
+			col.radius = 0.2f;
+			BulletBehavior bb = b.AddComponent<BulletBehavior>();
+			bb.enabled = false;
+			bb.isThroughWall = bb.isThroughJumpThr = true;
+			b.AddComponent<BulletChar>().char3Bullet = true;
+			BallChar3 ball = b.AddComponent<BallChar3>();
+			ball.ballPost = Child<Transform>(h, "BallPost" + i, new Vector3(-0.5f, 1.5f + 0.3f * i));
+			ball.ballPost2 = a.ballPos2;
+			ball.ballPost3 = ball.ballPost;
+			ball.ballAnim = Child<SpriteRenderer>(b, "BallAnim", Vector3.zero).gameObject.AddComponent<Animator>();
+			ball.impact = Child<Transform>(b, "Impact", Vector3.zero).gameObject;
+			ball.explodeEffect = Child<Animator>(b, "Explode", Vector3.zero).gameObject;
+			ball.explodeEffect.AddComponent<OverlapEnemy>();
+			CircleCollider2D blast = ball.explodeEffect.AddComponent<CircleCollider2D>();
+			blast.isTrigger = true;
+			blast.radius = 1f;
+			ball.explodeEffect.SetActive(false);
+			a.arrBallChar3.Add(ball);
+		}
 	}
 
 	// a key held for n frames, then released
@@ -356,7 +408,7 @@ public class HeroMoveTests : EngineTest
 		GameObject hero = HeroStage.Build();
 		CharPlatformer p = hero.GetComponent<CharPlatformer>();
 		HeroStage.Block(0.5f, 2f, 3f, 20f);
-		hero.transform.position = new Vector3(0f, 8f);
+		hero.transform.position = HeroStage.At(0f, 8f);
 		EngineHost.Step(3);
 		Assert.True(p.isFalling);
 

@@ -269,4 +269,59 @@ public class HubTests : EngineTest
 			Assert.Equal(effects[name], Effect(m));
 		}
 	}
+
+	static bool Showing(GameObject go, string state) => go.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
+
+	[Fact]
+	public void GauntletRowsFollowTheSaveDataALockedOneRefusesAndSubmitSetsUpMadhellOrDeathrushAndStartsIt()
+	{
+		Boot(0);
+		SaveDataGame.GameData g = SaveDataGame.instance.gameData;
+		g.unlockChallenge = "100101000000000000000000000000";  // Bloodlust I, Madhell I and III
+		g.difficultyChallenge[1] = "20000000000000000000";      // Madhell I cleared up to difficulty 3
+		g.difficultyChallenge[4] = "30300000000000000000";
+		g.rankWorld1[1] = "03000000000000000000";
+		Hub("Scene_Challenge");
+		ChallengeSceneManager c = HomeManager.instance.challengeScene;
+		Tap(KeyCode.Return);                                        // hero picked: the gauntlet rows
+		Assert.True(c.enabled);
+		Assert.Equal(new List<string> { "Bloodlust", "Madhell", "Hellrisen", "Godslayer", "Deathrush" }, c.arrChallenge);
+		Assert.Equal("100101000101101000000000000000", g.unlockChallenge); // Madhell unlocks Godslayer and Deathrush
+		Assert.Equal('1', g.notifikasi[0]);
+		Assert.Equal("Bloodlust", c.txtTitle.GetComponent<Text>().text);
+
+		Tap(KeyCode.RightArrow);                                    // Madhell: at its best difficulty, no rank yet
+		Assert.Equal(("Madhell", 2), (ChallengeCfg.instance.challengeTitle, ChallengeCfg.instance.difficultySelected));
+		Assert.Equal("3", c.txtDifficulty.text);
+		Assert.False(c.boxRank.activeSelf);
+		Tap(KeyCode.DownArrow); Tap(KeyCode.DownArrow); Tap(KeyCode.LeftArrow); // difficulty 2: its rank shows
+		Assert.True(c.boxRank.activeSelf && Showing(c.rankWhite, "rank3") && Showing(c.rankRed, "RankRed3"));
+		Tap(KeyCode.RightArrow); Tap(KeyCode.RightArrow);           // no higher than cleared
+		Assert.Equal(2, ChallengeCfg.instance.difficultySelected);
+		Tap(KeyCode.UpArrow); Tap(KeyCode.RightArrow);              // Madhell II: locked, Submit refused
+		Assert.True(c.lockChallenge.activeSelf);
+		Tap(KeyCode.Return);
+		Assert.True(HomeManager.instance.controlEnabled);
+		Tap(KeyCode.LeftArrow); Tap(KeyCode.Return);                // Madhell I starts with one hp
+		Assert.Equal(1, RelicManager.instance.startHp);
+		Assert.True(GlobalCfg.instance.isChallenge);
+		Assert.Equal("Madhell I", LeaderboardCfg.instance.showingMode);
+		Wait(2.6f);
+		Assert.Equal("Scene_InGame1", SceneManager.GetActiveScene().name);
+
+		Hub("Scene_Challenge");
+		Tap(KeyCode.Return);
+		Tap(KeyCode.RightArrow); Tap(KeyCode.RightArrow); Tap(KeyCode.RightArrow); // Deathrush
+		Tap(KeyCode.DownArrow); Tap(KeyCode.LeftArrow);             // world III
+		Assert.Equal(("Deathrush", 2, 3), (ChallengeCfg.instance.challengeTitle, ChallengeCfg.instance.worldSelected, ChallengeCfg.instance.difficultySelected));
+		Tap(KeyCode.Return);                                        // timed, from the difficulty's starting time
+		Assert.True(ChallengeCfg.instance.questMode && ChallengeCfg.instance.timerOn);
+		Assert.Equal(4, GlobalCfg.instance.questDifficulty);
+		Assert.True(ChallengeCfg.instance.time > 0);
+		Assert.Equal((float)DeathRushCfg.instance.startingTime[3], ChallengeCfg.instance.time);
+		Assert.Equal(DeathRushCfg.instance.minionBonusTime[3], ChallengeCfg.instance.extendTime);
+		Assert.Equal("Deathrush III", LeaderboardCfg.instance.showingMode);
+		Wait(2.6f);
+		Assert.Equal("Scene_InGame3", SceneManager.GetActiveScene().name);
+	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using BayatGames.SaveGameFree;
 using I2.Loc;
@@ -60,6 +61,7 @@ static class JobScene
 		if (ScoreManager.instance == null) Add<ScoreManager>("ScoreManager");
 		if (HPManager.instance == null) Add<HPManager>("HPManager");
 		if (TalentManager.instance == null) Add<TalentManager>("TalentManager");
+		if (SoulManager.instance == null) Add<SoulManager>("SoulManager");
 		if (PowerUpManager.instance == null) new GameObject("PowerUpManager", typeof(DurationObj), typeof(PowerUpManager));
 		EngineHost.Step(1);
 	}
@@ -294,5 +296,122 @@ public class ResultTests : EngineTest
 		Tap(KeyCode.Return);
 		Assert.Equal("Scene_Home", SceneManager.GetActiveScene().name);
 		Assert.True(GameManager.instance == null);
+	}
+
+	static RewardGachaScene Gacha()
+	{
+		JobScene.Load("Scene_Gacha");
+		JobScene.Add<BarHp>("BarHp");
+		GameObject scene = new GameObject("RewardGachaScene");
+		scene.SetActive(false);
+		RewardGachaScene gacha = JobScene.Fill(scene.AddComponent<RewardGachaScene>());
+		gacha.popUp.SetActive(false);
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject slot = new GameObject("Pos" + i);
+			slot.transform.position = new Vector3(i * 3 - 3, 0, 0);
+			gacha.pos.Add(slot);
+			CardGacha card = JobScene.Fill(JobScene.Ui("Card" + i).AddComponent<CardGacha>());
+			card.idx = i;
+			card.transform.position = new Vector3(10, 0, 0);
+			gacha.card.Add(card.gameObject);
+		}
+		JobScene.Fill(gacha.cardPopUp.AddComponent<CardGacha>());
+		gacha.txtSoul.gameObject.AddComponent<TxtSoul>();
+		scene.SetActive(true);
+		EngineHost.RunSeconds(1f);
+		return gacha;
+	}
+
+	static string Pick(RewardGachaScene gacha, int moves)
+	{
+		for (int i = 0; i < moves; i++) Tap(KeyCode.RightArrow);
+		Tap(KeyCode.Return);
+		EngineHost.RunSeconds(1.2f);
+		Assert.True(gacha.popUp.activeSelf);
+		return gacha.card[moves].GetComponent<CardGacha>().rewardType;
+	}
+
+	[Fact]
+	public void GachaDealsThreeCardsThePickedOneHealsOrAddsSoulsOrBlightThenTheNextWorld()
+	{
+		JobScene.Run(2, 1);
+		GameManager.instance.isWin = true;
+		TalentManager.instance.initialized = true;  // the run's talent shops did it
+		float full = HPManager.instance.GetFullHp();
+		HPManager.instance.SetHp(full - 50);
+		RewardGachaScene gacha = Gacha();
+		// dealt: a heal first, then the souls and the blight in some order, each moved to its slot
+		Assert.Equal(new[] { "Heal", "Blight", "Soul" }, new[] { 0, 1, 2 }.Select(i => gacha.card[i].GetComponent<CardGacha>().rewardType).OrderBy(t => t != "Heal").ThenBy(t => t).ToArray());
+		Assert.Equal(0f, gacha.card[1].transform.position.x);
+		Assert.Equal(1, gacha.phase);
+		Assert.Equal("Heal", Pick(gacha, 0));
+		Assert.Equal(full - 10, HPManager.instance.GetHp());
+		Assert.Equal(HPManager.instance.GetHp() + "/" + full, gacha.txtHp.text);
+		Tap(KeyCode.Return);
+		Assert.Equal("Scene_InGame2", SceneManager.GetActiveScene().name);
+
+		// world 4: the third card (souls or blight), then the portal shop before the last boss
+		GameManager.instance.world = 4;
+		gacha = Gacha();
+		string reward = Pick(gacha, 2);
+		Assert.Equal(reward == "Soul" ? 100 : 0, SoulManager.instance.GetSoul());
+		Assert.Equal(SoulManager.instance.GetSoul().ToString(), gacha.txtSoul.text);
+		Assert.Equal(reward == "Soul" ? 0 : 3, SaveDataGame.instance.GetBlight());
+		Assert.Equal(SaveDataGame.instance.GetBlight().ToString(), gacha.txtBlight.text);
+		Tap(KeyCode.Return);
+		Assert.Equal("Scene_PreInGame4", SceneManager.GetActiveScene().name);
+		Assert.False(ScoreManager.instance.stopTime);
+	}
+
+	static ResurrectScene Resurrect()
+	{
+		HPManager.instance.SubtractHp(HPManager.instance.GetHp(), 0, false, true);
+		EngineHost.RunSeconds(2.1f);
+		Assert.Equal("Scene_Resurrect", SceneManager.GetActiveScene().name);
+		GameObject scene = new GameObject("ResurrectScene");
+		scene.SetActive(false);
+		ResurrectScene resurrect = JobScene.Fill(scene.AddComponent<ResurrectScene>());
+		for (int i = 0; i < 3; i++)
+		{
+			resurrect.heart.Add(JobScene.Ui("Heart" + i).GetComponent<Image>());
+			resurrect.whiteHeart.Add(JobScene.Ui("WhiteHeart" + i).GetComponent<Image>());
+		}
+		scene.SetActive(true);
+		EngineHost.Step(1);
+		return resurrect;
+	}
+
+	[Fact]
+	public void AssistModeDeathUsesALifeAndReplaysTheWorldUntilNoLifeIsLeft()
+	{
+		JobScene.Run(1, 1);
+		GameCfg.instance.assistMode = true;
+		GameCfg.instance.assistLife = 2;
+		ScoreManager.instance.initScore = 700;
+		ScoreManager.instance.SetScore(900);
+		JobScene.Load("Scene_InGame1");
+
+		ResurrectScene resurrect = Resurrect();
+		Assert.True(resurrect.heart.All(h => h.gameObject.activeSelf));
+		Assert.Equal(1, GameCfg.instance.assistLife);
+		EngineHost.RunSeconds(4.1f);
+		Assert.Equal("Scene_InGame1", SceneManager.GetActiveScene().name);
+		Assert.Equal(700, ScoreManager.instance.GetScore());
+		Assert.Equal(HPManager.instance.GetFullHp(), HPManager.instance.GetHp());
+
+		GameManager.instance.world = 4;
+		resurrect = Resurrect();
+		Assert.Equal(new[] { true, true, false }, resurrect.heart.Select(h => h.gameObject.activeSelf));
+		EngineHost.RunSeconds(4.1f);
+		Assert.Equal("Scene_InGame4", SceneManager.GetActiveScene().name);
+		Assert.True(GameManager.instance.showBoss4);
+
+		// no life left: the result
+		resurrect = Resurrect();
+		Assert.Equal(new[] { true, false, false }, resurrect.heart.Select(h => h.gameObject.activeSelf));
+		Assert.Equal(-1, GameCfg.instance.assistLife);
+		EngineHost.RunSeconds(4.1f);
+		Assert.Equal("Scene_Result", SceneManager.GetActiveScene().name);
 	}
 }

@@ -133,12 +133,13 @@ public static class StageScene
 		Go("DamageManager", typeof(DamageManager));
 		Go("TalentManager", typeof(TalentManager));
 		Go("TimeScaleManager", typeof(TimeScaleManager));
+		Go("SpeedManager", typeof(SpeedManager));
 		Go("ComboHitManager", typeof(DurationObj), typeof(ComboHitManager));
 		Go("InGameManager", typeof(DurationObj), typeof(InGameManager));
 		InGameManager.instance.blackScene1 = Go("Black1");
 		InGameManager.instance.blackScene2 = Go("Black2");
 		Go("MainCamera", typeof(Camera), typeof(DurationObj), typeof(AmplifyBloom.AmplifyBloomEffect), typeof(CameraFilterPack_Colors_Adjust_ColorRGB), typeof(CameraFilterPack_Vision_Aura), typeof(MainCamera));
-		Go("ProCamera2D", typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2D));
+		Go("ProCamera2D", typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2D), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2DShake));
 		Go("CamObject2", typeof(CamObject2));
 		foreach (string d in new[] { "DustRunning", "DustJumping", "DustLanding", "DustClawJump" }) Go(d, typeof(SpriteRenderer), typeof(Animator));
 		Go("DustWallSlide1", typeof(SpriteRenderer), typeof(Animator), typeof(DustWallSlide1));

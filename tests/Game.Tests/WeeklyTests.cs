@@ -114,12 +114,23 @@ sealed class DateServer : IDisposable
 	public void Dispose() => listener.Close();
 }
 
-public class WeeklyTests : EngineTest
+public class WeeklyTests : EngineTest, IDisposable
 {
+	static readonly string defaultUrl = ModifierCfg.dateUrl;
+
 	public WeeklyTests()
 	{
 		ModifierCfg.currentTempDate = default;
 		ModifierCfg.canCheck = false;
+	}
+
+	// the date and address are process-wide: later tests start without them
+	void IDisposable.Dispose()
+	{
+		Dispose();
+		ModifierCfg.currentTempDate = default;
+		ModifierCfg.canCheck = false;
+		ModifierCfg.dateUrl = defaultUrl;
 	}
 
 	// the weekly challenge screen as the scene holds it, with its four modifier icons and names

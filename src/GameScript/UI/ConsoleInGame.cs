@@ -570,7 +570,7 @@ public class ConsoleInGame : MonoBehaviour
             }
             for (int i = 0; i <= 14; i++)
             {
-                SaveDataGame.instance.gameData.grimmoire = "111111111111111";
+                SaveDataGame.instance.gameData.grimmoire = new string('1', 40);
             }
             SaveDataGame.instance.SaveGameData();
             success = true;

@@ -148,7 +148,6 @@ public class ClawSide : UnityEngine.MonoBehaviour
 				}
 				if (WeaponManager.instance.weaponType == 1)
 				{
-					CharManager.instance.ChainLightning(component.centerPoint, 1);
 					if (CharManager.instance.currentAttackType == 3)
 					{
 						CharManager.instance.ChainLightning(component.centerPoint, 3);
@@ -231,7 +230,7 @@ public class ClawSide : UnityEngine.MonoBehaviour
 				if (other.GetComponent<BulletEnemy>() != null && !other.GetComponent<BulletEnemy>().dontHaveImpact)
 				{
 					component2.animator.Play("ImpactBullet" + component2.tipe);
-					base.transform.eulerAngles = new UnityEngine.Vector3(0f, 0f, 0f);
+					other.transform.eulerAngles = new UnityEngine.Vector3(0f, 0f, 0f);
 				}
 				component2.isDestroyed = true;
 			}

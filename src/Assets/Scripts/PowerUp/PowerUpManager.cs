@@ -83,7 +83,7 @@ public class PowerUpManager : MonoBehaviour
             bool pernahAdaPU = false;
 
             //CHECK PERNAH PAKE PU APA BLOM
-            puComponentName = "PU"+puName;
+            puComponentName = (puType == "Weapon" ? "PUArok" : "PU")+puName;
             Component TempPUComponent = null;
             foreach (Component PUComponent in arrPUComponent){
                 if(PUComponent != null)
