@@ -261,4 +261,113 @@ public class ArenaTests : EngineTest
 		Assert.True(GameManager.instance.isWin);
 		Assert.Equal("Scene_ResultChallenge", SceneManager.GetActiveScene().name);
 	}
+
+	// a miniboss prefab: a demon that is not destroyed at once (its death scene runs first), its MiniBoss config script
+	static void MiniBossPrefab(int world, int type, int tipe)
+	{
+		GameObject p = InGame.EnemyPrefab("Enemies/MiniBoss" + world + "-" + type);
+		Enemy e = p.GetComponent<Enemy>();
+		e.tipe = tipe;
+		e.isMiniBoss = true;
+		e.unDestroyable = true;
+		e.score = 300;
+		if (p.GetComponent<MiniBoss>() == null) p.AddComponent<MiniBoss>().isHaveConfig = true;
+	}
+
+	static BoxMiniBossScene MiniBossArena()
+	{
+		BoxMiniBossScene box = InGame.Box<BoxMiniBossScene>(Vector2.zero, new Vector2(12, 4));
+		box.gateBattle1 = InGame.At("GateBattle1", new Vector2(-6, 0), box.transform);
+		box.gateBattle2 = InGame.At("GateBattle2", new Vector2(6, 0), box.transform);
+		box.gateBattleBot = JobScene.Ui("GateBattleBot", false);
+		box.platform1 = InGame.At("Platform1", new Vector2(-3, 2), box.transform);
+		box.posBattle = InGame.At("PosBattle", new Vector2(0, 2), box.transform);
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject portal = InGame.At("Portal" + i, new Vector2(i * 3 - 4, 3), box.transform);
+			portal.SetActive(false);
+			box.arrPortal.Add(portal);
+		}
+		box.gameObject.SetActive(true);
+		return box;
+	}
+
+	static void KillMiniBoss(Enemy boss)
+	{
+		boss.GetHit(100000, 0);  // the hero's killing blow
+		boss.Dead(1);
+	}
+
+	[Fact]
+	public void MiniBossArenaSpawnsTheWorldsMiniBossWithItsHpFrameItsDeathPaysAndOpensTheGates()
+	{
+		MiniBossPrefab(1, 1, 1);
+		InGame.EnemyPrefab("Enemies/Enemy1");
+		InGame.EnemyPrefab("Enemies/Enemy3");
+		CharManager hero = InGame.Build(1, 3);
+		GameManager.instance.minibossType = 1;
+		BoxMiniBossScene arena = MiniBossArena();
+		Assert.Equal(1, LevelManager.instance.tipeMiniBoss);
+		EngineHost.RunSeconds(1.3f);
+		Assert.True(arena.isActive);
+		Assert.Equal("Miniboss", InGameManager.instance.sceneName);
+		Assert.False(InGameManager.instance.controlEnable);
+		Assert.True(hero.invincible && arena.gateBattleBot.activeSelf && UIManager.instance.frameBoss.activeSelf);
+
+		EngineHost.RunSeconds(1.2f);
+		Enemy boss = Assert.Single(LevelManager.instance.arrEnemy);
+		Assert.Equal("MiniBoss1-1(Clone)", boss.name);
+		Assert.Same(arena, boss.boxMiniBoss);
+		Assert.Equal(MiniBossCfg.instance.hp[1], boss.hp);
+		Assert.Equal(MiniBossCfg.instance.damage[1], boss.damage);
+		Assert.Equal("100%", UIManager.instance.txtHpBoss.text);
+		Assert.Equal(new Vector2(boss.transform.position.x, boss.transform.position.y + 1.4f), (Vector2)UIManager.instance.frameHpBoss.transform.position);
+		EngineHost.RunSeconds(3.5f);
+		Assert.True(InGameManager.instance.controlEnable);
+		Assert.False(hero.invincible);
+		Assert.Equal("", InGameManager.instance.sceneName);
+		EngineHost.RunSeconds(4f);
+		Assert.True(LevelManager.instance.arrEnemy.Count > 1);  // the demons the portals keep bringing
+
+		int target = ScoreManager.instance.targetScore;
+		KillMiniBoss(boss);
+		Assert.False(UIManager.instance.frameHpBoss.activeSelf);
+		EngineHost.RunSeconds(2f);
+		Assert.True(boss == null);
+		Assert.Equal(target + 300, ScoreManager.instance.targetScore);
+		Assert.Equal('1', SaveDataGame.instance.gameData.unlockChallenge[0]);
+		Assert.Equal('1', SaveDataGame.instance.gameData.grimmoire[5]);
+		Assert.False(arena.isActive);
+		Assert.False(arena.GetComponent<BoxCollider2D>().enabled);
+		EngineHost.RunSeconds(3f);
+		Assert.Equal(-12f, arena.gateBattle1.transform.localPosition.x, 3);
+		Assert.Equal(12f, arena.gateBattle2.transform.localPosition.x, 3);
+		Assert.Equal(3f, arena.platform1.transform.localPosition.x, 3);
+	}
+
+	[Fact]
+	public void WorldTwosSecondMiniBossComesAsAPairAndTheGatesWaitForBoth()
+	{
+		MiniBossPrefab(2, 2, 3);
+		MiniBossPrefab(2, 3, 4);
+		foreach (int e in new[] { 3, 6, 9 }) InGame.EnemyPrefab("Enemies/Enemy" + e);
+		CharManager hero = InGame.Build(2, 2);
+		GameManager.instance.minibossType = 2;
+		BoxMiniBossScene arena = MiniBossArena();
+		Assert.Equal(2, arena.totMiniBoss);
+		EngineHost.RunSeconds(2.5f);
+		Assert.Equal(new[] { "MiniBoss2-2(Clone)", "MiniBoss2-3(Clone)" }, LevelManager.instance.arrEnemy.Select(e => e.name).OrderBy(n => n));
+		Enemy second = LevelManager.instance.arrEnemy.Single(e => e.idxBoss == 2);
+		Assert.Equal("100%", UIManager.instance.txtHpBoss2.text);
+		Assert.Equal(arena.arrPortal[2].transform.position.x, second.transform.position.x);
+		EngineHost.RunSeconds(3.5f);
+
+		KillMiniBoss(LevelManager.instance.arrEnemy.Single(e => e.idxBoss == 1));
+		EngineHost.RunSeconds(2f);
+		Assert.True(arena.isActive);
+		Assert.Equal(-6f, arena.gateBattle1.transform.localPosition.x, 3);
+		KillMiniBoss(second);
+		EngineHost.RunSeconds(2f);
+		Assert.False(arena.isActive);
+	}
 }

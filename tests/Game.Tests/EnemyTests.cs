@@ -78,6 +78,8 @@ static class Arena
 		Ui<Animator>("RedCombo").gameObject.AddComponent<RedCombo>();
 		Ui<ComboBar>("ComboBar").comboBarAnimation = new GameObject("comboBarAnimation");
 		ui.comboBlood = Ui<Image>("comboBlood");
+		ui.txtScoreCombo = Ui<Text>("txtScoreCombo");
+		ui.rectTxtScoreCombo = ui.txtScoreCombo.gameObject.AddComponent<RectTransform>();
 		GameObject pu = new GameObject("PowerUpManager");
 		pu.AddComponent<DurationObj>();
 		pu.AddComponent<PowerUpManager>();

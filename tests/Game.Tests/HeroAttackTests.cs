@@ -260,4 +260,217 @@ public class HeroAttackTests : EngineTest
 		Assert.True(laser.isLaser);
 		Assert.Equal((HeroStage.At(6f, 0f).x - gun.x) * 1.26f, laser.transform.localScale.x, 2);
 	}
+
+	// falls (with gravity) until the stomp starts, at most 40 frames
+	static bool FallUntilHellbreak()
+	{
+		for (int i = 0; i < 40 && !CharManager.instance.hellbreak.isHellbreak; i++) EngineHost.Step(1);
+		return CharManager.instance.hellbreak.isHellbreak;
+	}
+
+	[Fact]
+	public void FallingOnADemonStompsItDeadAndBouncesTheHeroUp()
+	{
+		Enemy foe = null, tough = null;
+		GameObject hero = HeroStage.Build(1, () =>
+		{
+			foe = HeroStage.Enemy(new Vector2(0f, 2.5f), 0);
+			tough = HeroStage.Enemy(new Vector2(0f, 12.5f), 9, e => e.isSubtractHPHellbreak = true);
+		});
+		CharHellbreak hell = hero.GetComponent<CharHellbreak>();
+		PowerUpManager.instance.AddPowerUp("Weapon1", "Weapon");
+		int ammo = WeaponManager.instance.ammo;
+		hero.transform.position = HeroStage.At(0f, 4f);
+		Assert.True(FallUntilHellbreak());
+		Assert.Same(foe, hell.enemyTarget);
+		Assert.Equal(0f, CharManager.instance.myRigidbody.gravityScale);
+		Assert.True(foe.objectPaused);
+
+		hell.OnHellbreakStop();
+		Assert.Equal(ammo - Char1Cfg.instance.c1SubHlbrkWpnAmmo[1], WeaponManager.instance.ammo);
+		EngineHost.Step(10);
+		Assert.False(hell.isHellbreak);
+		Assert.True(foe == null);
+		Assert.DoesNotContain(foe, LevelManager.instance.arrEnemy);
+		Assert.True(CharManager.instance.platform.isClawJump);
+		Assert.True(CharManager.instance.myRigidbody.velocity.y > 0f);
+		Assert.Equal(1, ComboHitManager.instance.comboHellbreak);
+
+		float hp = tough.hp;
+		hero.transform.position = HeroStage.At(0f, 14f);
+		CharManager.instance.platform.isClawJump = false;
+		CharManager.instance.myRigidbody.velocity = Vector2.zero;
+		Assert.True(FallUntilHellbreak());
+		hell.OnHellbreakStop();
+		EngineHost.Step(10);
+		Assert.True(tough != null);
+		Assert.True(tough.duration.IsRunning("DelayHellbreak"));
+		Assert.InRange(hp - tough.hp, Char1Cfg.instance.c1HlbrkDmg[1], Char1Cfg.instance.c1HlbrkDmg[1] + 1);
+		Assert.Equal(2, ComboHitManager.instance.comboHellbreak);
+	}
+
+	[Fact]
+	public void NoStompOnADemonThatCannotBeStompedAndTheManualOptionWaitsForAction()
+	{
+		Enemy foe = null;
+		GameObject hero = HeroStage.Build(1, () => foe = HeroStage.Enemy(new Vector2(0f, 2.5f), 0));
+		hero.transform.position = HeroStage.At(0f, 4f);
+		foe.hellbreakable = false;
+		Assert.False(FallUntilHellbreak());
+
+		SaveDataGame.instance.optionData.manualHellbreak = true;
+		foe.hellbreakable = true;
+		hero.transform.position = HeroStage.At(0f, 4f);
+		CharManager.instance.myRigidbody.velocity = Vector2.zero;
+		for (int i = 0; i < 20 && !UIManager.instance.hellbreakIcon.activeSelf; i++) EngineHost.Step(1);
+		Assert.True(UIManager.instance.hellbreakIcon.activeSelf);
+		Assert.False(CharManager.instance.hellbreak.isHellbreak);
+		EngineHost.Press(KeyCode.K);
+		Assert.True(FallUntilHellbreak());
+		EngineHost.Release(KeyCode.K);
+	}
+
+	[Fact]
+	public void TheDoomSigilStompHitsForItsSetDamage()
+	{
+		Enemy tough = null;
+		GameObject hero = HeroStage.Build(1, () =>
+		{
+			RelicManager.instance.AddRelic("RelicDoomSigil");
+			tough = HeroStage.Enemy(new Vector2(0f, 2.5f), 9);
+		});
+		Assert.True(tough.isSubtractHPHellbreak);
+		hero.transform.position = HeroStage.At(0f, 4f);
+		Assert.True(FallUntilHellbreak());
+		Assert.False(tough.objectPaused);
+		hero.GetComponent<CharHellbreak>().OnHellbreakStop();
+		EngineHost.Step(10);
+		Assert.True(tough == null);
+	}
+
+	[Fact]
+	public void TheClawJumpsRollingClawPullsADemonInForTheStomp()
+	{
+		Enemy foe = null;
+		GameObject hero = HeroStage.Build(1, () => foe = HeroStage.Enemy(new Vector2(1.2f, 5.5f), 0));
+		hero.transform.position = HeroStage.At(0f, 5f);
+		EngineHost.Step(3);
+		Assert.True(CharManager.instance.platform.isFalling);
+		Tap(KeyCode.Space);
+		EngineHost.Step(2);
+		Assert.True(CharManager.instance.platform.isRollingClaw);
+		Assert.Same(foe, CharManager.instance.hellbreak.enemyTarget);
+		Assert.Equal("RollingClaw1", CharManager.instance.animator.currentState);
+		Assert.True(foe.isHitStop);
+		hero.GetComponent<CharHellbreak>().OnHellbreakStop();
+		EngineHost.Step(10);
+		Assert.True(foe == null);
+		Assert.False(CharManager.instance.platform.isRollingClaw);
+	}
+
+	[Fact]
+	public void AWeaponPowerUpArmsArokUntilItsAmmoRunsOut()
+	{
+		HeroStage.NoGravity();
+		GameObject hero = HeroStage.Build();
+		CharMelee melee = hero.GetComponent<CharMelee>();
+		WeaponManager wm = WeaponManager.instance;
+		melee.ShowClawSide();
+		Assert.Equal(0, wm.ammo);
+		PowerUpManager.instance.AddPowerUp("Weapon2", "Weapon");
+		EngineHost.Step(1);
+		Assert.Equal(2, wm.weaponType);
+		Assert.Equal(Char1Cfg.instance.c1WpnAmmo[2], wm.ammo);
+		Assert.NotNull(PowerUpManager.instance.GetComponent<PUArokWeapon2>());
+		Assert.True(UIManager.instance.frameAmmo.activeSelf);
+
+		wm.ammo = 3;
+		melee.ShowClawSide();
+		Assert.Equal(1, wm.ammo);
+		melee.ShowClawSide();
+		Assert.Equal(0, wm.ammo);
+		Assert.Equal(0, wm.weaponType);
+		Assert.False(UIManager.instance.frameAmmo.activeSelf);
+		EngineHost.Step(1);
+		Assert.Null(PowerUpManager.instance.GetComponent<PUArokWeapon2>());
+
+		PowerUpManager.instance.AddPowerUp("Weapon1", "Weapon");
+		wm.ammo = 1;
+		CharManager.instance.platform.isAttacking = true;
+		melee.ShowClawSide();
+		Assert.Equal(1, wm.weaponType);
+		Assert.True(wm.changeWeaponToNormal);
+		EngineHost.Step(10);
+		melee.AttackEnd();
+		Assert.Equal(0, wm.weaponType);
+		wm.AddAmmo(5);
+		Assert.Equal(0, wm.ammo);
+	}
+
+	// Sydna's attack: Attack, then the animation's AttackStart and ShowClawSide events (ShowClawSide throws a ball)
+	static void Throw(Char3Attack a)
+	{
+		Tap(KeyCode.J);
+		a.AttackStart();
+		a.ShowClawSide();
+		EngineHost.Step(12);
+		a.AttackEnd();
+		EngineHost.Step(10);
+	}
+
+	[Fact]
+	public void SydnasBallsOrbitGetThrownAtTheDemonAheadStickExplodeAndChain()
+	{
+		HeroStage.NoGravity();
+		Enemy foe = null, back = null;
+		GameObject hero = HeroStage.Build(3, () =>
+		{
+			foe = HeroStage.Enemy(new Vector2(1.5f, 1.5f), 9, e => e.tipe = 9);
+			back = HeroStage.Enemy(new Vector2(-1.5f, 1.5f), 9);
+		});
+		Char3Attack a = hero.GetComponent<Char3Attack>();
+		BallChar3 b0 = a.arrBallChar3[0];
+		Assert.Equal(3, a.totBullet);
+		Assert.True(b0.gameObject.activeSelf && !a.arrBallChar3[3].gameObject.activeSelf);
+		Assert.Equal(b0.ballPost.position, b0.transform.position);
+
+		float hp = foe.hp, backHp = back.hp;
+		Throw(a);
+		Assert.Same(foe, b0.stickEnemy);
+		Assert.InRange(hp - foe.hp, Char3Cfg.instance.c3WpnDmg1[0] - 1, Char3Cfg.instance.c3WpnDmg1[0]);
+		hp = foe.hp;
+		EngineHost.RunSeconds(1f);
+		Assert.Null(b0.stickEnemy);
+		Assert.InRange(hp - foe.hp, Char3Cfg.instance.c3WpnDmg2[0] - 1, Char3Cfg.instance.c3WpnDmg2[0]);
+		Assert.Equal(backHp, back.hp);
+		EngineHost.RunSeconds(1f);
+		Assert.True(b0.idle && b0.rotation);
+
+		Throw(a);
+		Throw(a);
+		Assert.Equal(2, System.Array.FindAll(a.arrBallChar3.ToArray(), b => b.stickEnemy == foe).Length);
+		Throw(a);
+		Assert.Equal(0, a.ctrStick);
+		Assert.All(a.arrBallChar3.GetRange(0, 3), b => Assert.Null(b.stickEnemy));
+	}
+
+	[Fact]
+	public void SydnaPaysAmmoFromHerOwnTableAndHerLaserBlastShootsThreeWays()
+	{
+		HeroStage.NoGravity();
+		GameObject hero = HeroStage.Build(3);
+		Char3Attack a = hero.GetComponent<Char3Attack>();
+		PowerUpManager.instance.AddPowerUp("Weapon1", "Weapon");
+		int ammo = WeaponManager.instance.ammo;
+		a.ShowClawSide();
+		Assert.Equal(ammo - Char3Cfg.instance.c3SubNormWpnAmmo[1], WeaponManager.instance.ammo);
+
+		PowerUpManager.instance.AddPowerUp("Weapon3", "Weapon");
+		Random.InitState(7);
+		a.arrBallChar3[0].Explode();
+		BulletBehavior[] shots = System.Array.FindAll(Object.FindObjectsOfType<BulletBehavior>(), s => s.gameObject.activeSelf && s.GetComponent<BallChar3>() == null);
+		Assert.Equal(3, shots.Length);
+		System.Array.Sort(shots, (x, y) => x.angleMoveDeg.CompareTo(y.angleMoveDeg));
+		for (int i = 0; i < 3; i++) Assert.InRange(shots[i].angleMoveDeg, 120f * i, 120f * i + 45f);
+	}
 }

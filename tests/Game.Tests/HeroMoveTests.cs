@@ -309,7 +309,8 @@ public static class HeroStage
 			BulletBehavior bb = b.AddComponent<BulletBehavior>();
 			bb.enabled = false;
 			bb.isThroughWall = bb.isThroughJumpThr = true;
-			b.AddComponent<BulletChar>().char3Bullet = true;
+			BulletChar bc = b.AddComponent<BulletChar>();
+			bc.char3Bullet = bc.cantDestroyed = bc.colDisableBehavior = true;
 			BallChar3 ball = b.AddComponent<BallChar3>();
 			ball.ballPost = Child<Transform>(h, "BallPost" + i, new Vector3(-0.5f, 1.5f + 0.3f * i));
 			ball.ballPost2 = a.ballPos2;

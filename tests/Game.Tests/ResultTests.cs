@@ -53,7 +53,13 @@ static class JobScene
 	// the objects a run carries from scene to scene (made in the stage scene, kept by DontDestroyOnLoad)
 	public static void Run(int world, int stage, int hero = 1)
 	{
-		if (GlobalCfg.instance == null) Program.Boot();
+		if (GlobalCfg.instance == null)
+		{
+			Program.Boot();
+			// the talent combo counters, sized 7 in the editor
+			CharStatsManager.instance.totComboTalent.AddRange(new int[7]);
+			CharStatsManager.instance.arrComboTalent.AddRange(new int[7]);
+		}
 		GlobalCfg.instance.heroSelected = hero;
 		if (GameManager.instance == null) Add<GameManager>("GameManager");
 		GameManager.instance.world = world;

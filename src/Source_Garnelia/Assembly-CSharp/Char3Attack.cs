@@ -141,7 +141,7 @@ public class Char3Attack : UnityEngine.MonoBehaviour
 
 	public void ShowClawSide()
 	{
-		WeaponManager.instance.SubtractAmmo(Char1Cfg.instance.c1SubNormWpnAmmo[WeaponManager.instance.weaponType]);
+		WeaponManager.instance.SubtractAmmo(Char3Cfg.instance.c3SubNormWpnAmmo[WeaponManager.instance.weaponType]);
 		if (this.attackType == 1)
 		{
 			this.currentAttackType = 1;

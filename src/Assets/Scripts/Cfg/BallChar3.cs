@@ -125,7 +125,7 @@ public class BallChar3 : MonoBehaviour
 			int num = Random.Range(0, 45);
 			for (int i = 0; i < 3; i++)
 			{
-				float num2 = (float)num + (float)(i * 120) / 180f * Mathf.PI;
+				float num2 = ((float)num + (float)(i * 120)) / 180f * Mathf.PI;
 				GameObject gameObject = BulletCharPool.Spawn(LevelManager.instance.bulletChar, new Vector2(base.transform.position.x, base.transform.position.y), num2, 1, 1.2f, true, false);
 				gameObject.GetComponent<BulletChar>().damage = 2;
 				gameObject.GetComponent<BulletBehavior>().speed = Char2Cfg.instance.c2WpnSpeed0;

@@ -83,7 +83,7 @@ public class LevelCfg : MonoBehaviour {
 		if (initialized && (SaveDataGame.instance != null)) {
 			for (int j = 2; j <= SaveDataGame.instance.GetLevelExp(); j++) {
 				if (typeReward [j] == "Talent") {	
-					TalentManager.instance.arrTalent.Add (new TalentChild (nameReward [j], priceReward [j], categoryReward[j], TalentCfg.instance.gachaWorld [j]));
+					TalentManager.instance.arrTalent.Add (new TalentChild (nameReward [j], priceReward [j], categoryReward[j], TalentCfg.instance.gachaWorld [System.Array.IndexOf (TalentCfg.instance.nameTalent, nameReward [j])]));
 					TalentManager.instance.arrTalent[TalentManager.instance.arrTalent.Count-1].price +=  Mathf.FloorToInt(TalentManager.instance.arrTalent[TalentManager.instance.arrTalent.Count-1].price * GameCfg.instance.addTalentCost) - Mathf.FloorToInt(TalentManager.instance.arrTalent[TalentManager.instance.arrTalent.Count-1].price * RelicManager.instance.discountTalent);
 				} // end of if (typeReward [j] == "Talent") {
 			}// end of for (int j = 2; j <= SaveDataGame.instance.GetLevelExp(); j++) { 
