@@ -25,9 +25,14 @@ public class BossTests : EngineTest
 
 	// The boss 1 stage as its scene holds it: the boss (Enemy, Boss, Boss1) with its eyes, crowns, laser and charges,
 	// and four portals for the enemy waves.
-	static Boss1 Boss1Scene()
+	static Boss1 Boss1Scene(bool enfeeble = false)
 	{
 		CharManager hero = Arena.Build(1, true);
+		if (enfeeble)
+		{
+			new GameObject("Talent").AddComponent<EnfeebleTalent>();	// talent: bosses and minibosses have a quarter less hp
+			EngineHost.Step(1);
+		}
 		hero.transform.position = new Vector2(108, 0);
 		LevelManager.instance.enemiesFlyWorld[1, 1] = "1,2";
 		LevelManager.instance.portalEnemyPart = new GameObject("portalEnemyPart");
@@ -167,5 +172,15 @@ public class BossTests : EngineTest
 		EngineHost.RunSeconds(1.5f);
 		Assert.True(GameManager.instance.isWin);
 		Assert.Equal("Scene_Result", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void EnfeebleTalentTakesAQuarterOffTheBossHpAndItsPhaseThresholds()
+	{
+		Boss1 b1 = Boss1Scene(true);
+		float hp = Boss1Cfg.instance.hp * 0.75f * (1 + GameCfg.instance.addBossHp);
+		Assert.Equal(hp, b1.myEnemy.fullHp, 0);
+		Assert.Equal(b1.myEnemy.fullHp, b1.myEnemy.hp);
+		Assert.Equal(Mathf.RoundToInt(Mathf.RoundToInt(Boss1Cfg.instance.hp * 0.75f * 0.8f) * (1 + GameCfg.instance.addBossHp)), Boss.instance.batasHpFase1);
 	}
 }
