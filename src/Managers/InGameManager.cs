@@ -98,6 +98,11 @@ public class InGameManager : MonoBehaviour
 		{
 			Boss.instance.CheckAttack();
 		}
+		//Boss4 times its attacks itself (its "AttackFase" duration, as its later phases start it)
+		else if (Boss4.instance != null && Boss4.instance.myEnemy != null)
+		{
+			Boss4.instance.myEnemy.duration.AddDuration("AttackFase", 2f);
+		}
 	}
 
 	//the boss is killed: control off, the scene closes, the stage's score, then the world is won

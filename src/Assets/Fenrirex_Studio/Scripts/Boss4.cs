@@ -43,6 +43,7 @@ public class Boss4 : MonoBehaviour
     public List<GameObject> arrWingAccs = new List<GameObject>();
     public GameObject platform1;
     public GameObject platform2;
+    Coroutine spawning;
 
     private void Awake()
     {
@@ -115,7 +116,7 @@ public class Boss4 : MonoBehaviour
             myEnemy.PauseEnemy();
             wingLeft.speed = 0;
             wingRight.speed = 0;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < 6; i++)
             {
                 arrSword[i].gameObject.SetActive(false);
             }
@@ -221,7 +222,7 @@ public class Boss4 : MonoBehaviour
     {
         yield return new WaitForSeconds(2);
         platform1.transform.DOMoveY(platform1.transform.position.y - 12, 3);
-        platform2.transform.DOMoveY(platform1.transform.position.y - 12, 3);
+        platform2.transform.DOMoveY(platform2.transform.position.y - 12, 3);
     }
 
     IEnumerator WingSpawn(bool withoutSnake = false)
@@ -888,7 +889,7 @@ public class Boss4 : MonoBehaviour
                         {
                             if (index == tempRand)
                             {
-                                StartCoroutine(SpawnEnemy(p));
+                                spawning = StartCoroutine(SpawnEnemy(p));
                                 Boss.instance.lastPortal = index;
                             }
                             index++;
@@ -900,7 +901,7 @@ public class Boss4 : MonoBehaviour
             if (myEnemy.duration.OnEnded("SpawnWaveEnemy"))
             {
                 Boss.instance.portal[Boss.instance.lastPortal].transform.DOKill();
-                StopCoroutine(SpawnEnemy(Boss.instance.portal[Boss.instance.lastPortal]));
+                StopCoroutine(spawning);
                 Boss.instance.portal[Boss.instance.lastPortal].SetActive(false);
             }
         }
