@@ -157,22 +157,11 @@ namespace DG.Tweening
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
             => Alpha(target, () => target.color, c => target.color = c, endValue, duration);
 
-        public static Tweener DOColor(this Image target, Color endValue, float duration)
+        // Image, Text and RawImage: their color lives on Graphic
+        public static Tweener DOColor(this Graphic target, Color endValue, float duration)
             => Col(target, () => target.color, c => target.color = c, endValue, duration);
 
-        public static Tweener DOFade(this Image target, float endValue, float duration)
-            => Alpha(target, () => target.color, c => target.color = c, endValue, duration);
-
-        public static Tweener DOColor(this Text target, Color endValue, float duration)
-            => Col(target, () => target.color, c => target.color = c, endValue, duration);
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
-            => Alpha(target, () => target.color, c => target.color = c, endValue, duration);
-
-        public static Tweener DOColor(this RawImage target, Color endValue, float duration)
-            => Col(target, () => target.color, c => target.color = c, endValue, duration);
-
-        public static Tweener DOFade(this RawImage target, float endValue, float duration)
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
             => Alpha(target, () => target.color, c => target.color = c, endValue, duration);
 
         // ---- control by target ----
