@@ -1,4 +1,4 @@
-// Stand-in for ProCamera2D's (Luis Pedro Fonseca) Com.LuisPedroFonseca.ProCamera2D.ProCamera2D: the 2D camera that follows its targets.
+// Stand-in for ProCamera2D's (Luis Pedro Fonseca) Com.LuisPedroFonseca.ProCamera2D.ProCamera2D: its camera targets and an instant move; nothing follows or renders.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -25,21 +25,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         public List<CameraTarget> CameraTargets = new List<CameraTarget>();
 
         void Awake() { instance = this; }
-
-        // Follows the average x,y of its targets at once (no smoothing); z stays.
-        void LateUpdate()
-        {
-            float x = 0f, y = 0f;
-            int n = 0;
-            foreach (CameraTarget t in CameraTargets)
-            {
-                if (t == null || t.TargetTransform == null) continue;
-                x += t.TargetTransform.position.x;
-                y += t.TargetTransform.position.y;
-                n++;
-            }
-            if (n > 0) MoveCameraInstantlyToPosition(new Vector2(x / n, y / n));
-        }
 
         public void RemoveCameraTarget(Transform target, float duration = 0f)
         {
