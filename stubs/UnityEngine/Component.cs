@@ -43,6 +43,7 @@ namespace UnityEngine
             {
                 if (enabledRaw == value) return;
                 enabledRaw = value;
+                if (!value && this is Collider2D col) Physics2D.switchedOff.Add(col);
                 if (this is MonoBehaviour mb && !destroyed && go != null && go.activeInHierarchy)
                 {
                     if (value) Engine.Enable(mb); else Engine.Disable(mb);

@@ -129,6 +129,7 @@ namespace UnityEngine
                         Coroutines.StopAll(mb);
                         if (callbacks) Disable(mb);
                     }
+                    else if (c is Collider2D col) Physics2D.switchedOff.Add(col);
         }
 
         // ---- destroy ----

@@ -79,6 +79,8 @@ namespace UnityEngine
         private static readonly HashSet<(Collider2D, Collider2D)> ignoredPairs = new HashSet<(Collider2D, Collider2D)>(new PairComparer());
         private static readonly int[] ignoredLayers = new int[32];
         private static List<Contact> contacts = new List<Contact>();
+        // Colliders disabled or deactivated since the last step: as in Unity their contacts are gone, so one found again enters anew.
+        internal static readonly HashSet<Collider2D> switchedOff = new HashSet<Collider2D>();
 
         private sealed class Contact
         {
@@ -109,6 +111,7 @@ namespace UnityEngine
             ignoredPairs.Clear();
             Array.Clear(ignoredLayers, 0, ignoredLayers.Length);
             contacts.Clear();
+            switchedOff.Clear();
         }
 
         // ---- ignore rules ----
@@ -274,11 +277,12 @@ namespace UnityEngine
             Dictionary<(Collider2D, Collider2D), Contact> nowKeys = new Dictionary<(Collider2D, Collider2D), Contact>(new PairComparer());
             foreach (Contact c in now) nowKeys[(c.a, c.b)] = c;
             Dictionary<(Collider2D, Collider2D), Contact> beforeKeys = new Dictionary<(Collider2D, Collider2D), Contact>(new PairComparer());
-            foreach (Contact c in before) beforeKeys[(c.a, c.b)] = c;
+            foreach (Contact c in before) if (!switchedOff.Contains(c.a) && !switchedOff.Contains(c.b)) beforeKeys[(c.a, c.b)] = c;
+            switchedOff.Clear();
 
             foreach (Contact c in before)
             {
-                if (nowKeys.TryGetValue((c.a, c.b), out Contact cur) && cur.trigger == c.trigger) continue;
+                if (beforeKeys.ContainsKey((c.a, c.b)) && nowKeys.TryGetValue((c.a, c.b), out Contact cur) && cur.trigger == c.trigger) continue;
                 if (!callbacksOnDisable && (!IsLive(c.a) || !IsLive(c.b))) continue;
                 Send(c, c.trigger ? "OnTriggerExit2D" : "OnCollisionExit2D");
             }

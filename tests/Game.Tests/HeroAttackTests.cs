@@ -445,6 +445,14 @@ public class HeroAttackTests : EngineTest
 		Assert.Equal(backHp, back.hp);
 		EngineHost.RunSeconds(1f);
 		Assert.True(b0.idle && b0.rotation);
+		// thrown again at the demon still inside the blast: the blast is shown anew and hits again
+		hp = foe.hp;
+		Throw(a);
+		Assert.Same(foe, b0.stickEnemy);
+		EngineHost.RunSeconds(1f);
+		int twice = Char3Cfg.instance.c3WpnDmg1[0] + Char3Cfg.instance.c3WpnDmg2[0];
+		Assert.InRange(hp - foe.hp, twice - 2, twice);
+		EngineHost.RunSeconds(1f);
 
 		Throw(a);
 		Throw(a);
