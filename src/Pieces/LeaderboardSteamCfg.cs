@@ -81,6 +81,7 @@ public class LeaderboardSteamCfg : MonoBehaviour {
         for (int i = 0; i < count; i++) {
             details[i] = new int[totDetail];
             SteamUserStats.GetDownloadedLeaderboardEntry(result.m_hSteamLeaderboardEntries, i, out entries[i], details[i], totDetail);
+            SteamUserStats.RequestUserStats(entries[i].m_steamIDUser);
         }
         Show(count);
     }
@@ -135,11 +136,11 @@ public class LeaderboardSteamCfg : MonoBehaviour {
         return detail;
     }
 
-    // the player's own stats (other players' stats are not on this client)
+    // the row's user's stats (asked for when the rows were downloaded)
     public string GetUserStats(int idxRank, string statsName) {
         int value = 0;
-        if (Has(idxRank) && entries[idxRank].m_steamIDUser == SteamUser.GetSteamID()) {
-            SteamUserStats.GetStat(statsName, out value);
+        if (Has(idxRank)) {
+            SteamUserStats.GetUserStat(entries[idxRank].m_steamIDUser, statsName, out value);
         }
         return value.ToString();
     }

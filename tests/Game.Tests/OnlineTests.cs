@@ -40,6 +40,7 @@ public class OnlineTests : EngineTest
 				buff.AddComponent<Image>();
 				d.arrBuffTalent.Add(buff);
 			}
+			for (int i = 0; i < 10; i++) d.arrTxtStats.Add(SceneKit.Child(d, "stat" + i).AddComponent<Text>());
 			d.txtLeaderboardMode.AddComponent<I2.Loc.Localize>();
 			d.txtLeaderboardMode2.AddComponent<I2.Loc.Localize>();
 		});
@@ -52,7 +53,8 @@ public class OnlineTests : EngineTest
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Program.Boot();
 		EngineHost.Step(1);
-		SteamLocalClient.AddEntry("Quest Mode", "Rival", 1500, new int[20]);
+		CSteamID rival = SteamLocalClient.AddEntry("Quest Mode", "Rival", 1500, new int[20]);
+		SteamLocalClient.userStats[rival] = new System.Collections.Generic.Dictionary<string, int> { ["STA_PlayTime"] = 3725, ["STA_Death"] = 7 };
 		SteamLocalClient.AddEntry("Quest Mode", "Stranger", 300, new int[20]);
 
 		// the result of a lost quest run at world 1 stage 2
@@ -97,6 +99,15 @@ public class OnlineTests : EngineTest
 		Assert.Equal((int)HPManager.instance.GetFullHp() + "", detail.txtLife.text.Split('/')[1]);
 		Tap(KeyCode.Escape);
 		Assert.False(home.panelLeaderboardDetail.activeSelf);
+
+		// the rival's row, its stats page: the rival's own Steam stats
+		Tap(KeyCode.UpArrow);
+		Tap(KeyCode.Return);
+		Tap(KeyCode.Alpha1);
+		Assert.True(home.panelLeaderboardStats.activeSelf);
+		Assert.Equal("01:02:05", detail.arrTxtStats[3].text);
+		Assert.Equal("7", detail.arrTxtStats[4].text);
+		Tap(KeyCode.Escape);
 
 		// Friends: only the player (no friend on the board); User: the rows around the player
 		Tap(KeyCode.RightArrow);
