@@ -20,6 +20,8 @@ public class WeaponManager : MonoBehaviour
 	public bool changeWeaponToNormal;
 
 	GameManager runGame;
+	DamageManager damageSet;
+	int damageWeapon;
 
 	void Awake()
 	{
@@ -50,29 +52,64 @@ public class WeaponManager : MonoBehaviour
 			}
 			runGame = GameManager.instance;
 		}
+		//the claw damage follows the weapon: a stage's DamageManager, a weapon picked up or back to normal (also at an attack's end)
+		if (DamageManager.instance != null && (DamageManager.instance != damageSet || weaponType != damageWeapon))
+		{
+			SetDamage();
+		}
 	}
 
 	int NormalWeapon()
 	{
-		return RelicManager.instance != null ? RelicManager.instance.defaultWeapon : 0;
+		return RelicManager.instance.defaultWeapon;
 	}
 
 	int[] CfgAmmo()
 	{
-		int hero = GlobalCfg.instance != null ? GlobalCfg.instance.heroSelected : 1;
-		if (hero == 2 && Char2Cfg.instance != null)
+		int hero = GlobalCfg.instance.heroSelected;
+		if (hero == 2)
 		{
 			return Char2Cfg.instance.c2WpnAmmo;
 		}
-		if (hero == 3 && Char3Cfg.instance != null)
+		if (hero == 3)
 		{
 			return Char3Cfg.instance.c3WpnAmmo;
 		}
-		if (hero == 4 && Char4Cfg.instance != null)
+		if (hero == 4)
 		{
 			return Char4Cfg.instance.c4WpnAmmo;
 		}
-		return Char1Cfg.instance != null ? Char1Cfg.instance.c1WpnAmmo : new int[4];
+		return Char1Cfg.instance.c1WpnAmmo;
+	}
+
+	//the selected hero's claw damage for weaponType, as the console's "dmg" command computes it (hero 1's finisher keeps Bruteheart)
+	void SetDamage()
+	{
+		DamageManager dm = DamageManager.instance;
+		int hero = GlobalCfg.instance.heroSelected;
+		int x = multiplyDamage == 0 ? 30 : multiplyDamage;
+		if (hero == 1)
+		{
+			dm.damageCombo1 = Char1Cfg.instance.c1WpnDmg1[weaponType] * x;
+			dm.damageCombo2 = Char1Cfg.instance.c1WpnDmg2[weaponType] * x;
+			dm.damageCombo3 = Char1Cfg.instance.c1WpnDmg3[weaponType] * x * CharStatsManager.instance.dmgBruteheart;
+		}
+		else if (hero == 2)
+		{
+			dm.damageCombo1 = Char2Cfg.instance.c2WpnDmg1 * multiplyDamage;
+		}
+		else if (hero == 3)
+		{
+			dm.damageCombo1 = Char3Cfg.instance.c3WpnDmg1[weaponType] * multiplyDamage;
+		}
+		else if (hero == 4)
+		{
+			dm.damageCombo1 = Char4Cfg.instance.c4WpnDmg1[weaponType] * x;
+			dm.damageCombo2 = Char4Cfg.instance.c4WpnDmg2[weaponType] * x;
+			dm.damageCombo3 = Char4Cfg.instance.c4WpnDmg3[weaponType] * x;
+		}
+		damageSet = dm;
+		damageWeapon = weaponType;
 	}
 
 	public void WeaponChange(int type)
@@ -80,16 +117,9 @@ public class WeaponManager : MonoBehaviour
 		weaponType = type;
 		changeWeaponToNormal = false;
 		int baseAmmo = CfgAmmo()[type];
-		float addAmmo = CharStatsManager.instance != null ? CharStatsManager.instance.addAmmoWeapon : 0f;
-		maxAmmo = baseAmmo + Mathf.RoundToInt(baseAmmo * addAmmo);
-		if (GameCfg.instance != null)
-		{
-			maxAmmo -= Mathf.FloorToInt(maxAmmo * GameCfg.instance.subEnergyWeapon);
-		}
-		if (RelicManager.instance != null)
-		{
-			maxAmmo = Mathf.RoundToInt(maxAmmo * RelicManager.instance.multiplyCapacityWeapon);
-		}
+		maxAmmo = baseAmmo + Mathf.RoundToInt(baseAmmo * CharStatsManager.instance.addAmmoWeapon);
+		maxAmmo -= Mathf.FloorToInt(maxAmmo * GameCfg.instance.subEnergyWeapon);
+		maxAmmo = Mathf.RoundToInt(maxAmmo * RelicManager.instance.multiplyCapacityWeapon);
 		ammo = maxAmmo;
 		UpdateBar(0.3f);
 	}

@@ -171,11 +171,16 @@ public class HeroHpTests : EngineTest
 		Assert.Equal(0f, Hp.shieldHp);
 		Assert.Null(PowerUpManager.instance.GetComponent<PUShield>());
 
+		// the claws deal the weapon's row of Arok's table: normal, the picked-up weapon's, normal again when its ammo runs out
+		float[] Claws() => new[] { DamageManager.instance.damageCombo1, DamageManager.instance.damageCombo2, DamageManager.instance.damageCombo3 };
+		float[] Table(int w, float bruteheart = 1f) => new[] { Char1Cfg.instance.c1WpnDmg1[w], Char1Cfg.instance.c1WpnDmg2[w], Char1Cfg.instance.c1WpnDmg3[w] * bruteheart };
+		Assert.Equal(Table(0), Claws());
 		OnlyChance("chanceWeapon2");
 		pu = Drop(at);
 		Assert.Equal("Weapon2", pu.puName);
 		EngineHost.RunSeconds(1.5f);
 		Assert.Equal(2, WeaponManager.instance.weaponType);
+		Assert.Equal(Table(2), Claws());
 		Assert.Equal(WeaponManager.instance.maxAmmo, WeaponManager.instance.ammo);
 		Assert.True(UIManager.instance.frameAmmo.activeSelf);
 		// the same power up again replaces the first
@@ -183,9 +188,11 @@ public class HeroHpTests : EngineTest
 		EngineHost.Step(1);
 		Assert.Single(PowerUpManager.instance.GetComponents<PUArokWeapon2>());
 		Assert.Single(PowerUpManager.instance.arrPUComponent);
+		PowerUpManager.instance.gameObject.AddComponent<BruteheartTalent>();   // doubles the finisher, kept through the change
 		WeaponManager.instance.SubtractAmmo(WeaponManager.instance.maxAmmo);
 		EngineHost.Step(1);
 		Assert.Equal(0, WeaponManager.instance.weaponType);
+		Assert.Equal(Table(0, 2f), Claws());
 		Assert.Empty(PowerUpManager.instance.GetComponents<PUArokWeapon2>());
 		Assert.False(UIManager.instance.frameAmmo.activeSelf);
 

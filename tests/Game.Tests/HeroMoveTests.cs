@@ -130,8 +130,7 @@ public static class HeroStage
 		Go("SoulManager", typeof(SoulManager));
 		Go("ComboHitManager", typeof(DurationObj), typeof(ComboHitManager));
 		Go("TimeScaleManager", typeof(TimeScaleManager));
-		DamageManager dm = Go("DamageManager").AddComponent<DamageManager>();
-		dm.damageCombo1 = 10; dm.damageCombo2 = 12; dm.damageCombo3 = 20;
+		Go("DamageManager", typeof(DamageManager));
 		Go("SpeedManager", typeof(SpeedManager));
 		Go("VfxCharGetHit", typeof(SpriteRenderer), typeof(Animator), typeof(VfxCharGetHit));
 		Go("DustWallSlide1", typeof(SpriteRenderer), typeof(Animator), typeof(DustWallSlide1));
