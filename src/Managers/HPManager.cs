@@ -67,51 +67,42 @@ public class HPManager : MonoBehaviour
 
 	void InitHp()
 	{
-		int maxHp = 0;
-		int hero = GlobalCfg.instance != null ? GlobalCfg.instance.heroSelected : 1;
-		if (hero == 2 && Char2Cfg.instance != null)
+		int maxHp;
+		int hero = GlobalCfg.instance.heroSelected;
+		if (hero == 2)
 		{
 			maxHp = Char2Cfg.instance.maxHp;
 		}
-		else if (hero == 3 && Char3Cfg.instance != null)
+		else if (hero == 3)
 		{
 			maxHp = Char3Cfg.instance.maxHp;
 		}
-		else if (hero == 4 && Char4Cfg.instance != null)
+		else if (hero == 4)
 		{
 			maxHp = Char4Cfg.instance.maxHp;
 		}
-		else if (Char1Cfg.instance != null)
+		else
 		{
 			maxHp = Char1Cfg.instance.maxHp;
 		}
 
 		fullHp = maxHp;
-		if (GameCfg.instance != null)
-		{
-			fullHp -= Mathf.FloorToInt(fullHp * GameCfg.instance.subPlayerHp);
-			fullHp -= GameCfg.instance.decMaxHp;
-		}
-		if (RelicManager.instance != null)
-		{
-			fullHp = Mathf.RoundToInt(fullHp * RelicManager.instance.multiplyHp);
-		}
+		fullHp -= Mathf.FloorToInt(fullHp * GameCfg.instance.subPlayerHp);
+		fullHp -= GameCfg.instance.decMaxHp;
+		fullHp = Mathf.RoundToInt(fullHp * RelicManager.instance.multiplyHp);
 		if (fullHp < 1f)
 		{
 			fullHp = 1f;
 		}
 
 		hp = fullHp;
-		if (RelicManager.instance != null)
+		if (RelicManager.instance.startHp > 0)
 		{
-			if (RelicManager.instance.startHp > 0)
-			{
-				hp = Mathf.Min(RelicManager.instance.startHp, fullHp);
-			}
-			else if (RelicManager.instance.startMultiplyHp > 0f)
-			{
-				hp = Mathf.Max(1, Mathf.RoundToInt(fullHp * RelicManager.instance.startMultiplyHp));
-			}
+			hp = Mathf.Min(RelicManager.instance.startHp, fullHp);
+		}
+		else if (RelicManager.instance.startMultiplyHp > 0f)
+		{
+			hp = Mathf.Max(1, Mathf.RoundToInt(fullHp * RelicManager.instance.startMultiplyHp));
 		}
 		isDead = false;
 	}
@@ -194,7 +185,7 @@ public class HPManager : MonoBehaviour
 		{
 			amount = 0f;
 		}
-		if (reduceHeal && GameCfg.instance != null)
+		if (reduceHeal)
 		{
 			amount -= amount * GameCfg.instance.percentHealingValue;
 		}
@@ -224,7 +215,7 @@ public class HPManager : MonoBehaviour
 		{
 			hp = 0f;
 		}
-		if (RelicManager.instance != null && RelicManager.instance.disableHeal && hp > 0f)
+		if (RelicManager.instance.disableHeal && hp > 0f)
 		{
 			fullHp = hp;
 		}
@@ -251,7 +242,7 @@ public class HPManager : MonoBehaviour
 	//hp at 0: the revive that CharManager.GetHit prepared (talent or relic) or the end of the run
 	IEnumerator CharDead()
 	{
-		bool canRevive = (CharStatsManager.instance != null && (CharStatsManager.instance.revivePercent > 0f || CharStatsManager.instance.revivePercent2 > 0f)) || (RelicManager.instance != null && RelicManager.instance.revive > 0f);
+		bool canRevive = CharStatsManager.instance.revivePercent > 0f || CharStatsManager.instance.revivePercent2 > 0f || RelicManager.instance.revive > 0f;
 		if (InGameManager.instance != null)
 		{
 			InGameManager.instance.isPlayScene = true;
@@ -286,11 +277,11 @@ public class HPManager : MonoBehaviour
 		}
 		yield return new WaitForSecondsRealtime(durDeadScene);
 		Time.timeScale = 1f;
-		if (GlobalCfg.instance != null && GlobalCfg.instance.isChallenge && ChallengeCfg.instance != null && !ChallengeCfg.instance.questMode)
+		if (GlobalCfg.instance.isChallenge && !ChallengeCfg.instance.questMode)
 		{
 			SceneManager.LoadScene("Scene_ResultChallenge");
 		}
-		else if (GameCfg.instance != null && GameCfg.instance.assistMode)
+		else if (GameCfg.instance.assistMode)
 		{
 			SceneManager.LoadScene("Scene_Resurrect");
 		}

@@ -74,7 +74,7 @@ public class InGameManager : MonoBehaviour
 		float t = 0f;
 		while (t < durIntroBoss)
 		{
-			if (!isPaused && InputGameManager.instance != null && InputGameManager.instance.action.Skip.WasPressed)
+			if (!isPaused && InputGameManager.instance.action.Skip.WasPressed)
 			{
 				duration.AddDuration("PauseDelay", 1f);
 				break;
@@ -147,7 +147,7 @@ public class InGameManager : MonoBehaviour
 		if (GameManager.instance != null)
 		{
 			GameManager.instance.isWin = true;
-			if (GlobalCfg.instance != null && GlobalCfg.instance.isChallenge && ChallengeCfg.instance != null && !ChallengeCfg.instance.questMode)
+			if (GlobalCfg.instance.isChallenge && !ChallengeCfg.instance.questMode)
 			{
 				SceneManager.LoadScene("Scene_ResultChallenge");
 			}
@@ -186,7 +186,7 @@ public class InGameManager : MonoBehaviour
 		UIManager.instance.framePressSkip.SetActive(show);
 		if (show && UIManager.instance.skipKeyboard != null && UIManager.instance.skipGamepad != null)
 		{
-			bool keyboard = InputGameManager.instance == null || InputGameManager.instance.deviceType == "Keyboard";
+			bool keyboard = InputGameManager.instance.deviceType == "Keyboard";
 			UIManager.instance.skipKeyboard.SetActive(keyboard);
 			UIManager.instance.skipGamepad.SetActive(!keyboard);
 		}

@@ -83,7 +83,7 @@ public class InputGameManager : MonoBehaviour
 
 	public void VibrateGamepad(float duration, float intensity = 0.5f, float delay = 0f, float fadeIn = 0f, float fadeOut = 0f)
 	{
-		if (SaveDataGame.instance != null && SaveDataGame.instance.optionData.vibrationDisable)
+		if (SaveDataGame.instance.optionData.vibrationDisable)
 		{
 			StopVibrate();
 			return;

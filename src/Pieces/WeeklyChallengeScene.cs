@@ -22,7 +22,7 @@ public class WeeklyChallengeScene : MonoBehaviour
 
     void Start()
     {
-        if (ModifierCfg.instance != null && ModifierCfg.instance.isGetModifier)
+        if (ModifierCfg.instance.isGetModifier)
         {
             ShowModifier();
         }
