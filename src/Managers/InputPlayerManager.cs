@@ -33,11 +33,6 @@ public static class InputPlayerManager
 		public PlayerAction AutoHellbreak;
 		public PlayerAction Vibration;
 
-		//gamepad presets, same order as SaveDataGame.OptionData.controlGamepad0/1/2: [1]Jump [2]Attack [3]Action [4]Dash [5]Pause
-		static readonly int[] preset1 = { 0, 19, 21, 22, 18, 101 };
-		static readonly int[] preset2 = { 0, 20, 19, 22, 18, 101 };
-		static readonly int[] preset3 = { 0, 21, 19, 22, 18, 101 };
-
 		public InputPlayerActions()
 		{
 			Up = CreatePlayerAction("Up");
@@ -130,20 +125,20 @@ public static class InputPlayerManager
 
 		public void SetControlType1()
 		{
-			SetControlType(SaveDataGame.instance != null ? SaveDataGame.instance.optionData.controlGamepad0 : preset1);
+			SetControlType(SaveDataGame.instance.optionData.controlGamepad0);
 		}
 
 		public void SetControlType2()
 		{
-			SetControlType(SaveDataGame.instance != null ? SaveDataGame.instance.optionData.controlGamepad1 : preset2);
+			SetControlType(SaveDataGame.instance.optionData.controlGamepad1);
 		}
 
 		public void SetControlType3()
 		{
-			SetControlType(SaveDataGame.instance != null ? SaveDataGame.instance.optionData.controlGamepad2 : preset3);
+			SetControlType(SaveDataGame.instance.optionData.controlGamepad2);
 		}
 
-		//gamepad buttons of Jump, Attack, Action and Dash from a preset; keyboard keys stay
+		//gamepad buttons of Jump, Attack, Action and Dash from a preset (OptionData.controlGamepad0/1/2: [1]Jump [2]Attack [3]Action [4]Dash); keyboard keys stay
 		void SetControlType(int[] preset)
 		{
 			PlayerAction[] arr = { Jump, Attack, Action, Dash };
@@ -181,43 +176,19 @@ public static class InputPlayerManager
 			Submit.AddBinding(new DeviceBindingSource(InputControlType.Action1));
 			Cancel.AddBinding(new DeviceBindingSource(InputControlType.Action2));
 			Pause.AddBinding(new DeviceBindingSource(InputControlType.Start));
-			if (SaveDataGame.instance != null)
+			int type = SaveDataGame.instance.optionData.controlTypeGamepad;
+			if (type == 1)
 			{
-				int type = SaveDataGame.instance.optionData.controlTypeGamepad;
-				if (type == 1)
-				{
-					SetControlType2();
-				}
-				else if (type == 2)
-				{
-					SetControlType3();
-				}
-				else
-				{
-					SetControlType1();
-				}
-				return;
+				SetControlType2();
 			}
-			PlayerAction[] arr = { Jump, Attack, Action, Dash };
-			for (int i = 0; i < arr.Length; i++)
+			else if (type == 2)
 			{
-				if (!HasGamepad(arr[i]))
-				{
-					arr[i].AddBinding(new DeviceBindingSource((InputControlType)preset1[i + 1]));
-				}
+				SetControlType3();
 			}
-		}
-
-		bool HasGamepad(PlayerAction playerAction)
-		{
-			foreach (BindingSource b in playerAction.Bindings)
+			else
 			{
-				if (b is DeviceBindingSource)
-				{
-					return true;
-				}
+				SetControlType1();
 			}
-			return false;
 		}
 	}
 }
