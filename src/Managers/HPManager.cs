@@ -15,7 +15,6 @@ public class HPManager : MonoBehaviour
 
 	//poison: damage gathered by AddToxin, dealt every toxinTick seconds
 	public float toxin;
-	public int toxinType;
 	public float toxinTick = 0.5f;
 	float toxinTimer;
 
@@ -236,7 +235,6 @@ public class HPManager : MonoBehaviour
 	public void AddToxin(float damage, int type)
 	{
 		toxin += damage;
-		toxinType = type;
 	}
 
 	//hp at 0: the revive that CharManager.GetHit prepared (talent or relic) or the end of the run
