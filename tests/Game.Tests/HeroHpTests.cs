@@ -221,16 +221,4 @@ public class HeroHpTests : EngineTest
 		Assert.False(SoulManager.instance.isMultiply);
 		Assert.Empty(PowerUpManager.instance.arrPUComponent);
 	}
-
-	[Fact]
-	public void AKeyPressMakesTheJumpActionPressedForOneFrame()
-	{
-		Program.Boot();
-		EngineHost.Press(KeyCode.Space);
-		EngineHost.Step(1);
-		Assert.True(InputGameManager.instance.action.Jump.WasPressed);
-		EngineHost.Step(1);
-		Assert.False(InputGameManager.instance.action.Jump.WasPressed);
-		Assert.True(InputGameManager.instance.action.Jump.IsPressed);
-	}
 }

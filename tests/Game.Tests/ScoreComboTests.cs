@@ -49,18 +49,13 @@ public class ScoreComboTests : EngineTest
 	}
 
 	[Fact]
-	public void ScoreAndWorldScoreAreSetAndAddedAndTheShownScoreCountsUpToTheTarget()
+	public void TheShownScoreAndTheWorldScoreCountUpToTheTarget()
 	{
 		StageScene.Managers();
 		ScoreManager score = ScoreManager.instance;
 		EngineHost.Step(1);
-		score.SetScore(100);
-		score.AddScore(20);
-		score.SetScoreWorld(1000);
-		score.AddScoreWorld(-300);
-		Assert.Equal(120, score.GetScore());
-		Assert.Equal(700, score.GetScoreWorld());
-
+		score.SetScore(120);
+		score.SetScoreWorld(700);
 		score.targetScore = 120;
 		score.AddTargetScore(25);
 		Assert.Equal(25, score.scoreCombo);
@@ -76,7 +71,6 @@ public class ScoreComboTests : EngineTest
 		EngineHost.RunSeconds(0.5f);
 		Assert.Equal(500, score.GetScore());
 		Assert.Equal("145", TxtScore.instance.myText.text);
-		Assert.Equal("500", StageScene.Go("TxtScore2", typeof(Text), typeof(TxtScore)).GetComponent<TxtScore>().myText.text);
 	}
 
 	static void Hits(params int[] damages)

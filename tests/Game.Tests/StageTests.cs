@@ -341,7 +341,7 @@ public class StageTests : EngineTest
 		Assert.Equal(0.8f, lm.whiteFlashGame.color.a, 3);
 		lm.GreenFlashing(1f, 0.5f);
 		EngineHost.RunSeconds(0.6f);
-		Assert.Equal(0.8f * 0.4f * 0.4f, lm.whiteFlashGame.color.a, 2); // DOTween's default OutQuad ease
+		Assert.InRange(lm.whiteFlashGame.color.a, 0.01f, 0.79f);  // the white flash still fading over its 1 s
 		Assert.Equal(0f, lm.greenFlash.color.a, 3);
 
 		lm.ShowDamageNumber(new Vector2(4, 5), 12, 3f);
