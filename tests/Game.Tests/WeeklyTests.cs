@@ -195,13 +195,12 @@ public class WeeklyTests : EngineTest, IDisposable
 		home.StartCoroutine(home.ChangeSceneToGame());
 		Assert.True(GlobalCfg.instance.isWeeklyChallenge);
 		Assert.Equal("Weekly 080125", LeaderboardCfg.instance.showingMode);
-		string[] rows = Resources.Load<TextAsset>("ModifierCSV").text.Split('\n');
-		foreach (int i in picked)
-		{
-			string[] col = rows[i + 1].Trim().Split(';');
-			object stat = typeof(GameCfg).GetField(col[8]).GetValue(GameCfg.instance);
-			Assert.Equal(float.Parse(col[9], CultureInfo.InvariantCulture), Convert.ToSingle(stat));
-		}
+		// this week's four are ModifierCSV's rows 1, 16, 9 and 11
+		Assert.Equal(new List<int> { 0, 15, 8, 10 }, picked);
+		Assert.Equal(-0.25f, GameCfg.instance.addMinionDmg);
+		Assert.Equal(0.55f, GameCfg.instance.subEnergyWeapon);
+		Assert.Equal(0.5f, GameCfg.instance.addTrapsDmg);
+		Assert.Equal(9, GameCfg.instance.totChunkPerLevel);
 		EngineHost.RunSeconds(2.1f);
 		Assert.Equal("Scene_InGame1", SceneManager.GetActiveScene().name);
 
