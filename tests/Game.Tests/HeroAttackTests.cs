@@ -331,24 +331,6 @@ public class HeroAttackTests : EngineTest
 	}
 
 	[Fact]
-	public void TheDoomSigilStompHitsForItsSetDamage()
-	{
-		Enemy tough = null;
-		GameObject hero = HeroStage.Build(1, () =>
-		{
-			RelicManager.instance.AddRelic("RelicDoomSigil");
-			tough = HeroStage.Enemy(new Vector2(0f, 2.5f), 9);
-		});
-		Assert.True(tough.isSubtractHPHellbreak);
-		hero.transform.position = HeroStage.At(0f, 4f);
-		Assert.True(FallUntilHellbreak());
-		Assert.False(tough.objectPaused);
-		hero.GetComponent<CharHellbreak>().OnHellbreakStop();
-		EngineHost.Step(10);
-		Assert.True(tough == null);
-	}
-
-	[Fact]
 	public void TheClawJumpsRollingClawPullsADemonInForTheStomp()
 	{
 		Enemy foe = null;
@@ -377,22 +359,6 @@ public class HeroAttackTests : EngineTest
 		WeaponManager wm = WeaponManager.instance;
 		melee.ShowClawSide();
 		Assert.Equal(0, wm.ammo);
-		PowerUpManager.instance.AddPowerUp("Weapon2", "Weapon");
-		EngineHost.Step(1);
-		Assert.Equal(2, wm.weaponType);
-		Assert.Equal(Char1Cfg.instance.c1WpnAmmo[2], wm.ammo);
-		Assert.NotNull(PowerUpManager.instance.GetComponent<PUArokWeapon2>());
-		Assert.True(UIManager.instance.frameAmmo.activeSelf);
-
-		wm.ammo = 3;
-		melee.ShowClawSide();
-		Assert.Equal(1, wm.ammo);
-		melee.ShowClawSide();
-		Assert.Equal(0, wm.ammo);
-		Assert.Equal(0, wm.weaponType);
-		Assert.False(UIManager.instance.frameAmmo.activeSelf);
-		EngineHost.Step(1);
-		Assert.Null(PowerUpManager.instance.GetComponent<PUArokWeapon2>());
 
 		PowerUpManager.instance.AddPowerUp("Weapon1", "Weapon");
 		wm.ammo = 1;

@@ -124,6 +124,8 @@ public class HeroHpTests : EngineTest
 		before = Hp.GetHp();
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(before, Hp.GetHp());
+		EngineHost.RunSeconds(1.1f);
+		Assert.False(toxin.activeSelf);  // faded out
 	}
 
 	// A drop as an enemy leaves it: it picks its type on Start, becomes obtainable, then flies to a hero within reach.

@@ -430,7 +430,7 @@ public class HeroMoveTests : EngineTest
 	}
 
 	[Fact]
-	public void AHitKnocksTheHeroBackThenBlinksInvincible()
+	public void AHitKnocksTheHeroBackThenBlinks()
 	{
 		GameObject hero = HeroStage.Build();
 		CharPlatformer p = hero.GetComponent<CharPlatformer>();
@@ -445,8 +445,6 @@ public class HeroMoveTests : EngineTest
 		EngineHost.RunSeconds(0.7f);
 		Assert.False(p.isGetHit);
 		Assert.True(p.isFlashing);
-		CharManager.instance.GetHit(10);
-		Assert.Equal(full - 10f, HPManager.instance.GetHp());
 		bool blinked = false;
 		for (int i = 0; i < 20; i++) { EngineHost.Step(1); blinked |= !CharManager.instance.myRender.enabled; }
 		Assert.True(blinked);

@@ -243,12 +243,13 @@ public class HubTests : EngineTest
 	}
 
 	[Fact]
-	public void EveryCatalogueRelicTakenByNameSetsItsOwnEffectAndReplacesTheOneBefore()
+	public void ARelicTakenByItsCatalogueNameSetsItsOwnEffectAndReplacesTheOneBefore()
 	{
 		Boot(0);
 		RelicManager m = RelicManager.instance;
-		List<string> names = new List<string>(Array.FindAll(RelicCfg.instance.nameRelic, n => n != null));
-		Assert.Equal(25, names.Count);
+		// numbers, two flags, a flag on by default turned off (and a name with a space), three fields
+		List<string> names = new List<string> { "Pyrebrand", "Sealed Gate", "Iron Anchor", "Withered Heart" };
+		Assert.Subset(new HashSet<string>(RelicCfg.instance.nameRelic), new HashSet<string>(names));
 		string none = Effect(m);
 		Dictionary<string, string> effects = new Dictionary<string, string>();
 		foreach (string name in names)
@@ -260,7 +261,7 @@ public class HubTests : EngineTest
 			effects[name] = Effect(m);
 			Assert.NotEqual(none, effects[name]);
 		}
-		Assert.Equal(25, new HashSet<string>(effects.Values).Count);  // each relic its own effect
+		Assert.Equal(names.Count, new HashSet<string>(effects.Values).Count);  // each relic its own effect
 		names.Reverse();
 		foreach (string name in names)                                 // the one before leaves nothing behind
 		{

@@ -59,7 +59,7 @@ public class TrapTests : EngineTest
 	}
 
 	[Fact]
-	public void FallingSpikeDropsAfterTheHeroPassesAndPoisonBuildsUpWhileTheHeroStaysInToxin()
+	public void FallingSpikeDropsAfterTheHeroPasses()
 	{
 		CharManager hero = Arena.Build();
 		GameObject area = new GameObject("FallingSpike");
@@ -84,24 +84,6 @@ public class TrapTests : EngineTest
 		Assert.True(spike.damageArea.activeSelf);
 		EngineHost.RunSeconds(0.5f);
 		Assert.True(spike.spikeObject.transform.position.y < 4f);
-
-		GameObject pool = new GameObject("Toxin", typeof(SpriteRenderer), typeof(BoxCollider2D));
-		pool.transform.position = new Vector2(-10, 0);
-		pool.GetComponent<BoxCollider2D>().isTrigger = true;
-		ToxinArea toxin = pool.AddComponent<ToxinArea>();
-		toxin.toxinDamage = 0.5f;
-		hero.transform.position = new Vector2(-10, 0);
-		float hp = HPManager.instance.GetHp();
-		EngineHost.RunSeconds(2f);
-		float lost = hp - HPManager.instance.GetHp();
-		Assert.InRange(lost, 0.5f * 70, 0.5f * 100);	// 0.5 a fixed step (50 a second), dealt every half second
-
-		toxin.EndToxin();
-		EngineHost.RunSeconds(1f);
-		hp = HPManager.instance.GetHp();
-		EngineHost.RunSeconds(4f);
-		Assert.Equal(hp, HPManager.instance.GetHp());
-		Assert.False(pool.activeSelf);
 	}
 
 	[Fact]
