@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,8 +6,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // A stage scene (Scene_InGame<world>): its managers, HUD, camera and the hero standing at the origin. The LevelManager's
-// serialized fields are set as in the scene; its Awake (the stage build, another job) is not run: only the enemy lists
-// its InitGame fills are taken from it.
+// serialized fields are set as in the scene. The stage's chunk (arena, lift, shop) stands in the scene, as with the
+// game's testingChunkInScene: the LevelManager's Awake (InitGame) builds no chunk, it fills the world's enemy lists.
 static class InGame
 {
 	public static GameObject Prefab(string path, params System.Type[] comps)
@@ -31,8 +30,13 @@ static class InGame
 	{
 		JobScene.Run(world, stage, hero);
 		JobScene.Load("Scene_InGame" + world);
+		GlobalCfg.instance.testingChunkInScene = true;
 		new GameObject("TimeScaleManager").AddComponent<TimeScaleManager>();
 		JobScene.Fill(JobScene.Add<UIManager>("UIManager"));
+		MainCamera camera = JobScene.Camera();
+		foreach (System.Type t in new[] { typeof(CameraFilterPack_Colors_Adjust_ColorRGB), typeof(CameraFilterPack_Vision_Aura), typeof(AmplifyBloom.AmplifyBloomEffect), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2D) })
+			camera.gameObject.AddComponent(t);
+		JobScene.Add<CamObject2>("CamObject2");
 		GameObject lmGo = new GameObject("LevelManager", typeof(DurationObj));
 		lmGo.SetActive(false);
 		LevelManager lm = JobScene.Fill(lmGo.AddComponent<LevelManager>());
@@ -45,8 +49,7 @@ static class InGame
 			typeof(LevelManager).GetField(pool).SetValue(lm, prefab);
 		}
 		lm.parentEnemies = new GameObject("Enemies").transform;
-		LevelManager.instance = lm;
-		typeof(LevelManager).GetMethod("InitEnemiesLevel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lm, null);
+		lmGo.SetActive(true);
 
 		GameObject managers = new GameObject("InGameManager", typeof(DurationObj));
 		InGameManager igm = managers.AddComponent<InGameManager>();
@@ -57,8 +60,6 @@ static class InGame
 		JobScene.Add<WeaponManager>("WeaponManager");
 		JobScene.Add<SpeedManager>("SpeedManager");
 		JobScene.Add<CamObject>("CamObject");
-		JobScene.Camera().gameObject.AddComponent<CameraFilterPack_Colors_Adjust_ColorRGB>();
-		MainCamera.instance.gameObject.AddComponent<CameraFilterPack_Vision_Aura>();
 
 		foreach (string dust in new[] { "DustRunning", "DustJumping", "DustLanding", "DustClawJump", "DustWallSlide1", "DustWallSlide2" })
 			JobScene.Ui(dust);
