@@ -32,14 +32,14 @@ static class InGame
 		JobScene.Load("Scene_InGame" + world);
 		GlobalCfg.instance.testingChunkInScene = true;
 		new GameObject("TimeScaleManager").AddComponent<TimeScaleManager>();
-		JobScene.Fill(JobScene.Add<UIManager>("UIManager"));
+		SceneParts.Fill(JobScene.Add<UIManager>("UIManager"), ("arrBuffTalent", 12), ("arrComboTalent", 12));
 		MainCamera camera = JobScene.Camera();
 		foreach (System.Type t in new[] { typeof(CameraFilterPack_Colors_Adjust_ColorRGB), typeof(CameraFilterPack_Vision_Aura), typeof(AmplifyBloom.AmplifyBloomEffect), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2D) })
 			camera.gameObject.AddComponent(t);
 		JobScene.Add<CamObject2>("CamObject2");
 		GameObject lmGo = new GameObject("LevelManager", typeof(DurationObj));
 		lmGo.SetActive(false);
-		LevelManager lm = JobScene.Fill(lmGo.AddComponent<LevelManager>());
+		LevelManager lm = SceneParts.Fill(lmGo.AddComponent<LevelManager>());
 		lm.duration = lmGo.GetComponent<DurationObj>();
 		lm.shockwaveRenderer = lm.shockwave.GetComponent<SpriteRenderer>();
 		foreach (string pool in new[] { "soulFragment", "deadEnemyExplosion", "damageNumber", "clawSide", "fireDps", "bloodSplat", "impactClawHit" })
@@ -181,7 +181,7 @@ public class ArenaTests : EngineTest
 	static BoxSceneFinishGame1 Lift(string stagePath, int miniBossType)
 	{
 		foreach (GameObject path in new[] { UIManager.instance.path1, UIManager.instance.path2 })
-			JobScene.Fill(path.AddComponent<PathInfo>());
+			SceneParts.Fill(path.AddComponent<PathInfo>());
 		GameObject lift = InGame.At("Lift", new Vector2(0, -1));
 		BoxSceneFinishGame1 box = InGame.Box<BoxSceneFinishGame1>(new Vector2(0, 0), new Vector2(3, 2));
 		box.transform.SetParent(lift.transform);

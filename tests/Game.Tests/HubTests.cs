@@ -1,49 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-
-// The scene's UI objects a screen script is wired to in the editor: each unset GameObject/Text/Image/Animator/Toggle/
-// Transform field gets an active child object carrying what such a UI object carries (text with its Localize, image,
-// animator, sprite); lists of GameObjects get the count given.
-static class SceneParts
-{
-	static readonly Type[] ui = { typeof(Text), typeof(I2.Loc.Localize), typeof(Image), typeof(Animator), typeof(Toggle), typeof(SpriteRenderer) };
-
-	public static GameObject Ui(string name, Component owner = null)
-	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		foreach (Type t in ui) go.AddComponent(t);
-		if (owner != null) go.transform.SetParent(owner.transform, false);
-		return go;
-	}
-
-	public static void Fill(Component c, params (string field, int count)[] lists)
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			Type t = f.FieldType;
-			if (t == typeof(List<GameObject>))
-			{
-				foreach (var (field, count) in lists)
-				{
-					if (field != f.Name) continue;
-					List<GameObject> list = new List<GameObject>();
-					for (int i = 0; i < count; i++) list.Add(Ui(f.Name + i, c));
-					f.SetValue(c, list);
-				}
-				continue;
-			}
-			if (f.GetValue(c) is UnityEngine.Object o && o != null) continue;
-			if (t == typeof(GameObject)) f.SetValue(c, Ui(f.Name, c));
-			else if (t == typeof(Transform) || t == typeof(RectTransform)) f.SetValue(c, Ui(f.Name, c).transform);
-			else if (Array.IndexOf(ui, t) >= 0) f.SetValue(c, Ui(f.Name, c).GetComponent(t));
-		}
-	}
-}
 
 public class HubTests : EngineTest
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using BayatGames.SaveGameFree;
 using FMODUnity;
 using I2.Loc;
@@ -214,19 +213,6 @@ public class MenuTests : EngineTest
 		return go;
 	}
 
-	// The scene's plain objects for a component's still empty engine fields (GameObjects start hidden).
-	static void FillScene(Component c)
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			if (f.FieldType.Namespace != "UnityEngine" && f.FieldType.Namespace != "UnityEngine.UI") continue;
-			if (!typeof(Object).IsAssignableFrom(f.FieldType) || (f.GetValue(c) as Object) != null) continue;
-			if (f.FieldType == typeof(GameObject)) f.SetValue(c, UI(f.Name, false));
-			else if (f.FieldType == typeof(Transform)) f.SetValue(c, UI(f.Name).transform);
-			else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, UI(f.Name).AddComponent(f.FieldType));
-		}
-	}
-
 	static List<GameObject> Rows(string name, int count, System.Type graphic)
 	{
 		List<GameObject> rows = new List<GameObject>();
@@ -267,7 +253,7 @@ public class MenuTests : EngineTest
 		rewards.txtDscReward = LocalizedText("DscReward");
 		rewards.txtAvailable = LocalizedText("Available");
 		rewards.widthBar = 2;
-		FillScene(rewards);
+		SceneParts.Fill(rewards, true);
 
 		GameObject grimGo = UI("Grimoire");
 		grimGo.AddComponent<DurationObj>();
@@ -281,7 +267,7 @@ public class MenuTests : EngineTest
 		grim.txtDesc = LocalizedText("GrimDesc").gameObject;
 		grim.enemy = UI("Enemy");
 		grim.enemy.AddComponent<Animator>();
-		FillScene(grim);
+		SceneParts.Fill(grim, true);
 		grimGo.SetActive(true);
 
 		GameObject optionsGo = UI("GameOptions");
@@ -293,7 +279,7 @@ public class MenuTests : EngineTest
 		options.textLang = LocalizedText("Lang"); options.textRes = LocalizedText("Res");
 		options.textGraphic = LocalizedText("Graphic"); options.textShake = LocalizedText("Shake");
 		options.textDynamicZoom = LocalizedText("DynamicZoom"); options.textScreenEffect = LocalizedText("ScreenEffect");
-		FillScene(options);
+		SceneParts.Fill(options, true);
 
 		GameObject go = new GameObject("MainMenuManager");
 		go.AddComponent<DurationObj>();
@@ -309,7 +295,7 @@ public class MenuTests : EngineTest
 		m.scrollText.AddComponent<Scrollbar>();
 		m.creditsScroll = UI("CreditsScroll");
 		m.dustPart1 = UI("Dust1"); m.dustPart2 = UI("Dust2"); m.cloud = UI("Cloud");
-		FillScene(m);
+		SceneParts.Fill(m, true);
 		m.version.text = version;
 		EngineHost.Step(1);
 		return m;

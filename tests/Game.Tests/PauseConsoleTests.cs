@@ -124,7 +124,7 @@ public class PauseConsoleTests : EngineTest
 		HomeManager home = SceneKit.Build<HomeManager>(null, h => h.gameObject.AddComponent<DurationObj>());
 		home.panelLeaderboard.SetActive(false);
 		home.panelConsole.SetActive(false);
-		ConsoleInGame console = SceneKit.Wire(home.panelConsole.AddComponent<ConsoleInGame>());
+		ConsoleInGame console = SceneParts.Fill(home.panelConsole.AddComponent<ConsoleInGame>());
 		console.ingame = false;
 		EngineHost.Step(1);
 

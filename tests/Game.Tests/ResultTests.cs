@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using BayatGames.SaveGameFree;
-using I2.Loc;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -12,38 +10,7 @@ using Xunit;
 static class JobScene
 {
 	// a scene/UI object with the pieces the scripts read from it
-	public static GameObject Ui(string name, bool active = true)
-	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.AddComponent<Text>();
-		go.AddComponent<Localize>();
-		go.AddComponent<Image>();
-		go.AddComponent<Animator>();
-		go.AddComponent<SpriteRenderer>();
-		go.SetActive(active);
-		return go;
-	}
-
-	// the serialized references of a script placed in a scene: every unset object field (and object array) is set
-	public static T Fill<T>(T c, int arrayLength = 12) where T : Component
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			Type ft = f.FieldType;
-			object v = f.GetValue(c);
-			if (ft == typeof(GameObject[]) && ((Array)v).Length == 0)
-			{
-				GameObject[] arr = new GameObject[arrayLength];
-				for (int i = 0; i < arr.Length; i++) arr[i] = Ui(f.Name + i, false);
-				f.SetValue(c, arr);
-			}
-			if (v is UnityEngine.Object o && o != null) continue;
-			if (ft == typeof(GameObject)) f.SetValue(c, Ui(f.Name));
-			else if (ft == typeof(Transform) || ft == typeof(RectTransform) || ft == typeof(Text) || ft == typeof(Image) || ft == typeof(Animator) || ft == typeof(SpriteRenderer))
-				f.SetValue(c, Ui(f.Name).GetComponent(ft));
-		}
-		return c;
-	}
+	public static GameObject Ui(string name, bool active = true) => SceneParts.Ui(name, null, active);
 
 	public static T Add<T>(string name) where T : Component
 	{
@@ -109,7 +76,7 @@ public class ResultTests : EngineTest
 		ScoreManager.instance.SetScoreWorld(scoreWorld);
 		JobScene.Load("Scene_Result");
 		JobScene.Camera();
-		ResultManager result = JobScene.Fill(JobScene.Add<ResultManager>("ResultManager"));
+		ResultManager result = SceneParts.Fill(JobScene.Add<ResultManager>("ResultManager"));
 		foreach (GameObject frame in new[] { result.gameOverFrame, result.gameOverRed, result.chapterEndFrame, result.chapterEndRed, result.frameResult, result.lblPressAny, result.lblRank })
 			frame.SetActive(false);
 		EngineHost.RunSeconds(10f);
@@ -186,7 +153,7 @@ public class ResultTests : EngineTest
 		ScoreManager.instance.targetScore = 1000;
 		JobScene.Load("Scene_ResultChallenge");
 		JobScene.Camera();
-		ChallengeResultManager result = JobScene.Fill(JobScene.Add<ChallengeResultManager>("ChallengeResultManager"));
+		ChallengeResultManager result = SceneParts.Fill(JobScene.Add<ChallengeResultManager>("ChallengeResultManager"));
 		foreach (GameObject frame in new[] { result.gameOverFrame, result.chapterEndFrame, result.frameResult, result.lblPressAny, result.lblRank })
 			frame.SetActive(false);
 		EngineHost.RunSeconds(6f);
@@ -237,7 +204,7 @@ public class ResultTests : EngineTest
 		JobScene.Load("Scene_LevelResult");
 		GameObject scene = new GameObject("LevelResult", typeof(DurationObj));
 		scene.SetActive(false);
-		LevelResultScene levels = JobScene.Fill(scene.AddComponent<LevelResultScene>());
+		LevelResultScene levels = SceneParts.Fill(scene.AddComponent<LevelResultScene>());
 		levels.widthBar = 2;
 		levels.noLevel.AddComponent<TMPro.TextMeshProUGUI>();
 		foreach (GameObject o in new[] { levels.iconRewards, levels.frameNoLevel, levels.noLevel }) o.transform.SetParent(levels.scroll.transform);
@@ -310,19 +277,19 @@ public class ResultTests : EngineTest
 		JobScene.Add<BarHp>("BarHp");
 		GameObject scene = new GameObject("RewardGachaScene");
 		scene.SetActive(false);
-		RewardGachaScene gacha = JobScene.Fill(scene.AddComponent<RewardGachaScene>());
+		RewardGachaScene gacha = SceneParts.Fill(scene.AddComponent<RewardGachaScene>());
 		gacha.popUp.SetActive(false);
 		for (int i = 0; i < 3; i++)
 		{
 			GameObject slot = new GameObject("Pos" + i);
 			slot.transform.position = new Vector3(i * 3 - 3, 0, 0);
 			gacha.pos.Add(slot);
-			CardGacha card = JobScene.Fill(JobScene.Ui("Card" + i).AddComponent<CardGacha>());
+			CardGacha card = SceneParts.Fill(JobScene.Ui("Card" + i).AddComponent<CardGacha>());
 			card.idx = i;
 			card.transform.position = new Vector3(10, 0, 0);
 			gacha.card.Add(card.gameObject);
 		}
-		JobScene.Fill(gacha.cardPopUp.AddComponent<CardGacha>());
+		SceneParts.Fill(gacha.cardPopUp.AddComponent<CardGacha>());
 		gacha.txtSoul.gameObject.AddComponent<TxtSoul>();
 		scene.SetActive(true);
 		EngineHost.RunSeconds(1f);
@@ -377,7 +344,7 @@ public class ResultTests : EngineTest
 		Assert.Equal("Scene_Resurrect", SceneManager.GetActiveScene().name);
 		GameObject scene = new GameObject("ResurrectScene");
 		scene.SetActive(false);
-		ResurrectScene resurrect = JobScene.Fill(scene.AddComponent<ResurrectScene>());
+		ResurrectScene resurrect = SceneParts.Fill(scene.AddComponent<ResurrectScene>());
 		for (int i = 0; i < 3; i++)
 		{
 			resurrect.heart.Add(JobScene.Ui("Heart" + i).GetComponent<Image>());

@@ -4,30 +4,15 @@ using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// What a scene holds for a script: each empty UnityEngine reference field of the component gets a child object
-// (GameObject, or the component the field names; a Text, or a txt* GameObject, carries a Text and its Localize).
+// Scene objects of the menu screens: a script with its references wired before it wakes, its named child objects.
 public static class SceneKit
 {
-	public static T Wire<T>(T c) where T : Component
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			Type t = f.FieldType;
-			if (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine") || (f.GetValue(c) is UnityEngine.Object o && o)) continue;
-			if (t == typeof(GameObject) && f.Name.StartsWith("txt")) f.SetValue(c, Part(c, f.Name, typeof(Text)).gameObject);
-			else if (t == typeof(GameObject)) f.SetValue(c, Child(c, f.Name));
-			else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) f.SetValue(c, Part(c, f.Name, t));
-		}
-		return c;
-	}
-
 	public static GameObject Child(Component c, string name)
 	{
 		GameObject g = new GameObject(name);
@@ -35,18 +20,9 @@ public static class SceneKit
 		return g;
 	}
 
-	public static Component Part(Component c, string name, Type t)
-	{
-		if (t == typeof(Transform)) return Child(c, name).transform;
-		GameObject g = Child(c, name);
-		Component part = g.AddComponent(t);
-		if (part is Text) g.AddComponent<I2.Loc.Localize>();
-		return part;
-	}
-
 	public static T[] Parts<T>(Component c, string name, int n) where T : Component
 	{
-		return Enumerable.Range(0, n).Select(i => (T)Part(c, name + i, typeof(T))).ToArray();
+		return Enumerable.Range(0, n).Select(i => SceneParts.Ui(name + i, c).GetComponent<T>()).ToArray();
 	}
 
 	// a scene object: its references wired before it wakes
@@ -54,7 +30,7 @@ public static class SceneKit
 	{
 		GameObject g = new GameObject(name ?? typeof(T).Name);
 		g.SetActive(false);
-		T c = Wire(g.AddComponent<T>());
+		T c = SceneParts.Fill(g.AddComponent<T>());
 		setup?.Invoke(c);
 		g.SetActive(true);
 		return c;
@@ -137,7 +113,7 @@ public class WeeklyTests : EngineTest, IDisposable
 	static WeeklyChallengeScene WeeklyScreen()
 	{
 		WeeklyChallengeScene w = new GameObject("WeeklyChallengeScene").AddComponent<WeeklyChallengeScene>();
-		SceneKit.Wire(w);
+		SceneParts.Fill(w);
 		w.iconModifier.AddRange(SceneKit.Parts<Animator>(w, "icon", 4));
 		w.txtModifier.AddRange(SceneKit.Parts<Text>(w, "txt", 4));
 		return w;
