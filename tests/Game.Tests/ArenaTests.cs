@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,8 +6,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // A stage scene (Scene_InGame<world>): its managers, HUD, camera and the hero standing at the origin. The LevelManager's
-// serialized fields are set as in the scene; its Awake (the stage build, another job) is not run: only the enemy lists
-// its InitGame fills are taken from it.
+// serialized fields are set as in the scene. The stage's chunk (arena, lift, shop) stands in the scene, as with the
+// game's testingChunkInScene: the LevelManager's Awake (InitGame) builds no chunk, it fills the world's enemy lists.
 static class InGame
 {
 	public static GameObject Prefab(string path, params System.Type[] comps)
@@ -31,11 +30,16 @@ static class InGame
 	{
 		JobScene.Run(world, stage, hero);
 		JobScene.Load("Scene_InGame" + world);
+		GlobalCfg.instance.testingChunkInScene = true;
 		new GameObject("TimeScaleManager").AddComponent<TimeScaleManager>();
-		JobScene.Fill(JobScene.Add<UIManager>("UIManager"));
+		SceneParts.Fill(JobScene.Add<UIManager>("UIManager"), ("arrBuffTalent", 12), ("arrComboTalent", 12));
+		MainCamera camera = JobScene.Camera();
+		foreach (System.Type t in new[] { typeof(CameraFilterPack_Colors_Adjust_ColorRGB), typeof(CameraFilterPack_Vision_Aura), typeof(AmplifyBloom.AmplifyBloomEffect), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2D) })
+			camera.gameObject.AddComponent(t);
+		JobScene.Add<CamObject2>("CamObject2");
 		GameObject lmGo = new GameObject("LevelManager", typeof(DurationObj));
 		lmGo.SetActive(false);
-		LevelManager lm = JobScene.Fill(lmGo.AddComponent<LevelManager>());
+		LevelManager lm = SceneParts.Fill(lmGo.AddComponent<LevelManager>());
 		lm.duration = lmGo.GetComponent<DurationObj>();
 		lm.shockwaveRenderer = lm.shockwave.GetComponent<SpriteRenderer>();
 		foreach (string pool in new[] { "soulFragment", "deadEnemyExplosion", "damageNumber", "clawSide", "fireDps", "bloodSplat", "impactClawHit" })
@@ -45,8 +49,7 @@ static class InGame
 			typeof(LevelManager).GetField(pool).SetValue(lm, prefab);
 		}
 		lm.parentEnemies = new GameObject("Enemies").transform;
-		LevelManager.instance = lm;
-		typeof(LevelManager).GetMethod("InitEnemiesLevel", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lm, null);
+		lmGo.SetActive(true);
 
 		GameObject managers = new GameObject("InGameManager", typeof(DurationObj));
 		InGameManager igm = managers.AddComponent<InGameManager>();
@@ -57,8 +60,6 @@ static class InGame
 		JobScene.Add<WeaponManager>("WeaponManager");
 		JobScene.Add<SpeedManager>("SpeedManager");
 		JobScene.Add<CamObject>("CamObject");
-		JobScene.Camera().gameObject.AddComponent<CameraFilterPack_Colors_Adjust_ColorRGB>();
-		MainCamera.instance.gameObject.AddComponent<CameraFilterPack_Vision_Aura>();
 
 		foreach (string dust in new[] { "DustRunning", "DustJumping", "DustLanding", "DustClawJump", "DustWallSlide1", "DustWallSlide2" })
 			JobScene.Ui(dust);
@@ -180,7 +181,7 @@ public class ArenaTests : EngineTest
 	static BoxSceneFinishGame1 Lift(string stagePath, int miniBossType)
 	{
 		foreach (GameObject path in new[] { UIManager.instance.path1, UIManager.instance.path2 })
-			JobScene.Fill(path.AddComponent<PathInfo>());
+			SceneParts.Fill(path.AddComponent<PathInfo>());
 		GameObject lift = InGame.At("Lift", new Vector2(0, -1));
 		BoxSceneFinishGame1 box = InGame.Box<BoxSceneFinishGame1>(new Vector2(0, 0), new Vector2(3, 2));
 		box.transform.SetParent(lift.transform);

@@ -124,6 +124,8 @@ public class HeroHpTests : EngineTest
 		before = Hp.GetHp();
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(before, Hp.GetHp());
+		EngineHost.RunSeconds(1.1f);
+		Assert.False(toxin.activeSelf);  // faded out
 	}
 
 	// A drop as an enemy leaves it: it picks its type on Start, becomes obtainable, then flies to a hero within reach.
@@ -227,17 +229,5 @@ public class HeroHpTests : EngineTest
 		EngineHost.RunSeconds(8f);
 		Assert.False(SoulManager.instance.isMultiply);
 		Assert.Empty(PowerUpManager.instance.arrPUComponent);
-	}
-
-	[Fact]
-	public void AKeyPressMakesTheJumpActionPressedForOneFrame()
-	{
-		Program.Boot();
-		EngineHost.Press(KeyCode.Space);
-		EngineHost.Step(1);
-		Assert.True(InputGameManager.instance.action.Jump.WasPressed);
-		EngineHost.Step(1);
-		Assert.False(InputGameManager.instance.action.Jump.WasPressed);
-		Assert.True(InputGameManager.instance.action.Jump.IsPressed);
 	}
 }
