@@ -42,6 +42,11 @@ public class FMODMusicScript : MonoBehaviour
 
     public void PlayMusic(string varEvent = "")
     {
+        if (audioevent.isValid())
+        {
+            audioevent.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+            audioevent.release();
+        }
         audioevent = FMODUnity.RuntimeManager.CreateInstance(varEvent);
         audioevent.set3DAttributes(RuntimeUtils.To3DAttributes(gameObject.transform));
         audioevent.start();
@@ -52,6 +57,7 @@ public class FMODMusicScript : MonoBehaviour
     public void StopMusic()
     {
         audioevent.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+        audioevent.release();
     }
 
     void UpdateTween()
