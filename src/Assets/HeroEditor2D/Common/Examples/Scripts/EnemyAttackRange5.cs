@@ -130,9 +130,10 @@ public class EnemyAttackRange5 : MonoBehaviour
             }
             else
             {
-                ctrBullet = 1;
+                ctrBullet = 0;
                 myEnemy.duration.AddDuration("SpawnBullet", 0.05f);
                 SpawnMultipleBullet();
+                ctrBullet++;
             }
         }
 
