@@ -142,9 +142,10 @@ public class EnemyAttackRange6 : MonoBehaviour
                 }
                 else
                 {
-                    ctrBullet = 1;
+                    ctrBullet = 0;
                     myEnemy.duration.AddDuration("SpawnBullet", 0.05f);
                     SpawnMultipleBullet();
+                    ctrBullet = 1;
                 }
             }
 
