@@ -88,7 +88,8 @@ public class TimbanganColider : MonoBehaviour
         {
             //apabila collider berat dimatikan, maka berat akan kembali ke posisi semula
             Timbangan.instance.timbanganKiri.transform.DOMoveY(Timbangan.instance.kiriPosInitY, 1).SetSpeedBased();
-            Timbangan.instance.timbanganKanan.transform.DOMoveY(Timbangan.instance.kananPosInitY, 1).SetSpeedBased();
+            Timbangan.instance.timbanganKanan.transform.DOMoveY(Timbangan.instance.kananPosInitY, 1).SetSpeedBased()
+                .OnComplete(() => { isLeftActive = false; isRightActive = false; });
             if(isLeftActive){
                 isLeftActive = false;
                 isRightActive = true;
