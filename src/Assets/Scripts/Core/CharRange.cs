@@ -257,7 +257,7 @@ public class CharRange : MonoBehaviour
             var ray = new Ray2D(bullet.transform.position, bullet.transform.right);
             var raycastHit = Physics2D.Raycast(ray.origin, ray.direction, 20,
                             bullet.GetComponent<BulletBehavior>().lyrPlatform);
-            var dist = Vector2.Distance(new Vector2(raycastHit.point.x,raycastHit.point.y),bullet.transform.position) * 1.26f;
+            var dist = (raycastHit.collider != null ? Vector2.Distance(new Vector2(raycastHit.point.x,raycastHit.point.y),bullet.transform.position) : 20f) * 1.26f;
             bullet.transform.localScale = new Vector2(dist, 2.5f);
         }
     }
