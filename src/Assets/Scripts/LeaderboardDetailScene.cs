@@ -85,6 +85,9 @@ public class LeaderboardDetailScene : MonoBehaviour {
                 arrBuffTalent[i-8].SetActive(false);
             }
         }
+        if (talentCount == 0) {
+            talentCount = 20 - 8;
+        }
 
         txtTitleItem.GetComponent<Localize>().SetTerm("Rlc" + RelicCfg.instance.nameRelic[detailUser[7]]);
         txtDscItem.GetComponent<Localize>().SetTerm("Dsc" + RelicCfg.instance.nameRelic[detailUser[7]]);
