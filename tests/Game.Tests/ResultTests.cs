@@ -179,9 +179,9 @@ public class ResultTests : EngineTest
 		JobScene.PressAnyKey();
 		Assert.Equal("Scene_LevelResult", SceneManager.GetActiveScene().name);
 
-		// Madhell world 2 replayed below its highest difficulty: ranked by time (60 s > 49 + 7), less exp, nothing unlocked
+		// Madhell world 2 replayed below its highest difficulty: ranked by time (53 s > 44 + 7), less exp, nothing unlocked
 		SaveDataGame.instance.gameData.difficultyChallenge[1] = "03000000000000000000";
-		result = ChallengeResult("Madhell", 1, 1, 0.5f, 60);
+		result = ChallengeResult("Madhell", 1, 1, 0.5f, 53);
 		Assert.Equal(1250, ScoreManager.instance.GetScore());
 		Assert.Equal(0, GameManager.instance.rankWorld);
 		Assert.Equal(21, LevelCfg.instance.addLevel);

@@ -179,7 +179,7 @@ public class ChallengeResultManager : MonoBehaviour
 						GameManager.instance.rankWorld = 2;
 					}else if(ScoreManager.instance.time <= 30 + ChallengeCfg.instance.difficultySelected*4.4){
 						GameManager.instance.rankWorld = 1;
-					}else if(ScoreManager.instance.time> 33 + ChallengeCfg.instance.difficultySelected*4.4){
+					}else if(ScoreManager.instance.time> 30 + ChallengeCfg.instance.difficultySelected*4.4){
 						GameManager.instance.rankWorld = 0;
 					}				
 				}else if(GameManager.instance.world == 2){
@@ -189,7 +189,7 @@ public class ChallengeResultManager : MonoBehaviour
 						GameManager.instance.rankWorld = 2;
 					}else if(ScoreManager.instance.time <= 44 + ChallengeCfg.instance.difficultySelected*7){
 						GameManager.instance.rankWorld = 1;
-					}else if(ScoreManager.instance.time> 49 + ChallengeCfg.instance.difficultySelected*7){
+					}else if(ScoreManager.instance.time> 44 + ChallengeCfg.instance.difficultySelected*7){
 						GameManager.instance.rankWorld = 0;
 					}				
 				}else if(GameManager.instance.world == 3){
@@ -199,7 +199,7 @@ public class ChallengeResultManager : MonoBehaviour
 						GameManager.instance.rankWorld = 2;
 					}else if(ScoreManager.instance.time <= 34 + ChallengeCfg.instance.difficultySelected*5.2f){
 						GameManager.instance.rankWorld = 1;
-					}else if(ScoreManager.instance.time> 39 + ChallengeCfg.instance.difficultySelected*5.2f){
+					}else if(ScoreManager.instance.time> 34 + ChallengeCfg.instance.difficultySelected*5.2f){
 						GameManager.instance.rankWorld = 0;
 					}				
 				}
