@@ -129,8 +129,11 @@ public class ResultTests : EngineTest
 			TalentManager.instance.arrTalentComponent.Add(TalentManager.instance.gameObject.AddComponent(typeof(TalentManager).Assembly.GetType(TalentCfg.instance.nameTalent[i] + "Talent")));
 			TalentManager.instance.arrTalentName.Add(TalentCfg.instance.nameTalent[i]);
 		}
+		EngineHost.Press(KeyCode.Space); // a key held through the tally and the rank
 		ResultManager result = WorldResult(1, true, 100, 1000, 0);
+		EngineHost.Release(KeyCode.Space);
 		Assert.True(result.endResult);
+		Assert.Equal("Scene_Gacha", SceneManager.GetActiveScene().name);
 		int[] detail = UploadedRun(0);
 		Assert.Equal(2065, LeaderboardCfg.instance.GetUserScore(0));
 		Assert.Equal(new[] { 1, 1, (int)HPManager.instance.GetFullHp(), (int)HPManager.instance.GetFullHp(), 50, 10, 100 }, detail[..7]);

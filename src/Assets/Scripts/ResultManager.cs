@@ -279,7 +279,7 @@ public class ResultManager : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         txtScore.text = ScoreManager.instance.GetScore().ToString();
 
-        endResult = true;
+        endResult = false;
 
         if (GlobalCfg.instance.expoBuildRelease) {
             yield return new WaitForSeconds(2f);
