@@ -144,9 +144,11 @@ public class TalentShopTests : EngineTest
 		TalentManager shop = TalentManager.instance;
 		TalentChild secret = shop.arrTalent[shop.arrTalentSecret[0]];
 		float full = HPManager.instance.GetFullHp();
+		RelicManager.instance.hideTalent = true; // VeiledEye: a pick is revealed as it is bought
 
 		SoulManager.instance.SetSoul(secret.price + 200);
 		Buy(hero, new Vector2(-4, 20));
+		Assert.Equal(secret.talentName, SceneKit.Term(UIManager.instance.titleTalentShow.transform));
 		Assert.Equal(200, SoulManager.instance.GetSoul());
 		Assert.Equal(secret.talentName + "Talent", Assert.Single(shop.arrTalentComponent).GetType().Name);
 		Assert.Null(GameObject.Find("TalentSecret1"));

@@ -255,14 +255,20 @@ public class TalentManager : MonoBehaviour {
 		UIManager.instance.uiUpgradeTalent.SetActive(false);
 
 		//animasi talentnya
-		if (RelicManager.instance.hideTalent) {
+		if (RelicManager.instance.hideTalent && !isSoul && !isHealth) {
+			int[] arrShown = isSecret ? instance.arrTalentSecret : instance.arrTalentShow;
+			if (isSecret) {
+				(choosing == 0 ? talentScr1 : choosing == 1 ? talentScr2 : talentScr3).GetComponent<Animator>().Play(instance.arrTalent[arrShown[choosing]].talentName);
+			}
+			else {
 			talent1.GetComponent<Animator>().Play(instance.arrTalent[instance.arrTalentShow[0]].talentName);
 			talent2.GetComponent<Animator>().Play(instance.arrTalent[instance.arrTalentShow[1]].talentName);
 			talent3.GetComponent<Animator>().Play(instance.arrTalent[instance.arrTalentShow[2]].talentName);
+			}
 
 			UIManager.instance.frameTalentShow.SetActive(true);
-			UIManager.instance.titleTalentShow.GetComponent<Localize>().SetTerm(arrTalent[arrTalentShow[choosing]].talentName);
-			UIManager.instance.descTalentShow.GetComponent<Localize>().SetTerm("Dsc" + arrTalent[arrTalentShow[choosing]].talentName);
+			UIManager.instance.titleTalentShow.GetComponent<Localize>().SetTerm(arrTalent[arrShown[choosing]].talentName);
+			UIManager.instance.descTalentShow.GetComponent<Localize>().SetTerm("Dsc" + arrTalent[arrShown[choosing]].talentName);
 
 			float sizeTarget = UIManager.instance.blackTalentShow.transform.localScale.y;
 			UIManager.instance.blackTalentShow.transform.DOScaleY(0, 0);
