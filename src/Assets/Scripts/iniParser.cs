@@ -124,7 +124,7 @@ public class iniParser{
 					indexString = fileLine.IndexOf("=");
 					indexComment = fileLine.IndexOf("//");
 
-					if(indexString > 0){
+					if(indexString > 0 && (indexComment == -1 || indexComment > indexString)){
 						if(indexComment!=-1){
 							Set(fileLine.Substring(0,indexString), fileLine.Substring(indexString+1,indexComment-(indexString+1)),fileLine.Substring(indexComment+1));
 						}else{
@@ -162,7 +162,7 @@ public class iniParser{
 					indexString = line.IndexOf("=");
 					indexComment = line.IndexOf("//");
 
-					if(indexString > 0){
+					if(indexString > 0 && (indexComment == -1 || indexComment > indexString)){
 						if(indexComment!=-1){
 							Set(line.Substring(0,indexString), line.Substring(indexString+1,indexComment-(indexString+1)),line.Substring(indexComment+1));
 						}else{
