@@ -110,10 +110,7 @@ public class BoxSawLift : MonoBehaviour {
                if (yoyo) {
                   lift2.transform.DOLocalMoveY(targetY, speedLift).SetSpeedBased().SetEase(Ease.Linear)
                      .SetDelay(1f)
-                     .SetLoops(-1, LoopType.Yoyo)
-                     .OnStepComplete(delegate {
-                        LoopCycleLift();
-                     });
+                     .SetLoops(-1, LoopType.Yoyo);
                } else {
                   lift2.transform.DOLocalMoveY(targetY, speedLift).SetSpeedBased().SetEase(Ease.Linear)
                      .SetDelay(1f)
@@ -143,10 +140,7 @@ public class BoxSawLift : MonoBehaviour {
                if (yoyo) {
                   lift2.transform.DOLocalMoveY(targetY, speedLift).SetSpeedBased().SetEase(Ease.InOutSine)
                      .SetDelay(1f)
-                     .SetLoops(-1, LoopType.Yoyo)
-                     .OnStepComplete(delegate {
-                        LoopCycleLift();
-                     });
+                     .SetLoops(-1, LoopType.Yoyo);
                } else {
                   lift2.transform.DOLocalMoveY(targetY, speedLift).SetSpeedBased().SetEase(Ease.InOutSine)
                      .SetDelay(1f)
