@@ -463,7 +463,7 @@ public class ControlOptions : MonoBehaviour
 		}
 		if (inControlPanel)
 		{
-			if (!bind.activeSelf && !navigationLocked)
+			if (!bind.activeSelf && !isBinding && !navigationLocked)
 			{
 				if (InputGameManager.instance.action.Up.WasPressed)
 				{
@@ -594,7 +594,7 @@ public class ControlOptions : MonoBehaviour
 			if (InputGameManager.instance.action.Submit.WasPressed && ctrDelay <= 0)
 			{
 				bool didReset = false;
-				if (!bind.activeSelf)
+				if (!bind.activeSelf && !isBinding)
 				{
 					if (confirmReset != null)
 					{
