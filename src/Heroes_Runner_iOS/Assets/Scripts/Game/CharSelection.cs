@@ -556,7 +556,8 @@ public class CharSelection : MonoBehaviour
         charName.gameObject.GetComponent<I2.Loc.Localize>().SetTerm("NameChar" + GlobalCfg.instance.heroSelected);
         charTitle.gameObject.GetComponent<I2.Loc.Localize>().SetTerm("TitleChar" + GlobalCfg.instance.heroSelected);
 
-        if (GlobalCfg.instance.heroSelected == 1) GlobalCfg.instance.questDifficulty = SaveDataGame.instance.gameData.maxDifficulty;
+        if (SceneManager.GetActiveScene().name == "Scene_Challenge") GlobalCfg.instance.questDifficulty = 1;
+        else if (GlobalCfg.instance.heroSelected == 1) GlobalCfg.instance.questDifficulty = SaveDataGame.instance.gameData.maxDifficulty;
         else if (GlobalCfg.instance.heroSelected == 2) GlobalCfg.instance.questDifficulty = SaveDataGame.instance.gameData.maxDifficulty2;
         else if (GlobalCfg.instance.heroSelected == 3) GlobalCfg.instance.questDifficulty = SaveDataGame.instance.gameData.maxDifficulty3;
         else if (GlobalCfg.instance.heroSelected == 4) GlobalCfg.instance.questDifficulty = SaveDataGame.instance.gameData.maxDifficulty4;
