@@ -1092,7 +1092,8 @@ public class PauseManager : MonoBehaviour
 
 	public void ShowUITalentCombo()
 	{
-		if (UIManager.instance.framePause.activeSelf)
+		GameObject pauseFrame = (UIManager.instance.framePause != null) ? UIManager.instance.framePause : UIManager.instance.framePauseExpo;
+		if (pauseFrame != null && pauseFrame.activeSelf)
 		{
 			for (int i = 0; i < 7; i++)
 			{
