@@ -156,8 +156,18 @@ public class LeaderboardSteamCfg : MonoBehaviour {
             uint width, height;
             int image = SteamFriends.GetLargeFriendAvatar(user);
             if (image != 0 && SteamUtils.GetImageSize(image, out width, out height)) {
-                tex = new Texture2D((int)width, (int)height);
-                avatars[user] = tex;
+                byte[] rgba = new byte[width * height * 4];
+                if (SteamUtils.GetImageRGBA(image, rgba, rgba.Length)) {
+                    int row = (int)width * 4;
+                    byte[] flipped = new byte[rgba.Length];
+                    for (int y = 0; y < (int)height; y++) {
+                        System.Array.Copy(rgba, y * row, flipped, ((int)height - 1 - y) * row, row);
+                    }
+                    tex = new Texture2D((int)width, (int)height, TextureFormat.RGBA32, false);
+                    tex.LoadRawTextureData(flipped);
+                    tex.Apply();
+                    avatars[user] = tex;
+                }
             }
         }
         return tex;

@@ -33,10 +33,16 @@ namespace UnityEngine
         public FilterMode filterMode = FilterMode.Bilinear;
     }
 
+    public enum TextureFormat { RGBA32 }
+
     public class Texture2D : Texture
     {
+        public byte[] rawData;
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+        public void LoadRawTextureData(byte[] data) => rawData = (byte[])data.Clone();
+        public void Apply() { }
     }
 
     public class Shader : Object
