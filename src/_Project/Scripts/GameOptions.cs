@@ -71,7 +71,7 @@ public class GameOptions : MonoBehaviour
         }
 
         selectUpDown = 0;
-        selectLeftRight = 0;
+        selectLeftRight = GlobalCfg.instance.langIdx;
         selectLeftRightPrev = 0;
 
         textRes.text = (SaveDataGame.instance.optionData.resWidth + "x" + SaveDataGame.instance.optionData.resHeight);
