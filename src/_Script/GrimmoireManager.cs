@@ -58,6 +58,17 @@ public class GrimmoireManager : MonoBehaviour
 		txtTitle.GetComponent<Localize>().SetTerm("Grim" + (listArrEnemy[selectGrim] - 1));
 		txtDesc.GetComponent<Localize>().SetTerm("DscGrim" + (listArrEnemy[selectGrim] - 1));
 
+		if (SaveDataGame.instance.gameData.grimmoire[listArrEnemy[selectGrim]-1] == '0')
+		{
+			txtTitle.GetComponent<UnityEngine.UI.Text>().text = "????";
+			txtDesc.GetComponent<UnityEngine.UI.Text>().text = "????";
+			enemy.GetComponent<UnityEngine.UI.Image>().color = new Color(0.05f, 0.05f, 0.05f);
+		}
+		else
+		{
+			enemy.GetComponent<UnityEngine.UI.Image>().color = new Color(1, 1, 1);
+		}
+
 		enemy.GetComponent<Animator>().Play("Enemy" + listArrEnemy[selectGrim]);
 		paging.text = (selectGrim + 1) + "/" + arrGrim.Count;
 

@@ -267,6 +267,7 @@ public class MenuTests : EngineTest
 		grim.txtDesc = LocalizedText("GrimDesc").gameObject;
 		grim.enemy = UI("Enemy");
 		grim.enemy.AddComponent<Animator>();
+		grim.enemy.AddComponent<Image>();
 		SceneParts.Fill(grim, true);
 		grimGo.SetActive(true);
 
