@@ -76,9 +76,10 @@ public class EnemyAttackRange1 : MonoBehaviour
             }
             else
             {
-                ctrBullet = 1;
+                ctrBullet = 0;
                 myEnemy.duration.AddDuration("SpawnBullet", 0.05f);
                 SpawnMultipleBullet();
+                ctrBullet++;
             }
         }
 
