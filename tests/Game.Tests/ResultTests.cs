@@ -87,7 +87,7 @@ public class ResultTests : EngineTest
 	public void WorldResultAddsTheBonusesRanksByWorldScoreGivesExpThenGoesOnOrEnds()
 	{
 		ResultManager result = WorldResult(1, true, 100, 1000, 9000);
-		// time bonus 600-100, boss 500, 10 demons x4, 50 souls /2 into both scores (world score mended at :212)
+		// time bonus 600-100, boss 500, 10 demons x4, 50 souls /2 into both scores
 		Assert.Equal(2065, ScoreManager.instance.GetScore());
 		Assert.Equal(10065, ScoreManager.instance.GetScoreWorld());
 		Assert.Equal(2, GameManager.instance.rankWorld);
@@ -123,7 +123,7 @@ public class ResultTests : EngineTest
 	public void WorldResultUploadsTheScoreWithTheRunsTalentsEvenWithMoreTalentsThanDetailSlots()
 	{
 		JobScene.Run(1, 4);
-		// 18 talents bought (the shop adds each as TalentManager does); details hold 17 (slots 8..24): mended guard at :380
+		// 18 talents bought (the shop adds each as TalentManager does); details hold 17 (slots 8..24)
 		foreach (int i in new[] { 0, 2, 3, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19 })
 		{
 			TalentManager.instance.arrTalentComponent.Add(TalentManager.instance.gameObject.AddComponent(typeof(TalentManager).Assembly.GetType(TalentCfg.instance.nameTalent[i] + "Talent")));
@@ -227,7 +227,7 @@ public class ResultTests : EngineTest
 		EngineHost.RunSeconds(1.1f);
 		Assert.True(GlobalCfg.instance.isOnline);
 
-		// level 4 with 100 exp + 42: past 100 + 10 x 4, level 5 and its 60 blight, the rest kept (shown at the bar's 140: mended :282)
+		// level 4 with 100 exp + 42: past 100 + 10 x 4, level 5 and its 60 blight, the rest kept (shown at the bar's 140)
 		LevelResultScene levels = LevelResult(4, 100, 42);
 		Assert.Equal(new Color(0.4f, 0.4f, 0.4f), RewardIcon(levels, 5));
 		EngineHost.RunSeconds(3f);
@@ -240,7 +240,7 @@ public class ResultTests : EngineTest
 		Assert.Equal("[BonusBlight]", levels.txtAvailable.text);
 		Assert.Equal(4 + 2f / 150, levels.bar.transform.localScale.x, 4);
 
-		// level 6 + 20: level 7's talent (Bruteheart) counts to the talents owned (mended :264); no blight
+		// level 6 + 20: level 7's talent (Bruteheart) counts to the talents owned; no blight
 		levels = LevelResult(6, 150, 20);
 		EngineHost.RunSeconds(3f);
 		Assert.Equal(7, SaveDataGame.instance.GetLevelExp());

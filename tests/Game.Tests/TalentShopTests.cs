@@ -199,7 +199,7 @@ public class TalentShopTests : EngineTest
 		Assert.Equal(4, stats.totTalentCombo);
 
 		// account level 11: levels 7 and 11 gave Bruteheart and Combustion; each keeps its own row's gacha world
-		// (the data here marks Combustion, row 8, as a world-2 gacha talent; mended LevelCfg.cs:86)
+		// (the data here marks Combustion, row 8, as a world-2 gacha talent)
 		SaveDataGame.instance.SetLevelExp(11);
 		TalentCfg.instance.gachaWorld[7] = 2;
 		Shop();
