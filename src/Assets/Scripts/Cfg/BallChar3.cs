@@ -85,16 +85,16 @@ public class BallChar3 : MonoBehaviour
 			base.transform.DOKill();
 			if (CharManager.instance.GetComponent<Char3Attack>().ctrIdle <= 0 && CharManager.instance.GetComponent<Char3Attack>().ctrStick >= 1)
 			{
-				int num = 0;
+				int ctrDly = 0;
 				for (int i = 0; i < CharManager.instance.GetComponent<Char3Attack>().totBullet; i++)
 				{
 					if (CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].stickEnemy != null)
 					{
 						CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].duration.StopDuration("FinishThrow");
-						CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].duration.AddDuration("Explode", (float)num * 0.1f);
+						CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].duration.AddDuration("Explode", (float)ctrDly * 0.1f);
 						CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].isExplode = true;
 					}
-					num++;
+					ctrDly++;
 				}
 			}
 			duration.StopDuration("Explode");
@@ -122,20 +122,20 @@ public class BallChar3 : MonoBehaviour
 		explodeEffect.transform.position = base.transform.position;
 		if (WeaponManager.instance.weaponType == 3)
 		{
-			int num = Random.Range(0, 45);
+			int startAngle = Random.Range(0, 45);
 			for (int i = 0; i < 3; i++)
 			{
-				float num2 = ((float)num + (float)(i * 120)) / 180f * Mathf.PI;
-				GameObject gameObject = BulletCharPool.Spawn(LevelManager.instance.bulletChar, new Vector2(base.transform.position.x, base.transform.position.y), num2, 1, 1.2f, true, false);
-				gameObject.GetComponent<BulletChar>().damage = 2;
-				gameObject.GetComponent<BulletBehavior>().speed = Char2Cfg.instance.c2WpnSpeed0;
-				gameObject.GetComponent<BulletBehavior>().tipe = 1;
+				float angle = ((float)startAngle + (float)(i * 120)) / 180f * Mathf.PI;
+				GameObject bullet = BulletCharPool.Spawn(LevelManager.instance.bulletChar, new Vector2(base.transform.position.x, base.transform.position.y), angle, 1, 1.2f, true, false);
+				bullet.GetComponent<BulletChar>().damage = 2;
+				bullet.GetComponent<BulletBehavior>().speed = Char2Cfg.instance.c2WpnSpeed0;
+				bullet.GetComponent<BulletBehavior>().tipe = 1;
 				if (stickEnemy != null)
 				{
-					gameObject.GetComponent<BulletBehavior>().cannotTarget = stickEnemy.myID;
+					bullet.GetComponent<BulletBehavior>().cannotTarget = stickEnemy.myID;
 				}
-				gameObject.GetComponent<BulletBehavior>().animator.Play("Bullet" + gameObject.GetComponent<BulletBehavior>().tipe);
-				gameObject.GetComponent<BulletBehavior>().duration.AddDuration("fade", 0.3f + CharStatsManager.instance.increaseRange);
+				bullet.GetComponent<BulletBehavior>().animator.Play("Bullet" + bullet.GetComponent<BulletBehavior>().tipe);
+				bullet.GetComponent<BulletBehavior>().duration.AddDuration("fade", 0.3f + CharStatsManager.instance.increaseRange);
 			}
 		}
 		else
