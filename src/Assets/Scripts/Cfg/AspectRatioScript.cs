@@ -4,25 +4,25 @@ public class AspectRatioScript : MonoBehaviour
 {
 	private void Start()
 	{
-		float num = 16f / 9f;
-		float num2 = (float)Screen.width / (float)Screen.height / num;
-		Camera component = GetComponent<Camera>();
-		if (num2 < 1f)
+		float targetAspect = 16f / 9f;
+		float scaleHeight = (float)Screen.width / (float)Screen.height / targetAspect;
+		Camera cam = GetComponent<Camera>();
+		if (scaleHeight < 1f)
 		{
-			Rect rect = component.rect;
-			rect.width = 1f;
-			rect.height = num2;
-			rect.x = 0f;
-			rect.y = (1f - num2) / 2f;
-			component.rect = rect;
+			Rect letterbox = cam.rect;
+			letterbox.width = 1f;
+			letterbox.height = scaleHeight;
+			letterbox.x = 0f;
+			letterbox.y = (1f - scaleHeight) / 2f;
+			cam.rect = letterbox;
 			return;
 		}
-		float width = 1f / num2;
-		Rect rect2 = component.rect;
-		rect2.width = width;
-		rect2.height = 1f;
-		rect2.x = (1f - width) / 2f;
-		rect2.y = 0f;
-		component.rect = rect2;
+		float width = 1f / scaleHeight;
+		Rect pillarbox = cam.rect;
+		pillarbox.width = width;
+		pillarbox.height = 1f;
+		pillarbox.x = (1f - width) / 2f;
+		pillarbox.y = 0f;
+		cam.rect = pillarbox;
 	}
 }
