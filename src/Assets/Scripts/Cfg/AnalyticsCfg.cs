@@ -22,9 +22,9 @@ public class AnalyticsCfg : MonoBehaviour
 	public void SendGameOver(int score, int rank)
 	{
 		string eventName = "gameOver";
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("score", score);
-		dictionary.Add("rank", rank);
-		Analytics.CustomEvent(eventName, dictionary);
+		Dictionary<string, object> eventData = new Dictionary<string, object>();
+		eventData.Add("score", score);
+		eventData.Add("rank", rank);
+		Analytics.CustomEvent(eventName, eventData);
 	}
 }
