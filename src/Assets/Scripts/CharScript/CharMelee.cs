@@ -404,7 +404,7 @@ public class CharMelee : MonoBehaviour
 			{
 				float distance = Vector3.Distance(LevelManager.instance.arrEnemy[num2].centerPoint.position, CharManager.instance.platform.wallCheck.position);
 				RaycastHit2D raycastHit2D = Physics2D.Raycast(CharManager.instance.platform.wallCheck.position, (LevelManager.instance.arrEnemy[num2].centerPoint.position - CharManager.instance.platform.wallCheck.position).normalized, distance, lyrPlatform);
-				if ((bool)raycastHit2D.collider)
+				if (raycastHit2D.collider)
 				{
 					isJumpAttack = false;
 					CharManager.instance.platform.isAttacking = true;

@@ -55,7 +55,7 @@ public class ClawSide : UnityEngine.MonoBehaviour
 				SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("PlayerScratch" + UnityEngine.Mathf.FloorToInt(UnityEngine.Random.Range(1, 4))), 0f);
 				SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("hit"), 0f);
 				InputGameManager.instance.VibrateGamepad(0.25f, 0.6f, 0f, 0f, 0f);
-				int num = UnityEngine.Mathf.FloorToInt((float)DamageManager.instance.CharDamageByType(CharManager.instance.currentAttackType) + UnityEngine.Random.Range(-1, 3));
+				int num = UnityEngine.Mathf.FloorToInt(DamageManager.instance.CharDamageByType(CharManager.instance.currentAttackType) + UnityEngine.Random.Range(-1, 3));
 				if (component.isDefendOnFacing && !component.isAttack)
 				{
 					if (component.mirrored)
@@ -92,7 +92,7 @@ public class ClawSide : UnityEngine.MonoBehaviour
 					num = CharStatsManager.instance.AddingBonusDamage(num, other.gameObject, false);
 					if (WeaponManager.instance.weaponType != 0)
 					{
-						num += UnityEngine.Mathf.RoundToInt((float)(CharStatsManager.instance.bnsDmgAllWeapon * UnityEngine.Mathf.CeilToInt((float)((float)DamageManager.instance.CharDamageByType(CharManager.instance.currentAttackType)))));
+						num += UnityEngine.Mathf.RoundToInt(CharStatsManager.instance.bnsDmgAllWeapon * UnityEngine.Mathf.CeilToInt(DamageManager.instance.CharDamageByType(CharManager.instance.currentAttackType)));
 					}
 				}
 				component.GetHit(num, 3f);

@@ -355,7 +355,7 @@ public class Boss2 : MonoBehaviour
 		SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("boss2_laser"));
 		LevelManager.instance.WhiteFlash(0.2f, 1f);
 		impactLaser.SetActive(true);
-		impactLaser.transform.position = ((Vector3)(hit.point));
+		impactLaser.transform.position = hit.point;
 		CheckImpactLaserBoss2();
 		laserTarget.SetActive(false);
 		laserBoss.GetComponent<BoxCollider2D>().enabled = true;
@@ -374,7 +374,7 @@ public class Boss2 : MonoBehaviour
 		InputGameManager.instance.VibrateGamepad(0.5f, 0.9f, 0f, 0f, 0f);
 		LevelManager.instance.WhiteFlash(0.2f, 1f);
 		impactLaser.SetActive(true);
-		impactLaser.transform.position = ((Vector3)(hit.point));
+		impactLaser.transform.position = hit.point;
 		CheckImpactLaserBoss2();
 		laserTarget.SetActive(false);
 		laserBoss.GetComponent<BoxCollider2D>().enabled = true;
@@ -393,7 +393,7 @@ public class Boss2 : MonoBehaviour
 		InputGameManager.instance.VibrateGamepad(0.5f, 0.9f, 0f, 0f, 0f);
 		LevelManager.instance.WhiteFlash(0.2f, 1f);
 		impactLaser.SetActive(true);
-		impactLaser.transform.position = ((Vector3)(hit.point));
+		impactLaser.transform.position = hit.point;
 		CheckImpactLaserBoss2();
 		laserTarget.SetActive(false);
 		laserBoss.GetComponent<BoxCollider2D>().enabled = true;
