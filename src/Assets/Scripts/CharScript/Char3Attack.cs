@@ -249,8 +249,8 @@ public class Char3Attack : UnityEngine.MonoBehaviour
 					this.arrBallChar3[i].transform.DOKill(false);
 					float angleMoveDeg = UnityEngine.Mathf.Atan2(LevelManager.instance.arrEnemy[num3].centerPoint.position.y - this.arrBallChar3[i].transform.position.y, LevelManager.instance.arrEnemy[num3].centerPoint.position.x - this.arrBallChar3[i].transform.position.x);
 					this.arrBallChar3[i].GetComponent<BulletBehavior>().enabled = true;
-					this.arrBallChar3[i].GetComponent<BulletBehavior>().angleMoveDeg = angleMoveDeg * 180f / 3.14159274f + (float)UnityEngine.Random.Range(-3, 3);
-					this.arrBallChar3[i].GetComponent<BulletBehavior>().angleMoveRad = this.arrBallChar3[i].GetComponent<BulletBehavior>().angleMoveDeg / 180f * 3.14159274f;
+					this.arrBallChar3[i].GetComponent<BulletBehavior>().angleMoveDeg = angleMoveDeg * 180f / UnityEngine.Mathf.PI + (float)UnityEngine.Random.Range(-3, 3);
+					this.arrBallChar3[i].GetComponent<BulletBehavior>().angleMoveRad = this.arrBallChar3[i].GetComponent<BulletBehavior>().angleMoveDeg / 180f * UnityEngine.Mathf.PI;
 					this.arrBallChar3[i].GetComponent<BulletBehavior>().speed = this.speedBullet;
 					this.arrBallChar3[i].GetComponent<BallChar3>().stickEnemy = null;
 					this.arrBallChar3[i].GetComponent<BallChar3>().transform.parent = null;

@@ -271,8 +271,8 @@ public class Boss1 : MonoBehaviour {
 		yield return new WaitForSeconds(0.1f);
 		// Fire a laser
 		bosslaser.SetActive(true);
-		bosslaser.transform.eulerAngles = new Vector3(0f, 0f, (angleDir / 3.14159265359f * 180f) - 35);
-		bosslaser.transform.DOLocalRotate(new Vector3(0f, 0f, (angleDir / 3.14159265359f * 180f) + 35), 0.5f).SetDelay(0.2f);
+		bosslaser.transform.eulerAngles = new Vector3(0f, 0f, (angleDir / Mathf.PI * 180f) - 35);
+		bosslaser.transform.DOLocalRotate(new Vector3(0f, 0f, (angleDir / Mathf.PI * 180f) + 35), 0.5f).SetDelay(0.2f);
 		InputGameManager.instance.VibrateGamepad(0.8f, 0.91f, 0f, 0f, 0f);
 		SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("boss1_laser"));
 		LevelManager.instance.WhiteFlash(0.2f, 2f);

@@ -148,7 +148,7 @@ public class Boss2 : MonoBehaviour
 		}
 
 		float distanceLaser = (Vector2.Distance(new Vector2(hit.point.x, hit.point.y), centerPoint.position) / 10.16f);
-		angleDir = ((Mathf.Atan2((hit.point.y - centerPoint.position.y), (hit.point.x - centerPoint.position.x)) / 3.14159274f) * 180f);
+		angleDir = ((Mathf.Atan2((hit.point.y - centerPoint.position.y), (hit.point.x - centerPoint.position.x)) / Mathf.PI) * 180f);
 		laserTarget.transform.eulerAngles = new Vector3(0f, 0f, angleDir);
 		laserTarget.transform.localScale = new Vector2(distanceLaser, transform.localScale.y);
 		distanceLaser = (Vector2.Distance(new Vector2(hit.point.x, hit.point.y), centerPoint.position) / 8f);
