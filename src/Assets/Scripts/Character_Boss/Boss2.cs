@@ -91,28 +91,28 @@ public class Boss2 : MonoBehaviour
 		if ((((GlobalCfg.instance.isChallenge == true)
 					&& (myEnemy.isBoss == true)) == true))
 		{
-			float multiplyDmg = (1f + (ChallengeCfg.instance.difficultySelected * 0.15f));
-			dmgLaser = Mathf.RoundToInt((23f * multiplyDmg));
-			dmgMiniBullet = Mathf.RoundToInt((15f * multiplyDmg));
-			dmgSlimeBullet = Mathf.RoundToInt((15f * multiplyDmg));
-			dmgToxin = Mathf.RoundToInt((20f * multiplyDmg));
+			float multiplyDmg = 1f + (ChallengeCfg.instance.difficultySelected * 0.15f);
+			dmgLaser = Mathf.RoundToInt(23f * multiplyDmg);
+			dmgMiniBullet = Mathf.RoundToInt(15f * multiplyDmg);
+			dmgSlimeBullet = Mathf.RoundToInt(15f * multiplyDmg);
+			dmgToxin = Mathf.RoundToInt(20f * multiplyDmg);
 		}
 		else
 		{
 			if ((((GlobalCfg.instance.isChallenge == false)
 						&& (myEnemy.isBoss == true)) == true))
 			{
-				dmgLaser = (23 + (Mathf.RoundToInt((23f * GameCfg.instance.addBossDmg)) * GlobalCfg.instance.gameCycle));
-				dmgMiniBullet = (15 + (Mathf.RoundToInt((15f * GameCfg.instance.addBossDmg)) * GlobalCfg.instance.gameCycle));
-				dmgSlimeBullet = (15 + (Mathf.RoundToInt((15f * GameCfg.instance.addBossDmg)) * GlobalCfg.instance.gameCycle));
-				dmgToxin = (18 + (Mathf.RoundToInt((18f * GameCfg.instance.addBossDmg)) * GlobalCfg.instance.gameCycle));
+				dmgLaser = 23 + (Mathf.RoundToInt(23f * GameCfg.instance.addBossDmg) * GlobalCfg.instance.gameCycle);
+				dmgMiniBullet = 15 + (Mathf.RoundToInt(15f * GameCfg.instance.addBossDmg) * GlobalCfg.instance.gameCycle);
+				dmgSlimeBullet = 15 + (Mathf.RoundToInt(15f * GameCfg.instance.addBossDmg) * GlobalCfg.instance.gameCycle);
+				dmgToxin = 18 + (Mathf.RoundToInt(18f * GameCfg.instance.addBossDmg) * GlobalCfg.instance.gameCycle);
 			}
 		}
 
-		dmgLaser = (dmgLaser + Mathf.RoundToInt((dmgLaser * RelicManager.instance.increaseDamageBoss)));
-		dmgMiniBullet = (dmgMiniBullet + Mathf.RoundToInt((dmgMiniBullet * RelicManager.instance.increaseDamageBoss)));
-		dmgSlimeBullet = (dmgSlimeBullet + Mathf.RoundToInt((dmgSlimeBullet * RelicManager.instance.increaseDamageBoss)));
-		dmgToxin = (dmgToxin + Mathf.RoundToInt((dmgToxin * RelicManager.instance.increaseDamageBoss)));
+		dmgLaser = dmgLaser + Mathf.RoundToInt(dmgLaser * RelicManager.instance.increaseDamageBoss);
+		dmgMiniBullet = dmgMiniBullet + Mathf.RoundToInt(dmgMiniBullet * RelicManager.instance.increaseDamageBoss);
+		dmgSlimeBullet = dmgSlimeBullet + Mathf.RoundToInt(dmgSlimeBullet * RelicManager.instance.increaseDamageBoss);
+		dmgToxin = dmgToxin + Mathf.RoundToInt(dmgToxin * RelicManager.instance.increaseDamageBoss);
 	}
 
 	private void FinishMove()
@@ -147,11 +147,11 @@ public class Boss2 : MonoBehaviour
 			}
 		}
 
-		float distanceLaser = (Vector2.Distance(new Vector2(hit.point.x, hit.point.y), centerPoint.position) / 10.16f);
-		angleDir = ((Mathf.Atan2((hit.point.y - centerPoint.position.y), (hit.point.x - centerPoint.position.x)) / Mathf.PI) * 180f);
+		float distanceLaser = Vector2.Distance(new Vector2(hit.point.x, hit.point.y), centerPoint.position) / 10.16f;
+		angleDir = (Mathf.Atan2((hit.point.y - centerPoint.position.y), (hit.point.x - centerPoint.position.x)) / Mathf.PI) * 180f;
 		laserTarget.transform.eulerAngles = new Vector3(0f, 0f, angleDir);
 		laserTarget.transform.localScale = new Vector2(distanceLaser, transform.localScale.y);
-		distanceLaser = (Vector2.Distance(new Vector2(hit.point.x, hit.point.y), centerPoint.position) / 8f);
+		distanceLaser = Vector2.Distance(new Vector2(hit.point.x, hit.point.y), centerPoint.position) / 8f;
 		laserBoss.transform.eulerAngles = new Vector3(0f, 0f, (angleDir - 3f));
 		laserBoss.transform.localScale = new Vector2(distanceLaser, transform.localScale.y);
 	}
