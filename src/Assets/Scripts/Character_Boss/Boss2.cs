@@ -45,13 +45,13 @@ public class Boss2 : MonoBehaviour
 
 	private void Awake()
 	{
-		if ((instance == null))
+		if (instance == null)
 		{
 			instance = this;
 		}
 		else
 		{
-			if ((instance != this))
+			if (instance != this)
 			{
 				Destroy(gameObject);
 			}
@@ -65,7 +65,7 @@ public class Boss2 : MonoBehaviour
 		myEnemy = GetComponent<Enemy>();
 		Boss.instance.initFase = "0";
 		Boss.instance.urutanFase = Boss.instance.initFase;
-		if ((Boss.instance.bossFase == 2))
+		if (Boss.instance.bossFase == 2)
 		{
 			Boss.instance.transform.parent = Boss.instance.transform.parent.transform.parent;
 			Boss.instance.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
@@ -127,7 +127,7 @@ public class Boss2 : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		if ((Boss.instance.bossFase == 0))
+		if (Boss.instance.bossFase == 0)
 		{
 			UIManager.instance.frameHpBoss.transform.position = new Vector2(armorHead.transform.position.x, (armorHead.transform.position.y + 1.4f));
 		}
@@ -140,7 +140,7 @@ public class Boss2 : MonoBehaviour
 			}
 			else
 			{
-				if ((Boss.instance.bossFase == 2))
+				if (Boss.instance.bossFase == 2)
 				{
 					UIManager.instance.frameHpBoss.transform.position = new Vector2(armorHeadFase3.transform.position.x, (armorHeadFase3.transform.position.y + 2f));
 				}
@@ -159,14 +159,14 @@ public class Boss2 : MonoBehaviour
 	public IEnumerator ChangeFase()
 	{
 		yield return new WaitForSeconds(0.1f);
-		if ((Boss.instance.bossFase == 1))
+		if (Boss.instance.bossFase == 1)
 		{
-			if ((ChallengeCfg.instance.timerOn == true))
+			if (ChallengeCfg.instance.timerOn == true)
 			{
 				SoulManager.instance.SpawnTimeExtend(myEnemy.centerPoint.position, 3);
 			}
 
-			for (int i = 0; (i <= 7); i++)
+			for (int i = 0; i <= 7; i++)
 			{
 				SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("door"));
 				DeadEnemyExplosionPool.Spawn(LevelManager.instance.deadEnemyExplosion, new Vector2((armorHead.transform.position.x + Random.Range(-1f, 1f)), (armorHead.transform.position.y + Random.Range(-1f, 1f))), transform.rotation, armorHead.transform.localScale);
@@ -182,25 +182,25 @@ public class Boss2 : MonoBehaviour
 			Destroy(boss2ObjPhase1);
 			LevelManager.instance.arrEnemy.Clear();
 			int aCase = Random.Range(0, 4);
-			if ((aCase == 0))
+			if (aCase == 0)
 			{
 				Boss.instance.initFase = "0123";
 			}
 			else
 			{
-				if ((aCase == 1))
+				if (aCase == 1)
 				{
 					Boss.instance.initFase = "1302";
 				}
 				else
 				{
-					if ((aCase == 2))
+					if (aCase == 2)
 					{
 						Boss.instance.initFase = "2130";
 					}
 					else
 					{
-						if ((aCase == 3))
+						if (aCase == 3)
 						{
 							Boss.instance.initFase = "3120";
 						}
@@ -219,14 +219,14 @@ public class Boss2 : MonoBehaviour
 		}
 		else
 		{
-			if ((Boss.instance.bossFase == 2))
+			if (Boss.instance.bossFase == 2)
 			{
-				if ((ChallengeCfg.instance.timerOn == true))
+				if (ChallengeCfg.instance.timerOn == true)
 				{
 					SoulManager.instance.SpawnTimeExtend(myEnemy.centerPoint.position, 3);
 				}
 
-				for (int i = 0; (i <= 7); i++)
+				for (int i = 0; i <= 7; i++)
 				{
 					SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("door"));
 					DeadEnemyExplosionPool.Spawn(LevelManager.instance.deadEnemyExplosion, new Vector2((bodyBoss.GetComponent<Enemy>().centerPoint.transform.position.x + Random.Range(-1f, 1f)), (bodyBoss.GetComponent<Enemy>().centerPoint.transform.position.y + Random.Range(-2f, 2f))), transform.rotation, bodyBoss.transform.localScale);
@@ -240,31 +240,31 @@ public class Boss2 : MonoBehaviour
 				MainCamera.instance.CamShakePreset(false, "Explosion");
 				InputGameManager.instance.VibrateGamepad(0.4f, 0.81f, 0f, 0f, 0f);
 				int aCase = Random.Range(0, 5);
-				if ((aCase == 0))
+				if (aCase == 0)
 				{
 					Boss.instance.initFase = "01234";
 				}
 				else
 				{
-					if ((aCase == 1))
+					if (aCase == 1)
 					{
 						Boss.instance.initFase = "13241";
 					}
 					else
 					{
-						if ((aCase == 2))
+						if (aCase == 2)
 						{
 							Boss.instance.initFase = "20431";
 						}
 						else
 						{
-							if ((aCase == 3))
+							if (aCase == 3)
 							{
 								Boss.instance.initFase = "34201";
 							}
 							else
 							{
-								if ((aCase == 4))
+								if (aCase == 4)
 								{
 									Boss.instance.initFase = "43210";
 								}
@@ -405,19 +405,19 @@ public class Boss2 : MonoBehaviour
 
 	public void CheckImpactLaserBoss2()
 	{
-		if ((impactLaser.transform.position.y <= -1f))
+		if (impactLaser.transform.position.y <= -1f)
 		{
 			impactLaser.transform.eulerAngles = new Vector3(0f, 0f, 0f);
 		}
 		else
 		{
-			if ((impactLaser.transform.position.x <= 101f))
+			if (impactLaser.transform.position.x <= 101f)
 			{
 				impactLaser.transform.eulerAngles = new Vector3(0f, 0f, 270f);
 			}
 			else
 			{
-				if ((impactLaser.transform.position.x >= 115f))
+				if (impactLaser.transform.position.x >= 115f)
 				{
 					impactLaser.transform.eulerAngles = new Vector3(0f, 0f, 90f);
 				}
@@ -432,19 +432,19 @@ public class Boss2 : MonoBehaviour
 	public IEnumerator AttackFase1Type2()
 	{
 		Vector3 phasePosition = new Vector3(0f, 0f, 0f);
-		if ((Boss.instance.bossFase == 0))
+		if (Boss.instance.bossFase == 0)
 		{
 			phasePosition = boss2ObjPhase1.transform.position;
 		}
 		else
 		{
-			if ((Boss.instance.bossFase == 1))
+			if (Boss.instance.bossFase == 1)
 			{
 				phasePosition = boss2ObjPhase2.transform.position;
 			}
 			else
 			{
-				if ((Boss.instance.bossFase == 2))
+				if (Boss.instance.bossFase == 2)
 				{
 					phasePosition = boss2ObjPhase3.transform.position;
 					boss2ObjPhase3.transform.DOKill();
@@ -452,21 +452,21 @@ public class Boss2 : MonoBehaviour
 			}
 		}
 
-		if ((phasePosition.x > CharManager.instance.transform.position.x))
+		if (phasePosition.x > CharManager.instance.transform.position.x)
 		{
-			if ((Boss.instance.bossFase == 0))
+			if (Boss.instance.bossFase == 0)
 			{
 				boss2ObjPhase1.GetComponent<Animator>().Play("swingL");
 			}
 			else
 			{
-				if ((Boss.instance.bossFase == 1))
+				if (Boss.instance.bossFase == 1)
 				{
 					boss2ObjPhase2.GetComponent<Animator>().Play("swingL");
 				}
 				else
 				{
-					if ((Boss.instance.bossFase == 2))
+					if (Boss.instance.bossFase == 2)
 					{
 						boss2ObjPhase3.GetComponent<Animator>().Play("swingL");
 					}
@@ -475,19 +475,19 @@ public class Boss2 : MonoBehaviour
 		}
 		else
 		{
-			if ((Boss.instance.bossFase == 0))
+			if (Boss.instance.bossFase == 0)
 			{
 				boss2ObjPhase1.GetComponent<Animator>().Play("swingR");
 			}
 			else
 			{
-				if ((Boss.instance.bossFase == 1))
+				if (Boss.instance.bossFase == 1)
 				{
 					boss2ObjPhase2.GetComponent<Animator>().Play("swingR");
 				}
 				else
 				{
-					if ((Boss.instance.bossFase == 2))
+					if (Boss.instance.bossFase == 2)
 					{
 						boss2ObjPhase3.GetComponent<Animator>().Play("swingR");
 					}
@@ -498,7 +498,7 @@ public class Boss2 : MonoBehaviour
 		yield return new WaitForSeconds(1.5f);
 		Boss.instance.CheckAttack();
 
-		if ((Boss.instance.bossFase == 2))
+		if (Boss.instance.bossFase == 2)
 		{
 			boss2ObjPhase3.transform.DOKill();
 			boss2ObjPhase3.transform.DOMove(new Vector2((posLeftTop.position.x + Random.Range(0f, ((1f * posRightTop.position.x) - posLeftTop.position.x))), (posRightTop.position.y - Random.Range(0f, ((1f * posLeftTop.position.y) - posRightTop.position.y)))), 2, false).SetSpeedBased(true).SetEase(Ease.Linear).OnComplete(delegate
@@ -520,7 +520,7 @@ public class Boss2 : MonoBehaviour
 		InputGameManager.instance.VibrateGamepad(0.4f, 0.81f, 0f, 0f, 0f);
 		LevelManager.instance.WhiteFlash(0.1f, 0.5f);
 		SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("boss1_bigBullet"));
-		for (int i = 0; (i < 4); i++)
+		for (int i = 0; i < 4; i++)
 		{
 			GameObject a = BulletBoss2Pool.Spawn(bullet, centerPoint.position, ((i * 90) - 10)
 					, 1);
@@ -540,7 +540,7 @@ public class Boss2 : MonoBehaviour
 		InputGameManager.instance.VibrateGamepad(0.4f, 0.81f, 0f, 0f, 0f);
 		LevelManager.instance.WhiteFlash(0.1f, 0.5f);
 		SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("boss1_bigBullet"));
-		for (int i = 0; (i < 4); i++)
+		for (int i = 0; i < 4; i++)
 		{
 			GameObject a = BulletBoss2Pool.Spawn(bullet, centerPoint.position, ((i * 90) + 35)
 					, 1);
@@ -561,7 +561,7 @@ public class Boss2 : MonoBehaviour
 		InputGameManager.instance.VibrateGamepad(0.4f, 0.81f, 0f, 0f, 0f);
 		LevelManager.instance.WhiteFlash(0.1f, 0.5f);
 		SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("boss1_bigBullet"));
-		for (int i = 0; (i < 4); i++)
+		for (int i = 0; i < 4; i++)
 		{
 			GameObject a = BulletBoss2Pool.Spawn(bullet, centerPoint.position, ((i * 90) - 10)
 					, 1);
@@ -587,7 +587,7 @@ public class Boss2 : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		armorHeadFase3.transform.DOLocalRotate(new Vector3(0f, 0f, 135f), 2f, RotateMode.Fast);
 		SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("boss2_burstloop"));
-		for (int i = 0; (i < 16); i++)
+		for (int i = 0; i < 16; i++)
 		{
 			GameObject gas = SemburBoss2Pool.Spawn(toxicGas, ToxicGasSpawner.position, (armorHeadFase3.transform.localEulerAngles.z + 135f)
 					, 1);
@@ -601,7 +601,7 @@ public class Boss2 : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		armorHeadFase3.transform.DOLocalRotate(new Vector3(0f, 0f, 45f), 2f, RotateMode.Fast);
 		SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("boss2_burstloop"));
-		for (int i = 0; (i < 16); i++)
+		for (int i = 0; i < 16; i++)
 		{
 			GameObject gas = SemburBoss2Pool.Spawn(toxicGas, ToxicGasSpawner.position, (armorHeadFase3.transform.localEulerAngles.z - 135f)
 					, 1);
@@ -622,7 +622,7 @@ public class Boss2 : MonoBehaviour
 	{
 		int b = 0;
 
-		if ((Boss.instance.bossFase == 0))
+		if (Boss.instance.bossFase == 0)
 		{
 			if ((((cekLeft.GetComponent<CheckColider>().colidingChar == true)
 						|| (cekRight.GetComponent<CheckColider>().colidingChar == true)) == true))
@@ -632,13 +632,13 @@ public class Boss2 : MonoBehaviour
 			}
 			else
 			{
-				if ((prevAttack == ""))
+				if (prevAttack == "")
 				{
 					b = Random.Range(0, 2);
 				}
 				else
 				{
-					if ((prevAttack == "0"))
+					if (prevAttack == "0")
 					{
 						b = 1;
 					}
@@ -654,7 +654,7 @@ public class Boss2 : MonoBehaviour
 		}
 		else
 		{
-			if ((Boss.instance.bossFase == 1))
+			if (Boss.instance.bossFase == 1)
 			{
 				if ((((cekLeft.GetComponent<CheckColider>().colidingChar == true)
 							|| (cekRight.GetComponent<CheckColider>().colidingChar == true)) == true))
@@ -664,15 +664,15 @@ public class Boss2 : MonoBehaviour
 				}
 				else
 				{
-					if ((cekBody.GetComponent<CheckColider>().colidingChar == true))
+					if (cekBody.GetComponent<CheckColider>().colidingChar == true)
 					{
-						if ((prevAttack == ""))
+						if (prevAttack == "")
 						{
 							b = Random.Range(0, 2);
 						}
 						else
 						{
-							if ((prevAttack == "1"))
+							if (prevAttack == "1")
 							{
 								b = 3;
 							}
@@ -687,13 +687,13 @@ public class Boss2 : MonoBehaviour
 					}
 					else
 					{
-						if ((prevAttack == ""))
+						if (prevAttack == "")
 						{
 							b = Random.Range(0, 1);
 						}
 						else
 						{
-							if ((prevAttack == "0"))
+							if (prevAttack == "0")
 							{
 								b = 1;
 							}
@@ -710,17 +710,17 @@ public class Boss2 : MonoBehaviour
 			}
 			else
 			{
-				if ((Boss.instance.bossFase == 2))
+				if (Boss.instance.bossFase == 2)
 				{
-					if ((cekBot.GetComponent<CheckColider>().colidingChar == true))
+					if (cekBot.GetComponent<CheckColider>().colidingChar == true)
 					{
-						if ((prevAttack == ""))
+						if (prevAttack == "")
 						{
 							b = 4;
 						}
 						else
 						{
-							if ((prevAttack == "4"))
+							if (prevAttack == "4")
 							{
 								b = 1;
 							}
@@ -743,15 +743,15 @@ public class Boss2 : MonoBehaviour
 						}
 						else
 						{
-							if ((cekBody.GetComponent<CheckColider>().colidingChar == true))
+							if (cekBody.GetComponent<CheckColider>().colidingChar == true)
 							{
-								if ((prevAttack == ""))
+								if (prevAttack == "")
 								{
 									b = Random.Range(0, 2);
 								}
 								else
 								{
-									if ((prevAttack == "1"))
+									if (prevAttack == "1")
 									{
 										b = 3;
 									}
@@ -766,13 +766,13 @@ public class Boss2 : MonoBehaviour
 							}
 							else
 							{
-								if ((prevAttack == ""))
+								if (prevAttack == "")
 								{
 									b = Random.Range(0, 1);
 								}
 								else
 								{
-									if ((prevAttack == "0"))
+									if (prevAttack == "0")
 									{
 										b = 1;
 									}
