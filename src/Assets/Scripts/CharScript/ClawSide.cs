@@ -46,69 +46,69 @@ public class ClawSide : UnityEngine.MonoBehaviour
 	{
 		if (other.gameObject.tag == "Enemies" && other.GetComponent<Enemy>() != null)
 		{
-			Enemy component = other.GetComponent<Enemy>();
-			if (!component.duration.IsRunning("DelayCannotGetHit"))
+			Enemy enemy = other.GetComponent<Enemy>();
+			if (!enemy.duration.IsRunning("DelayCannotGetHit"))
 			{
-				bool flag = false;
+				bool isDefended = false;
 				MainCamera.instance.ZoomTransition(FeelCfg.instance.zoomLvlAttackHit, FeelCfg.instance.speedZoomAttackHit);
 				LevelManager.instance.duration.AddDuration("BackToIdleZoom", 1.5f);
 				SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("PlayerScratch" + UnityEngine.Mathf.FloorToInt(UnityEngine.Random.Range(1, 4))), 0f);
 				SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("hit"), 0f);
 				InputGameManager.instance.VibrateGamepad(0.25f, 0.6f, 0f, 0f, 0f);
-				int num = UnityEngine.Mathf.FloorToInt(DamageManager.instance.CharDamageByType(CharManager.instance.currentAttackType) + UnityEngine.Random.Range(-1, 3));
-				if (component.isDefendOnFacing && !component.isAttack)
+				int damage = UnityEngine.Mathf.FloorToInt(DamageManager.instance.CharDamageByType(CharManager.instance.currentAttackType) + UnityEngine.Random.Range(-1, 3));
+				if (enemy.isDefendOnFacing && !enemy.isAttack)
 				{
-					if (component.mirrored)
+					if (enemy.mirrored)
 					{
-						if (CharManager.instance.transform.position.x < component.transform.position.x && component.transform.localScale.x >= 1f)
+						if (CharManager.instance.transform.position.x < enemy.transform.position.x && enemy.transform.localScale.x >= 1f)
 						{
-							flag = true;
+							isDefended = true;
 						}
-						if (CharManager.instance.transform.position.x > component.transform.position.x && component.transform.localScale.x <= -1f)
+						if (CharManager.instance.transform.position.x > enemy.transform.position.x && enemy.transform.localScale.x <= -1f)
 						{
-							flag = true;
+							isDefended = true;
 						}
 					}
 					else
 					{
-						if (CharManager.instance.transform.position.x > component.transform.position.x && component.transform.localScale.x >= 1f)
+						if (CharManager.instance.transform.position.x > enemy.transform.position.x && enemy.transform.localScale.x >= 1f)
 						{
-							flag = true;
+							isDefended = true;
 						}
-						if (CharManager.instance.transform.position.x < component.transform.position.x && component.transform.localScale.x <= -1f)
+						if (CharManager.instance.transform.position.x < enemy.transform.position.x && enemy.transform.localScale.x <= -1f)
 						{
-							flag = true;
+							isDefended = true;
 						}
 					}
-					if (flag)
+					if (isDefended)
 					{
-						component.animator.SetTrigger("Defend");
-						num = 0;
+						enemy.animator.SetTrigger("Defend");
+						damage = 0;
 						SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("spiderShield"), 0f);
 					}
 				}
-				if (!flag)
+				if (!isDefended)
 				{
-					num = CharStatsManager.instance.AddingBonusDamage(num, other.gameObject, false);
+					damage = CharStatsManager.instance.AddingBonusDamage(damage, other.gameObject, false);
 					if (WeaponManager.instance.weaponType != 0)
 					{
-						num += UnityEngine.Mathf.RoundToInt(CharStatsManager.instance.bnsDmgAllWeapon * UnityEngine.Mathf.CeilToInt(DamageManager.instance.CharDamageByType(CharManager.instance.currentAttackType)));
+						damage += UnityEngine.Mathf.RoundToInt(CharStatsManager.instance.bnsDmgAllWeapon * UnityEngine.Mathf.CeilToInt(DamageManager.instance.CharDamageByType(CharManager.instance.currentAttackType)));
 					}
 				}
-				component.GetHit(num, 3f);
-				if (!flag)
+				enemy.GetHit(damage, 3f);
+				if (!isDefended)
 				{
-					if (component.isBoss)
+					if (enemy.isBoss)
 					{
-						component.BossHit(0.2f);
+						enemy.BossHit(0.2f);
 					}
-					else if (component.isWhiteHit)
+					else if (enemy.isWhiteHit)
 					{
-						component.ColorToWhite(0.3f);
+						enemy.ColorToWhite(0.3f);
 					}
 					else
 					{
-						component.ColorToRed(0.3f);
+						enemy.ColorToRed(0.3f);
 					}
 				}
 				CharManager.instance.HitStop(this.durHitStop);
@@ -126,21 +126,21 @@ public class ClawSide : UnityEngine.MonoBehaviour
 					CharManager.instance.myRigidbody.gravityScale = 0f;
 				}
 				this.HitStop(this.durHitStop);
-				component.HitStop(0.5f);
-				if (component.centerPoint != null)
+				enemy.HitStop(0.5f);
+				if (enemy.centerPoint != null)
 				{
-					if (flag)
+					if (isDefended)
 					{
-						ImpactClawHitPool.Spawn(LevelManager.instance.impactClawHit, component.defendPoint.position, base.transform.rotation, CharManager.instance.transform.localScale, 4);
+						ImpactClawHitPool.Spawn(LevelManager.instance.impactClawHit, enemy.defendPoint.position, base.transform.rotation, CharManager.instance.transform.localScale, 4);
 					}
 					else
 					{
-						ImpactClawHitPool.Spawn(LevelManager.instance.impactClawHit, component.centerPoint.transform.position, base.transform.rotation, CharManager.instance.transform.localScale, UnityEngine.Random.Range(1, 3));
+						ImpactClawHitPool.Spawn(LevelManager.instance.impactClawHit, enemy.centerPoint.transform.position, base.transform.rotation, CharManager.instance.transform.localScale, UnityEngine.Random.Range(1, 3));
 					}
 				}
-				else if (flag)
+				else if (isDefended)
 				{
-					ImpactClawHitPool.Spawn(LevelManager.instance.impactClawHit, component.defendPoint.position, base.transform.rotation, CharManager.instance.transform.localScale, 4);
+					ImpactClawHitPool.Spawn(LevelManager.instance.impactClawHit, enemy.defendPoint.position, base.transform.rotation, CharManager.instance.transform.localScale, 4);
 				}
 				else
 				{
@@ -150,43 +150,43 @@ public class ClawSide : UnityEngine.MonoBehaviour
 				{
 					if (CharManager.instance.currentAttackType == 3)
 					{
-						CharManager.instance.ChainLightning(component.centerPoint, 3);
+						CharManager.instance.ChainLightning(enemy.centerPoint, 3);
 					}
 					else
 					{
-						CharManager.instance.ChainLightning(component.centerPoint, 1);
+						CharManager.instance.ChainLightning(enemy.centerPoint, 1);
 					}
 				}
 				else if (WeaponManager.instance.weaponType == 2)
 				{
-					if (!component.isAntiFire && component.myBuff.arrFireDps.Count <= 0)
+					if (!enemy.isAntiFire && enemy.myBuff.arrFireDps.Count <= 0)
 					{
-						if (component.isBoss || component.isMiniBoss)
+						if (enemy.isBoss || enemy.isMiniBoss)
 						{
-							component.duration.AddDuration("dmgFireDPS", 0.5f);
+							enemy.duration.AddDuration("dmgFireDPS", 0.5f);
 						}
 						else
 						{
-							component.duration.AddDuration("dmgFireDPS", 0.25f);
+							enemy.duration.AddDuration("dmgFireDPS", 0.25f);
 						}
 						for (int i = 0; i < 3; i++)
 						{
-							if (component.myBuff.arrPosFireDps[i] != null)
+							if (enemy.myBuff.arrPosFireDps[i] != null)
 							{
-								component.myBuff.arrFireDps.Add(FireDPSPool.Spawn(LevelManager.instance.fireDps, component.myBuff.arrPosFireDps[i].position, other.transform));
+								enemy.myBuff.arrFireDps.Add(FireDPSPool.Spawn(LevelManager.instance.fireDps, enemy.myBuff.arrPosFireDps[i].position, other.transform));
 							}
 						}
 					}
-					if (component.isBoss || component.isMiniBoss)
+					if (enemy.isBoss || enemy.isMiniBoss)
 					{
-						component.duration.AddDuration("fireDPS", Char1Cfg.instance.c1FireDpsDur * 2f);
+						enemy.duration.AddDuration("fireDPS", Char1Cfg.instance.c1FireDpsDur * 2f);
 					}
 					else
 					{
-						component.duration.AddDuration("fireDPS", Char1Cfg.instance.c1FireDpsDur);
+						enemy.duration.AddDuration("fireDPS", Char1Cfg.instance.c1FireDpsDur);
 					}
 				}
-				if (component.hp <= 0f)
+				if (enemy.hp <= 0f)
 				{
 					if (WeaponManager.instance.weaponType == 0)
 					{
@@ -201,38 +201,38 @@ public class ClawSide : UnityEngine.MonoBehaviour
 						AchievementCfg.instance.SubmitStats("STA_Slaughter", 1);
 					}
 					MainCamera.instance.CamShakePreset(false, "DeadShake");
-					component.deadByHit = true;
-					component.Dead(1);
+					enemy.deadByHit = true;
+					enemy.Dead(1);
 				}
 				else
 				{
 					MainCamera.instance.CamShakePreset(false, "HitShake");
 				}
-				if (!flag)
+				if (!isDefended)
 				{
 					ComboHitManager.instance.IncreaseCounterComboHit(10);
 				}
 				if (CharStatsManager.instance.chanceNecropyre > 0)
 				{
 					int chance = UnityEngine.Random.Range(0, 100);
-					if (CharStatsManager.instance.chanceNecropyre > chance && num > 0)
+					if (CharStatsManager.instance.chanceNecropyre > chance && damage > 0)
 					{
-						HPManager.instance.RestoreHp((float)num * CharStatsManager.instance.percentNecropyre, false);
+						HPManager.instance.RestoreHp((float)damage * CharStatsManager.instance.percentNecropyre, false);
 					}
 				}
 			}
 		}
 		if (RelicManager.instance.attackBullet && other.gameObject.tag == "BulletEnemy" && other.GetComponent<BulletBehavior>() != null)
 		{
-			BulletBehavior component2 = other.GetComponent<BulletBehavior>();
-			if (component2.attackable && !component2.cantDestroyed)
+			BulletBehavior bullet = other.GetComponent<BulletBehavior>();
+			if (bullet.attackable && !bullet.cantDestroyed)
 			{
 				if (other.GetComponent<BulletEnemy>() != null && !other.GetComponent<BulletEnemy>().dontHaveImpact)
 				{
-					component2.animator.Play("ImpactBullet" + component2.tipe);
+					bullet.animator.Play("ImpactBullet" + bullet.tipe);
 					other.transform.eulerAngles = new UnityEngine.Vector3(0f, 0f, 0f);
 				}
-				component2.isDestroyed = true;
+				bullet.isDestroyed = true;
 			}
 		}
 	}
