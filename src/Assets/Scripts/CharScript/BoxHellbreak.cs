@@ -19,41 +19,41 @@ public class BoxHellbreak : MonoBehaviour
 	{
 		if (other.gameObject.tag == "Enemies")
 		{
-			Enemy component = other.GetComponent<Enemy>();
-			bool flag = false;
-			bool flag2 = false;
+			Enemy enemy = other.GetComponent<Enemy>();
+			bool startHellbreak = false;
+			bool showIcon = false;
 			if (!SaveDataGame.instance.optionData.manualHellbreak && !CharManager.instance.platform.isOnFloor)
 			{
-				flag = true;
+				startHellbreak = true;
 			}
 			else if (SaveDataGame.instance.optionData.manualHellbreak)
 			{
 				if (!CharManager.instance.platform.isOnFloor)
 				{
-					flag2 = true;
+					showIcon = true;
 					if (InputGameManager.instance.action.Action)
 					{
-						flag = true;
+						startHellbreak = true;
 					}
 				}
-				else if (!component.isSpeaking)
+				else if (!enemy.isSpeaking)
 				{
-					flag2 = true;
+					showIcon = true;
 					if (InputGameManager.instance.action.Action)
 					{
-						flag = true;
+						startHellbreak = true;
 					}
 				}
 			}
-			if (InGameManager.instance.controlEnable && !InGameManager.instance.isPlayScene && ((CharManager.instance.platform.isClawJump && component.isBoss) || !CharManager.instance.platform.isClawJump) && HPManager.instance.GetHp() > 0f && component.hp > 0f && component.hellbreakable)
+			if (InGameManager.instance.controlEnable && !InGameManager.instance.isPlayScene && ((CharManager.instance.platform.isClawJump && enemy.isBoss) || !CharManager.instance.platform.isClawJump) && HPManager.instance.GetHp() > 0f && enemy.hp > 0f && enemy.hellbreakable)
 			{
-				if (flag2 && SaveDataGame.instance.optionData.manualHellbreak && !CharManager.instance.platform.isGetHit && !component.duration.IsRunning("DelayHellbreak") && !CharManager.instance.platform.isDashing && !CharManager.instance.platform.isAttacking && !CharManager.instance.hellbreak.isHellbreak && !CharManager.instance.platform.isRollingClaw && !CharManager.instance.animator.GetCurrentAnimatorStateInfo(0).IsName("Char1ClawJump42") && component.topPoint != null)
+				if (showIcon && SaveDataGame.instance.optionData.manualHellbreak && !CharManager.instance.platform.isGetHit && !enemy.duration.IsRunning("DelayHellbreak") && !CharManager.instance.platform.isDashing && !CharManager.instance.platform.isAttacking && !CharManager.instance.hellbreak.isHellbreak && !CharManager.instance.platform.isRollingClaw && !CharManager.instance.animator.GetCurrentAnimatorStateInfo(0).IsName("Char1ClawJump42") && enemy.topPoint != null)
 				{
 					UIManager.instance.hellbreakIcon.SetActive(true);
-					component.targetedHellbreak = true;
-					UIManager.instance.hellbreakIcon.transform.position = new Vector2(component.topPoint.position.x, component.topPoint.position.y);
+					enemy.targetedHellbreak = true;
+					UIManager.instance.hellbreakIcon.transform.position = new Vector2(enemy.topPoint.position.x, enemy.topPoint.position.y);
 				}
-				if (flag && !CharManager.instance.platform.isGetHit && !component.isDamaging && !component.duration.IsRunning("DelayHellbreak") && !CharManager.instance.platform.isDashing && !CharManager.instance.platform.isAttacking && !CharManager.instance.hellbreak.isHellbreak && !CharManager.instance.platform.isRollingClaw && !CharManager.instance.animator.GetCurrentAnimatorStateInfo(0).IsName("Char1ClawJump42"))
+				if (startHellbreak && !CharManager.instance.platform.isGetHit && !enemy.isDamaging && !enemy.duration.IsRunning("DelayHellbreak") && !CharManager.instance.platform.isDashing && !CharManager.instance.platform.isAttacking && !CharManager.instance.hellbreak.isHellbreak && !CharManager.instance.platform.isRollingClaw && !CharManager.instance.animator.GetCurrentAnimatorStateInfo(0).IsName("Char1ClawJump42"))
 				{
 					if (Random.Range(1, 4) <= 2)
 					{
@@ -69,14 +69,14 @@ public class BoxHellbreak : MonoBehaviour
 					CharManager.instance.myRigidbody.gravityScale = 0f;
 					CharManager.instance.hellbreak.targetHellbreak = other.gameObject;
 					CharManager.instance.hellbreak.enemyTarget = other.GetComponent<Enemy>();
-					component.HitStop(1f);
+					enemy.HitStop(1f);
 					if (CharManager.instance.platform.isWallSlide)
 					{
 						CharManager.instance.platform.DisableWallSlide();
 					}
-					if (!component.isSubtractHPHellbreak)
+					if (!enemy.isSubtractHPHellbreak)
 					{
-						component.PauseEnemy();
+						enemy.PauseEnemy();
 					}
 					AchievementCfg.instance.ctrHellbreak++;
 				}
