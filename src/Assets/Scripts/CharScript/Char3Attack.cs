@@ -90,12 +90,12 @@ public class Char3Attack : UnityEngine.MonoBehaviour
 						{
 							if (CharStatsManager.instance.noWallSlide)
 							{
-								bool flag = false;
+								bool rolledToEnemy = false;
 								foreach (Enemy enemy in LevelManager.instance.arrEnemy)
 								{
-									if (UnityEngine.Vector2.Distance(enemy.transform.position, CharManager.instance.transform.position) < 3f && !flag)
+									if (UnityEngine.Vector2.Distance(enemy.transform.position, CharManager.instance.transform.position) < 3f && !rolledToEnemy)
 									{
-										flag = true;
+										rolledToEnemy = true;
 										CharManager.instance.platform.rigibody.constraints = UnityEngine.RigidbodyConstraints2D.FreezeRotation;
 										CharManager.instance.platform.isWallSlide = false;
 										CharManager.instance.platform.isRightWallSlide = false;
@@ -107,7 +107,7 @@ public class Char3Attack : UnityEngine.MonoBehaviour
 										CharManager.instance.RollingClawEnemy(enemy, true);
 									}
 								}
-								if (!flag)
+								if (!rolledToEnemy)
 								{
 									CharManager.instance.platform.rigibody.constraints = UnityEngine.RigidbodyConstraints2D.FreezeRotation;
 									CharManager.instance.platform.isWallSlide = false;
@@ -161,14 +161,14 @@ public class Char3Attack : UnityEngine.MonoBehaviour
 			SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("arokClawSide"), 0f);
 		}
 		this.attackType++;
-		int num = 0;
+		int explodeOrder = 0;
 		for (int i = 0; i < this.totBullet; i++)
 		{
 			if (this.arrBallChar3[i] != null && this.arrBallChar3[i].stickEnemy != null && !this.arrBallChar3[i].isExplode)
 			{
 				this.arrBallChar3[i].GetComponent<BallChar3>().duration.StopDuration("FinishThrow");
-				this.arrBallChar3[i].duration.AddDuration("Explode", 0.6f + (float)num * 0.15f);
-				num++;
+				this.arrBallChar3[i].duration.AddDuration("Explode", 0.6f + (float)explodeOrder * 0.15f);
+				explodeOrder++;
 			}
 		}
 		if (this.attackType >= 4)
@@ -183,13 +183,13 @@ public class Char3Attack : UnityEngine.MonoBehaviour
 
 	public void ThrowBall()
 	{
-		bool flag = false;
-		int num = 3;
-		int num2 = 1;
-		int num3 = -1;
+		bool thrown = false;
+		int rangeY = 3;
+		int direction = 1;
+		int targetIndex = -1;
 		for (int i = 0; i < this.totBullet; i++)
 		{
-			if (this.arrBallChar3[i].idle && this.arrBallChar3[i].GetComponent<BallChar3>().rotation && !flag)
+			if (this.arrBallChar3[i].idle && this.arrBallChar3[i].GetComponent<BallChar3>().rotation && !thrown)
 			{
 				if (RelicManager.instance.invisibleChar)
 				{
@@ -197,57 +197,57 @@ public class Char3Attack : UnityEngine.MonoBehaviour
 				}
 				this.arrBallChar3[i].idle = false;
 				this.arrBallChar3[i].rotation = false;
-				num2 = 1;
-				num3 = -1;
-				float num4 = UnityEngine.Mathf.Infinity;
+				direction = 1;
+				targetIndex = -1;
+				float nearestDistance = UnityEngine.Mathf.Infinity;
 				UnityEngine.Vector3 position = CharManager.instance.transform.position;
 				for (int j = 0; j < LevelManager.instance.arrEnemy.Count; j++)
 				{
 					if (CharManager.instance.transform.localScale.x > 0f)
 					{
-						num = 3;
+						rangeY = 3;
 						if (WeaponManager.instance.weaponType == 2)
 						{
-							num = 5;
+							rangeY = 5;
 						}
-						if (LevelManager.instance.arrEnemy[j] != null && !LevelManager.instance.arrEnemy[j].duration.IsRunning("invi") && (LevelManager.instance.arrEnemy[j].centerPoint.position.x >= CharManager.instance.transform.position.x || WeaponManager.instance.weaponType == 2) && UnityEngine.Mathf.Abs(LevelManager.instance.arrEnemy[j].centerPoint.position.x - CharManager.instance.transform.position.x) <= 5f && UnityEngine.Mathf.Abs(LevelManager.instance.arrEnemy[j].centerPoint.position.y - CharManager.instance.transform.position.y) <= (float)num && LevelManager.instance.arrEnemy[j].hp > 0f)
+						if (LevelManager.instance.arrEnemy[j] != null && !LevelManager.instance.arrEnemy[j].duration.IsRunning("invi") && (LevelManager.instance.arrEnemy[j].centerPoint.position.x >= CharManager.instance.transform.position.x || WeaponManager.instance.weaponType == 2) && UnityEngine.Mathf.Abs(LevelManager.instance.arrEnemy[j].centerPoint.position.x - CharManager.instance.transform.position.x) <= 5f && UnityEngine.Mathf.Abs(LevelManager.instance.arrEnemy[j].centerPoint.position.y - CharManager.instance.transform.position.y) <= (float)rangeY && LevelManager.instance.arrEnemy[j].hp > 0f)
 						{
-							float num5 = UnityEngine.Vector3.Distance(LevelManager.instance.arrEnemy[j].centerPoint.position, position);
-							if (num5 < num4)
+							float distance = UnityEngine.Vector3.Distance(LevelManager.instance.arrEnemy[j].centerPoint.position, position);
+							if (distance < nearestDistance)
 							{
-								num3 = j;
-								num4 = num5;
+								targetIndex = j;
+								nearestDistance = distance;
 							}
 						}
-						num2 = 1;
+						direction = 1;
 					}
 					else
 					{
-						num = 3;
+						rangeY = 3;
 						if (WeaponManager.instance.weaponType == 2)
 						{
-							num = 5;
+							rangeY = 5;
 						}
-						if (LevelManager.instance.arrEnemy[j] != null && !LevelManager.instance.arrEnemy[j].duration.IsRunning("invi") && (LevelManager.instance.arrEnemy[j].centerPoint.position.x <= CharManager.instance.transform.position.x || WeaponManager.instance.weaponType == 2) && UnityEngine.Mathf.Abs(LevelManager.instance.arrEnemy[j].centerPoint.position.x - CharManager.instance.transform.position.x) <= 5f && UnityEngine.Mathf.Abs(LevelManager.instance.arrEnemy[j].centerPoint.position.y - CharManager.instance.transform.position.y) <= (float)num && LevelManager.instance.arrEnemy[j].hp > 0f)
+						if (LevelManager.instance.arrEnemy[j] != null && !LevelManager.instance.arrEnemy[j].duration.IsRunning("invi") && (LevelManager.instance.arrEnemy[j].centerPoint.position.x <= CharManager.instance.transform.position.x || WeaponManager.instance.weaponType == 2) && UnityEngine.Mathf.Abs(LevelManager.instance.arrEnemy[j].centerPoint.position.x - CharManager.instance.transform.position.x) <= 5f && UnityEngine.Mathf.Abs(LevelManager.instance.arrEnemy[j].centerPoint.position.y - CharManager.instance.transform.position.y) <= (float)rangeY && LevelManager.instance.arrEnemy[j].hp > 0f)
 						{
-							float num6 = UnityEngine.Vector3.Distance(LevelManager.instance.arrEnemy[j].centerPoint.position, position);
-							if (num6 < num4)
+							float distance = UnityEngine.Vector3.Distance(LevelManager.instance.arrEnemy[j].centerPoint.position, position);
+							if (distance < nearestDistance)
 							{
-								num3 = j;
-								num4 = num6;
+								targetIndex = j;
+								nearestDistance = distance;
 							}
 						}
-						num2 = -1;
+						direction = -1;
 					}
 				}
 				this.arrBallChar3[i].GetComponent<UnityEngine.CircleCollider2D>().enabled = true;
 				this.arrBallChar3[i].GetComponent<BallChar3>().transform.DOScale(1f, 0f);
 				int dmg = CharStatsManager.instance.AddingBonusDamage(Char3Cfg.instance.c3WpnDmg1[WeaponManager.instance.weaponType], null, false);
 				this.arrBallChar3[i].GetComponent<BulletChar>().damage = dmg;
-				if (num3 != -1)
+				if (targetIndex != -1)
 				{
 					this.arrBallChar3[i].transform.DOKill(false);
-					float angleMoveDeg = UnityEngine.Mathf.Atan2(LevelManager.instance.arrEnemy[num3].centerPoint.position.y - this.arrBallChar3[i].transform.position.y, LevelManager.instance.arrEnemy[num3].centerPoint.position.x - this.arrBallChar3[i].transform.position.x);
+					float angleMoveDeg = UnityEngine.Mathf.Atan2(LevelManager.instance.arrEnemy[targetIndex].centerPoint.position.y - this.arrBallChar3[i].transform.position.y, LevelManager.instance.arrEnemy[targetIndex].centerPoint.position.x - this.arrBallChar3[i].transform.position.x);
 					this.arrBallChar3[i].GetComponent<BulletBehavior>().enabled = true;
 					this.arrBallChar3[i].GetComponent<BulletBehavior>().angleMoveDeg = angleMoveDeg * 180f / UnityEngine.Mathf.PI + (float)UnityEngine.Random.Range(-3, 3);
 					this.arrBallChar3[i].GetComponent<BulletBehavior>().angleMoveRad = this.arrBallChar3[i].GetComponent<BulletBehavior>().angleMoveDeg / 180f * UnityEngine.Mathf.PI;
@@ -262,19 +262,19 @@ public class Char3Attack : UnityEngine.MonoBehaviour
 					this.arrBallChar3[i].transform.DOKill(false);
 					if (CharManager.instance.transform.localScale.x > 0f)
 					{
-						num2 = 1;
+						direction = 1;
 					}
 					else
 					{
-						num2 = -1;
+						direction = -1;
 					}
-					this.arrBallChar3[i].transform.DOMoveX(this.arrBallChar3[i].transform.position.x + this.speedBullet * 23f * (float)num2, 17f, false).SetSpeedBased(true).SetEase(Ease.Linear);
+					this.arrBallChar3[i].transform.DOMoveX(this.arrBallChar3[i].transform.position.x + this.speedBullet * 23f * (float)direction, 17f, false).SetSpeedBased(true).SetEase(Ease.Linear);
 					this.arrBallChar3[i].GetComponent<BallChar3>().stickEnemy = null;
 					this.arrBallChar3[i].GetComponent<BallChar3>().transform.parent = null;
 					this.arrBallChar3[i].GetComponent<BallChar3>().duration.AddDuration("FinishThrow", 0.25f);
 					this.arrBallChar3[i].GetComponent<BallChar3>().isExplode = false;
 				}
-				flag = true;
+				thrown = true;
 			}
 		}
 	}
