@@ -76,12 +76,12 @@ public class CharMelee : MonoBehaviour
 			}
 			if (CharStatsManager.instance.noWallSlide)
 			{
-				bool flag = false;
-				foreach (Enemy item in LevelManager.instance.arrEnemy)
+				bool rolledToEnemy = false;
+				foreach (Enemy enemy in LevelManager.instance.arrEnemy)
 				{
-					if (Vector2.Distance(item.transform.position, CharManager.instance.transform.position) < 3f && !flag)
+					if (Vector2.Distance(enemy.transform.position, CharManager.instance.transform.position) < 3f && !rolledToEnemy)
 					{
-						flag = true;
+						rolledToEnemy = true;
 						CharManager.instance.platform.rigibody.constraints = RigidbodyConstraints2D.FreezeRotation;
 						CharManager.instance.platform.isWallSlide = false;
 						CharManager.instance.platform.isRightWallSlide = false;
@@ -90,10 +90,10 @@ public class CharMelee : MonoBehaviour
 						DustWallSlide2.instance.myRenderer.enabled = false;
 						CharManager.instance.duration.StopDuration("delayFromWall");
 						CharManager.instance.platform.animator.SetBool("isWallSlide", CharManager.instance.platform.isWallSlide);
-						CharManager.instance.RollingClawEnemy(item);
+						CharManager.instance.RollingClawEnemy(enemy);
 					}
 				}
-				if (!flag)
+				if (!rolledToEnemy)
 				{
 					CharManager.instance.platform.rigibody.constraints = RigidbodyConstraints2D.FreezeRotation;
 					CharManager.instance.platform.isWallSlide = false;
@@ -130,8 +130,8 @@ public class CharMelee : MonoBehaviour
 			{
 				if (WeaponManager.instance.weaponType == 3)
 				{
-					GameObject obj = ClawPool.Spawn(clawSide, new Vector3(base.transform.position.x + 0.7f, base.transform.position.y + 0.6f, base.transform.position.z), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType, isSlash: false);
-					obj.transform.DOMoveX(obj.transform.position.x + 1.5f, 0.3f).SetEase(Ease.Linear);
+					GameObject claw = ClawPool.Spawn(clawSide, new Vector3(base.transform.position.x + 0.7f, base.transform.position.y + 0.6f, base.transform.position.z), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType, isSlash: false);
+					claw.transform.DOMoveX(claw.transform.position.x + 1.5f, 0.3f).SetEase(Ease.Linear);
 				}
 				else
 				{
@@ -140,8 +140,8 @@ public class CharMelee : MonoBehaviour
 			}
 			else if (WeaponManager.instance.weaponType == 3)
 			{
-				GameObject obj2 = ClawPool.Spawn(clawSide, new Vector3(base.transform.position.x - 0.7f, base.transform.position.y + 0.6f, base.transform.position.z), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType, isSlash: false);
-				obj2.transform.DOMoveX(obj2.transform.position.x - 1.5f, 0.3f).SetEase(Ease.Linear);
+				GameObject claw = ClawPool.Spawn(clawSide, new Vector3(base.transform.position.x - 0.7f, base.transform.position.y + 0.6f, base.transform.position.z), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType, isSlash: false);
+				claw.transform.DOMoveX(claw.transform.position.x - 1.5f, 0.3f).SetEase(Ease.Linear);
 			}
 			else
 			{
@@ -157,8 +157,8 @@ public class CharMelee : MonoBehaviour
 			{
 				if (WeaponManager.instance.weaponType == 3)
 				{
-					GameObject obj3 = ClawPool.Spawn(clawSide, new Vector3(base.transform.position.x + 1f, base.transform.position.y + 1.2f, base.transform.position.z), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType, isSlash: false);
-					obj3.transform.DOMoveX(obj3.transform.position.x + 1.5f, 0.3f).SetEase(Ease.Linear);
+					GameObject claw = ClawPool.Spawn(clawSide, new Vector3(base.transform.position.x + 1f, base.transform.position.y + 1.2f, base.transform.position.z), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType, isSlash: false);
+					claw.transform.DOMoveX(claw.transform.position.x + 1.5f, 0.3f).SetEase(Ease.Linear);
 				}
 				else
 				{
@@ -167,8 +167,8 @@ public class CharMelee : MonoBehaviour
 			}
 			else if (WeaponManager.instance.weaponType == 3)
 			{
-				GameObject obj4 = ClawPool.Spawn(clawSide, new Vector3(base.transform.position.x - 1f, base.transform.position.y + 1.2f, base.transform.position.z), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType, isSlash: false);
-				obj4.transform.DOMoveX(obj4.transform.position.x - 1.5f, 0.3f).SetEase(Ease.Linear);
+				GameObject claw = ClawPool.Spawn(clawSide, new Vector3(base.transform.position.x - 1f, base.transform.position.y + 1.2f, base.transform.position.z), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType, isSlash: false);
+				claw.transform.DOMoveX(claw.transform.position.x - 1.5f, 0.3f).SetEase(Ease.Linear);
 			}
 			else
 			{
@@ -180,22 +180,22 @@ public class CharMelee : MonoBehaviour
 			CharManager.instance.currentAttackType = 3;
 			SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("ArokMelee_03"));
 			SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("arokClawFinish"));
-			float num;
+			float facing;
 			if (base.transform.localScale.x > 0f)
 			{
-				num = 1f;
+				facing = 1f;
 			}
 			else
 			{
-				num = -1f;
+				facing = -1f;
 			}
 			if (WeaponManager.instance.weaponType == 0)
 			{
-				ClawPool.Spawn(clawSide, new Vector2(base.transform.position.x + 0.7f * num, base.transform.position.y + 1f), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType);
+				ClawPool.Spawn(clawSide, new Vector2(base.transform.position.x + 0.7f * facing, base.transform.position.y + 1f), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType);
 			}
 			else if (WeaponManager.instance.weaponType == 1)
 			{
-				ClawPool.Spawn(clawSide, new Vector2(base.transform.position.x + 1.3f * num, base.transform.position.y + 1f), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType);
+				ClawPool.Spawn(clawSide, new Vector2(base.transform.position.x + 1.3f * facing, base.transform.position.y + 1f), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType);
 			}
 			else if (WeaponManager.instance.weaponType == 2)
 			{
@@ -203,7 +203,7 @@ public class CharMelee : MonoBehaviour
 			}
 			else if (WeaponManager.instance.weaponType == 3)
 			{
-				ClawPool.Spawn(clawSide, new Vector2(base.transform.position.x + 1.7f * num, base.transform.position.y + 1f), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType);
+				ClawPool.Spawn(clawSide, new Vector2(base.transform.position.x + 1.7f * facing, base.transform.position.y + 1f), base.transform.rotation, CharManager.instance.attackType, WeaponManager.instance.weaponType);
 			}
 		}
 		CharManager.instance.attackType++;
@@ -242,20 +242,20 @@ public class CharMelee : MonoBehaviour
 		}
 		if (CharManager.instance.attackType == 3)
 		{
-			float num;
+			float facing;
 			if (base.transform.localScale.x > 0f)
 			{
-				num = 1f;
+				facing = 1f;
 			}
 			else
 			{
-				num = -1f;
+				facing = -1f;
 			}
 			if (WeaponManager.instance.weaponType == 0)
 			{
 				if (CharManager.instance.platform.isOnFloor)
 				{
-					CharManager.instance.platform.rigibody.DOMoveX(CharManager.instance.platform.rigibody.position.x + 0.8f * num, 0.15f);
+					CharManager.instance.platform.rigibody.DOMoveX(CharManager.instance.platform.rigibody.position.x + 0.8f * facing, 0.15f);
 				}
 				else
 				{
@@ -264,7 +264,7 @@ public class CharMelee : MonoBehaviour
 			}
 			else if (WeaponManager.instance.weaponType == 1)
 			{
-				CharManager.instance.platform.rigibody.DOMoveX(CharManager.instance.platform.rigibody.position.x + 1.5f * num, 0.25f);
+				CharManager.instance.platform.rigibody.DOMoveX(CharManager.instance.platform.rigibody.position.x + 1.5f * facing, 0.25f);
 			}
 			else if (WeaponManager.instance.weaponType == 2)
 			{
@@ -298,7 +298,7 @@ public class CharMelee : MonoBehaviour
 			{
 				if (CharManager.instance.platform.isOnFloor)
 				{
-					CharManager.instance.platform.rigibody.DOMoveX(CharManager.instance.platform.rigibody.position.x + 0.8f * num, 0.15f);
+					CharManager.instance.platform.rigibody.DOMoveX(CharManager.instance.platform.rigibody.position.x + 0.8f * facing, 0.15f);
 				}
 				else
 				{
@@ -351,13 +351,13 @@ public class CharMelee : MonoBehaviour
 			CharManager.instance.platform.isAttacking = true;
 			return;
 		}
-		bool flag = Physics2D.OverlapBox(colEnemy.transform.position, new Vector2(3f, 1.5f), 0f, lyrEnemy);
+		bool enemyNear = Physics2D.OverlapBox(colEnemy.transform.position, new Vector2(3f, 1.5f), 0f, lyrEnemy);
 		bool isDash = false;
-		if (!flag)
+		if (!enemyNear)
 		{
-			int num = 3;
-			int num2 = -1;
-			float num3 = float.PositiveInfinity;
+			int rangeY = 3;
+			int targetIndex = -1;
+			float nearestDistance = float.PositiveInfinity;
 			Vector3 position = CharManager.instance.transform.position;
 			for (int i = 0; i < LevelManager.instance.arrEnemy.Count; i++)
 			{
@@ -368,43 +368,43 @@ public class CharMelee : MonoBehaviour
 				if (CharManager.instance.transform.localScale.x > 0f)
 				{
 					isDash = true;
-					num = 3;
+					rangeY = 3;
 					if (WeaponManager.instance.weaponType == 2)
 					{
-						num = 5;
+						rangeY = 5;
 					}
-					if (LevelManager.instance.arrEnemy[i] != null && !LevelManager.instance.arrEnemy[i].duration.IsRunning("invi") && LevelManager.instance.arrEnemy[i].centerPoint.position.x >= CharManager.instance.transform.position.x && Mathf.Abs(LevelManager.instance.arrEnemy[i].centerPoint.position.x - CharManager.instance.transform.position.x) <= 8f && Mathf.Abs(LevelManager.instance.arrEnemy[i].centerPoint.position.y - CharManager.instance.transform.position.y) <= (float)num && LevelManager.instance.arrEnemy[i].hp > 0f)
+					if (LevelManager.instance.arrEnemy[i] != null && !LevelManager.instance.arrEnemy[i].duration.IsRunning("invi") && LevelManager.instance.arrEnemy[i].centerPoint.position.x >= CharManager.instance.transform.position.x && Mathf.Abs(LevelManager.instance.arrEnemy[i].centerPoint.position.x - CharManager.instance.transform.position.x) <= 8f && Mathf.Abs(LevelManager.instance.arrEnemy[i].centerPoint.position.y - CharManager.instance.transform.position.y) <= (float)rangeY && LevelManager.instance.arrEnemy[i].hp > 0f)
 					{
-						float num4 = Vector3.Distance(LevelManager.instance.arrEnemy[i].centerPoint.position, position);
-						if (num4 < num3)
+						float distance = Vector3.Distance(LevelManager.instance.arrEnemy[i].centerPoint.position, position);
+						if (distance < nearestDistance)
 						{
-							num2 = i;
-							num3 = num4;
+							targetIndex = i;
+							nearestDistance = distance;
 						}
 					}
 					continue;
 				}
 				isDash = true;
-				num = 3;
+				rangeY = 3;
 				if (WeaponManager.instance.weaponType == 2)
 				{
-					num = 5;
+					rangeY = 5;
 				}
-				if (LevelManager.instance.arrEnemy[i] != null && !LevelManager.instance.arrEnemy[i].duration.IsRunning("invi") && LevelManager.instance.arrEnemy[i].centerPoint.position.x <= CharManager.instance.transform.position.x && Mathf.Abs(LevelManager.instance.arrEnemy[i].centerPoint.position.x - CharManager.instance.transform.position.x) <= 8f && Mathf.Abs(LevelManager.instance.arrEnemy[i].centerPoint.position.y - CharManager.instance.transform.position.y) <= (float)num && LevelManager.instance.arrEnemy[i].hp > 0f)
+				if (LevelManager.instance.arrEnemy[i] != null && !LevelManager.instance.arrEnemy[i].duration.IsRunning("invi") && LevelManager.instance.arrEnemy[i].centerPoint.position.x <= CharManager.instance.transform.position.x && Mathf.Abs(LevelManager.instance.arrEnemy[i].centerPoint.position.x - CharManager.instance.transform.position.x) <= 8f && Mathf.Abs(LevelManager.instance.arrEnemy[i].centerPoint.position.y - CharManager.instance.transform.position.y) <= (float)rangeY && LevelManager.instance.arrEnemy[i].hp > 0f)
 				{
-					float num5 = Vector3.Distance(LevelManager.instance.arrEnemy[i].centerPoint.position, position);
-					if (num5 < num3)
+					float distance = Vector3.Distance(LevelManager.instance.arrEnemy[i].centerPoint.position, position);
+					if (distance < nearestDistance)
 					{
-						num2 = i;
-						num3 = num5;
+						targetIndex = i;
+						nearestDistance = distance;
 					}
 				}
 			}
-			if (num2 != -1 && !isJumpAttack && isDash)
+			if (targetIndex != -1 && !isJumpAttack && isDash)
 			{
-				float distance = Vector3.Distance(LevelManager.instance.arrEnemy[num2].centerPoint.position, CharManager.instance.platform.wallCheck.position);
-				RaycastHit2D raycastHit2D = Physics2D.Raycast(CharManager.instance.platform.wallCheck.position, (LevelManager.instance.arrEnemy[num2].centerPoint.position - CharManager.instance.platform.wallCheck.position).normalized, distance, lyrPlatform);
-				if (raycastHit2D.collider)
+				float distance = Vector3.Distance(LevelManager.instance.arrEnemy[targetIndex].centerPoint.position, CharManager.instance.platform.wallCheck.position);
+				RaycastHit2D wallHit = Physics2D.Raycast(CharManager.instance.platform.wallCheck.position, (LevelManager.instance.arrEnemy[targetIndex].centerPoint.position - CharManager.instance.platform.wallCheck.position).normalized, distance, lyrPlatform);
+				if (wallHit.collider)
 				{
 					isJumpAttack = false;
 					CharManager.instance.platform.isAttacking = true;
@@ -414,7 +414,7 @@ public class CharMelee : MonoBehaviour
 				isJumpAttack = true;
 				CharManager.instance.myRigidbody.gravityScale = 0f;
 				CharManager.instance.myRigidbody.velocity = new Vector2(0f, 0f);
-				CharManager.instance.platform.rigibody.DOMove(new Vector2(LevelManager.instance.arrEnemy[num2].centerPoint.transform.position.x, LevelManager.instance.arrEnemy[num2].centerPoint.transform.position.y), 0.2f).SetEase(Ease.Linear).OnComplete(CompleteJumpAttack);
+				CharManager.instance.platform.rigibody.DOMove(new Vector2(LevelManager.instance.arrEnemy[targetIndex].centerPoint.transform.position.x, LevelManager.instance.arrEnemy[targetIndex].centerPoint.transform.position.y), 0.2f).SetEase(Ease.Linear).OnComplete(CompleteJumpAttack);
 				CharManager.instance.platform.isAttacking = true;
 				CharManager.instance.animator.Play("DashAttack" + CharManager.instance.attackType);
 				GetComponent<SpriteTrailRenderer.SpriteTrailRenderer>().enabled = true;
