@@ -121,17 +121,17 @@ public class Boss3Clone : MonoBehaviour
 				StopCoroutine(finishClaw);
 				StopCoroutine(finishPosType0St0);
 				StopCoroutine(finishPosType0St1);
-				int num = 0;
-				int num2 = -1;
+				int aliveClones = 0;
+				int lastAliveIndex = -1;
 				for (int i = 0; i < 4; i++)
 				{
 					if (Boss3.instance.arrClone[i].GetComponent<Enemy>().hp > 0f)
 					{
-						num++;
-						num2 = i;
+						aliveClones++;
+						lastAliveIndex = i;
 					}
 				}
-				if ((num <= 1) && (Boss3.instance.myEnemy.hp > 0f))
+				if ((aliveClones <= 1) && (Boss3.instance.myEnemy.hp > 0f))
 				{
 					transform.DOKill();
 					Boss3.instance.GetComponent<SpriteRenderer>().enabled = true;
@@ -140,15 +140,15 @@ public class Boss3Clone : MonoBehaviour
 					Boss3.instance.myAnim.Play("IdleNorm");
 					Boss3.instance.myAnim.SetBool("isMoving", true);
 					UIManager.instance.frameHpBoss.SetActive(true);
-					if (num == 0)
+					if (aliveClones == 0)
 					{
 						Boss3.instance.transform.position = transform.position;
 					}
 					else
 					{
-						Boss3.instance.transform.position = Boss3.instance.arrClone[num2].transform.position;
-						Boss3.instance.arrClone[num2].transform.DOKill();
-						Boss3.instance.arrClone[num2].SetActive(false);
+						Boss3.instance.transform.position = Boss3.instance.arrClone[lastAliveIndex].transform.position;
+						Boss3.instance.arrClone[lastAliveIndex].transform.DOKill();
+						Boss3.instance.arrClone[lastAliveIndex].SetActive(false);
 					}
 					Boss3.instance.myRigiBody.bodyType = RigidbodyType2D.Dynamic;
 					Boss3.instance.GetComponent<BoxCollider2D>().enabled = true;
