@@ -223,7 +223,7 @@ public class PauseManager : MonoBehaviour
 									ChallengeCfg.instance.questMode = true;
 									ChallengeCfg.instance.timerOn = true;
 									ChallengeCfg.instance.time = (float)DeathRushCfg.instance.startingTime[ChallengeCfg.instance.difficultySelected];
-									ChallengeCfg.instance.extendTime = (float)DeathRushCfg.instance.minionBonusTime[ChallengeCfg.instance.difficultySelected];
+									ChallengeCfg.instance.extendTime = DeathRushCfg.instance.minionBonusTime[ChallengeCfg.instance.difficultySelected];
 									DeathRushCfg.instance.loadCfg();
 								}
 							}

@@ -160,9 +160,9 @@ public class BulletChar : MonoBehaviour {
                             int ctrDly = 0;
                             for (int i = 0; i < CharManager.instance.GetComponent<Char3Attack>().totBullet; i++){
                                 if (CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].stickEnemy != null){
-                                    CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].duration.AddDuration("StickWeapon3", 2f + (float)(ctrDly * 0.1f)); //reset StickWeapon3 duration
+                                    CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].duration.AddDuration("StickWeapon3", 2f + ctrDly * 0.1f); //reset StickWeapon3 duration
                                     CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].duration.StopDuration("FinishThrow"); //reset FinishThrow duration
-                                    CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].duration.AddDuration("Explode",(float)(ctrDly * 0.1f)); //Explode Delay
+                                    CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].duration.AddDuration("Explode",ctrDly * 0.1f); //Explode Delay
                                     CharManager.instance.GetComponent<Char3Attack>().arrBallChar3[i].isExplode = true;
                                     ctrDly++;
                                 }

@@ -134,16 +134,16 @@ public class SoulManager : MonoBehaviour
 				SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 1, false, true, isBossSoul, false, true, false);
 			}
 		}
-		if ((float)HPManager.instance.GetHp() <= (float)HPManager.instance.GetFullHp() * CharStatsManager.instance.limitDeathcrisis && !RelicManager.instance.noGreenSoul && num <= CharStatsManager.instance.chanceDeathcrisis)
+		if (HPManager.instance.GetHp() <= HPManager.instance.GetFullHp() * CharStatsManager.instance.limitDeathcrisis && !RelicManager.instance.noGreenSoul && num <= CharStatsManager.instance.chanceDeathcrisis)
 		{
 			LevelManager.instance.duration.AddDuration("DelayHealth", 80 + RelicManager.instance.longerChanceGreenSoul);
 			SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 1, false, true, isBossSoul, false, true, false);
 		}
 		if (totMinisoul > 0 || totBigSoul > 0)
 		{
-			if (!RelicManager.instance.noBlight && Mathf.FloorToInt((float)(ScoreManager.instance.GetScore() / (ScoreManager.instance.scoreBlight - RelicManager.instance.subtractScoreBlight))) > ScoreManager.instance.ctrBlight && !GlobalCfg.instance.expoBuildRelease)
+			if (!RelicManager.instance.noBlight && Mathf.FloorToInt(ScoreManager.instance.GetScore() / (ScoreManager.instance.scoreBlight - RelicManager.instance.subtractScoreBlight)) > ScoreManager.instance.ctrBlight && !GlobalCfg.instance.expoBuildRelease)
 			{
-				ScoreManager.instance.ctrBlight = Mathf.FloorToInt((float)(ScoreManager.instance.GetScore() / (ScoreManager.instance.scoreBlight - RelicManager.instance.subtractScoreBlight)));
+				ScoreManager.instance.ctrBlight = Mathf.FloorToInt(ScoreManager.instance.GetScore() / (ScoreManager.instance.scoreBlight - RelicManager.instance.subtractScoreBlight));
 				SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 1, false, false, false, true, true, false);
 			}
 		}
@@ -243,7 +243,7 @@ public class SoulManager : MonoBehaviour
 		}
 		if (CharStatsManager.instance.bloodEaterSoul > 0 && num >= CharStatsManager.instance.bloodEaterSoul)
 		{
-			HPManager.instance.RestoreHp((float)HPManager.instance.GetFullHp() * CharStatsManager.instance.bloodEaterRestore, false);
+			HPManager.instance.RestoreHp(HPManager.instance.GetFullHp() * CharStatsManager.instance.bloodEaterRestore, false);
 			LevelManager.instance.GreenFlashing(1f, 1f);
 		}
 		if (CharStatsManager.instance.atrociousSoul > 0 && num2 >= CharStatsManager.instance.atrociousSoul)
