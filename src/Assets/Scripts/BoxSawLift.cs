@@ -44,7 +44,7 @@ public class BoxSawLift : MonoBehaviour {
                   SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("chain1"), 0f);
                   SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("SawLift"), 0f);
                }
-               UIManager.instance.topCaution.SetActive(value: false);
+               UIManager.instance.topCaution.SetActive(false);
             }
             if (UIManager.instance.topCaution != null) {
                UIManager.instance.topCaution.transform.position = new Vector2(v.x, UIManager.instance.topCaution.GetComponent<RectTransform>().position.y);
@@ -65,7 +65,7 @@ public class BoxSawLift : MonoBehaviour {
                SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("chain1"), 0f);
                SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("SawLift"), 0f);
             }
-            UIManager.instance.botCaution.SetActive(value: false);
+            UIManager.instance.botCaution.SetActive(false);
          }
          if (UIManager.instance.botCaution != null) {
             UIManager.instance.botCaution.transform.position = new Vector2(v.x, UIManager.instance.botCaution.GetComponent<RectTransform>().position.y);
