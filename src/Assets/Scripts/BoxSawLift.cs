@@ -78,8 +78,7 @@ public class BoxSawLift : MonoBehaviour {
 
    public void LoopCycleLift() {
       if (yoyo) {
-         ref bool reference = ref goDown;
-         reference = !reference;
+         goDown = !goDown;
       } else {
          complete = true;
       }
