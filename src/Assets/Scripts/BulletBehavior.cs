@@ -109,7 +109,7 @@ public class BulletBehavior : MonoBehaviour {
 						if(angleOnBouncing == true){
 							Vector2 direction = Vector2.Reflect( ray.direction, rayCast.normal );
 							angleMoveDeg = 90-(Mathf.Atan2(direction.x, direction.y)*57.29578f);
-							angleMoveRad = angleMoveDeg * 0.0174532924f;
+							angleMoveRad = angleMoveDeg * Mathf.Deg2Rad;
 							transform.eulerAngles = new Vector3 (0,0,angleMoveDeg);
 						}else{
 							if(shakeOnBouncing){
@@ -201,7 +201,7 @@ public class BulletBehavior : MonoBehaviour {
 							if (rayCast.collider != null) {
 								Vector2 direction = Vector2.Reflect( ray.direction, rayCast.normal );
 								angleMoveDeg = 90-(Mathf.Atan2(direction.x, direction.y)*57.29578f);
-								angleMoveRad = angleMoveDeg * 0.0174532924f;
+								angleMoveRad = angleMoveDeg * Mathf.Deg2Rad;
 								transform.eulerAngles = new Vector3 (0,0,angleMoveDeg);
 							}
 						}

@@ -290,7 +290,7 @@ public class CharManager : MonoBehaviour
 			if (enemy != null && num < maxCharge && enemy.hp > 0f && Vector2.Distance(posInit.position, enemy.transform.position) <= 8f && posInit.position != (enemy.centerPoint != null ? enemy.centerPoint.position : enemy.transform.position))
 			{
 				Vector3 targetPos = (enemy.centerPoint != null) ? enemy.centerPoint.position : enemy.transform.position;
-				float num3 = Mathf.Atan2(targetPos.y - posInit.position.y, targetPos.x - posInit.position.x) / 3.1415927f * 180f;
+				float num3 = Mathf.Atan2(targetPos.y - posInit.position.y, targetPos.x - posInit.position.x) / Mathf.PI * 180f;
 				if (enemy.centerPoint != null)
 				{
 					ChainLightningPool.Spawn(LevelManager.instance.chainLightning, posInit.position, new Vector3(0f, 0f, num3), Vector2.Distance(posInit.position, enemy.centerPoint.position));
