@@ -133,14 +133,14 @@ public class CharManager : MonoBehaviour
 	{
 		if (other.gameObject.tag == "Enemies" && InGameManager.instance.controlEnable && HPManager.instance.GetHp() > 0f)
 		{
-			Enemy component = other.GetComponent<Enemy>();
-			if (UIManager.instance.hellbreakIcon.activeSelf && component.topPoint != null)
+			Enemy enemy = other.GetComponent<Enemy>();
+			if (UIManager.instance.hellbreakIcon.activeSelf && enemy.topPoint != null)
 			{
-				UIManager.instance.hellbreakIcon.transform.position = new Vector2(component.topPoint.position.x, component.topPoint.position.y);
+				UIManager.instance.hellbreakIcon.transform.position = new Vector2(enemy.topPoint.position.x, enemy.topPoint.position.y);
 			}
 			if (InputGameManager.instance.action.Action && !this.platform.isGetHit && !this.platform.isDashing && !this.platform.isAttacking && !this.hellbreak.isHellbreak && !this.platform.isRollingClaw && this.platform.isClawJump)
 			{
-				this.RollingClawEnemy(component, false);
+				this.RollingClawEnemy(enemy, false);
 			}
 		}
 	}
@@ -149,8 +149,8 @@ public class CharManager : MonoBehaviour
 	{
 		if (!SaveDataGame.instance.optionData.manualHellbreak && InGameManager.instance.controlEnable && !this.platform.isGetHit && !this.platform.isDashing && !this.platform.isAttacking && !this.hellbreak.isHellbreak && !this.platform.isRollingClaw && this.platform.isClawJump && HPManager.instance.GetHp() > 0f && other.gameObject.tag == "Enemies")
 		{
-			Enemy component = other.gameObject.GetComponent<Enemy>();
-			this.RollingClawEnemy(component, false);
+			Enemy enemy = other.gameObject.GetComponent<Enemy>();
+			this.RollingClawEnemy(enemy, false);
 		}
 	}
 
@@ -160,20 +160,20 @@ public class CharManager : MonoBehaviour
 		{
 			damage = Mathf.RoundToInt((float)damage * CharStatsManager.instance.decDmgHarmless);
 		}
-		bool flag = false;
+		bool takeHit = false;
 		if (!throughinvinscible && !this.duration.IsRunning("Invincible") && !this.platform.isFlashing && !this.platform.isGetHit && !this.hellbreak.isHellbreak && !this.platform.isRollingClaw && !CharManager.instance.invincible && InGameManager.instance.sceneName != "Intro1" && InGameManager.instance.sceneName != "Intro2" && InGameManager.instance.sceneName != "IntroGlobal")
 		{
-			flag = true;
+			takeHit = true;
 		}
 		if (throughinvinscible)
 		{
-			flag = true;
+			takeHit = true;
 		}
 		else if (this.invincible)
 		{
-			flag = false;
+			takeHit = false;
 		}
-		if (flag)
+		if (takeHit)
 		{
 			if (CharStatsManager.instance.durChaosguard > 0f)
 			{
@@ -282,23 +282,23 @@ public class CharManager : MonoBehaviour
 	public void ChainLightning(Transform posInit, int maxCharge)
 	{
 		SoundManagerScript.instance.PlaySFX(SoundManagerScript.instance.Load("chainLightning"), 0f);
-		int num = 0;
-		int num2 = 0;
-		Enemy[] array = new Enemy[6];
+		int ctrCharge = 0;
+		int ctrDead = 0;
+		Enemy[] arrDeadEnemy = new Enemy[6];
 		foreach (Enemy enemy in LevelManager.instance.arrEnemy)
 		{
-			if (enemy != null && num < maxCharge && enemy.hp > 0f && Vector2.Distance(posInit.position, enemy.transform.position) <= 8f && posInit.position != (enemy.centerPoint != null ? enemy.centerPoint.position : enemy.transform.position))
+			if (enemy != null && ctrCharge < maxCharge && enemy.hp > 0f && Vector2.Distance(posInit.position, enemy.transform.position) <= 8f && posInit.position != (enemy.centerPoint != null ? enemy.centerPoint.position : enemy.transform.position))
 			{
 				Vector3 targetPos = (enemy.centerPoint != null) ? enemy.centerPoint.position : enemy.transform.position;
-				float num3 = Mathf.Atan2(targetPos.y - posInit.position.y, targetPos.x - posInit.position.x) / Mathf.PI * 180f;
+				float angle = Mathf.Atan2(targetPos.y - posInit.position.y, targetPos.x - posInit.position.x) / Mathf.PI * 180f;
 				if (enemy.centerPoint != null)
 				{
-					ChainLightningPool.Spawn(LevelManager.instance.chainLightning, posInit.position, new Vector3(0f, 0f, num3), Vector2.Distance(posInit.position, enemy.centerPoint.position));
+					ChainLightningPool.Spawn(LevelManager.instance.chainLightning, posInit.position, new Vector3(0f, 0f, angle), Vector2.Distance(posInit.position, enemy.centerPoint.position));
 					ImpactLightningPool.Spawn(LevelManager.instance.impactLightning, enemy.centerPoint.position);
 				}
 				else
 				{
-					ChainLightningPool.Spawn(LevelManager.instance.chainLightning, posInit.position, new Vector3(0f, 0f, num3), Vector2.Distance(posInit.position, enemy.transform.position));
+					ChainLightningPool.Spawn(LevelManager.instance.chainLightning, posInit.position, new Vector3(0f, 0f, angle), Vector2.Distance(posInit.position, enemy.transform.position));
 					ImpactLightningPool.Spawn(LevelManager.instance.impactLightning, enemy.transform.position);
 				}
 				if (GlobalCfg.instance.heroSelected == 1)
@@ -315,19 +315,19 @@ public class CharManager : MonoBehaviour
 				}
 				enemy.ColorToRed(0.3f);
 				enemy.HitStop(0.5f);
-				num++;
+				ctrCharge++;
 				if (enemy.hp <= 0f)
 				{
 					AchievementCfg.instance.SubmitStats("STA_Thunder", 1);
 					MainCamera.instance.CamShakePreset(false, "DeadShake");
-					array[num2] = enemy;
-					num2++;
+					arrDeadEnemy[ctrDead] = enemy;
+					ctrDead++;
 				}
 			}
 		}
-		for (int i = 0; i < num2; i++)
+		for (int i = 0; i < ctrDead; i++)
 		{
-			array[i].Dead(1);
+			arrDeadEnemy[i].Dead(1);
 		}
 	}
 
