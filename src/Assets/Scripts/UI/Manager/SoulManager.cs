@@ -90,13 +90,13 @@ public class SoulManager : MonoBehaviour
 		{
 			return;
 		}
-		int num = UnityEngine.Random.Range(0, 100);
+		int rdmHealth = UnityEngine.Random.Range(0, 100);
 		if (totMinisoul > 0)
 		{
 			for (int i = 0; i < totMinisoul; i++)
 			{
-				int num2 = UnityEngine.Random.Range(1, 100);
-				if (CharStatsManager.instance.addChanceBigRedsoul > num2)
+				int rdmBigRedsoul = UnityEngine.Random.Range(1, 100);
+				if (CharStatsManager.instance.addChanceBigRedsoul > rdmBigRedsoul)
 				{
 					SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 3, this.isMultiply, false, isBossSoul, false, true, false);
 				}
@@ -110,8 +110,8 @@ public class SoulManager : MonoBehaviour
 		{
 			for (int j = 0; j < totBigSoul; j++)
 			{
-				int num3 = UnityEngine.Random.Range(1, 100);
-				if (CharStatsManager.instance.addChanceBigRedsoul > num3)
+				int rdmBigRedsoul = UnityEngine.Random.Range(1, 100);
+				if (CharStatsManager.instance.addChanceBigRedsoul > rdmBigRedsoul)
 				{
 					SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 3, this.isMultiply, false, isBossSoul, false, true, false);
 				}
@@ -123,18 +123,18 @@ public class SoulManager : MonoBehaviour
 		}
 		if (!LevelManager.instance.duration.IsRunning("DelayHealth") && !RelicManager.instance.noGreenSoul)
 		{
-			if (num <= this.chanceBigHealth)
+			if (rdmHealth <= this.chanceBigHealth)
 			{
 				LevelManager.instance.duration.AddDuration("DelayHealth", 80 + RelicManager.instance.longerChanceGreenSoul);
 				SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 2, false, true, isBossSoul, false, true, false);
 			}
-			else if (num <= this.chanceMiniHealth)
+			else if (rdmHealth <= this.chanceMiniHealth)
 			{
 				LevelManager.instance.duration.AddDuration("DelayHealth", 80 + RelicManager.instance.longerChanceGreenSoul);
 				SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 1, false, true, isBossSoul, false, true, false);
 			}
 		}
-		if (HPManager.instance.GetHp() <= HPManager.instance.GetFullHp() * CharStatsManager.instance.limitDeathcrisis && !RelicManager.instance.noGreenSoul && num <= CharStatsManager.instance.chanceDeathcrisis)
+		if (HPManager.instance.GetHp() <= HPManager.instance.GetFullHp() * CharStatsManager.instance.limitDeathcrisis && !RelicManager.instance.noGreenSoul && rdmHealth <= CharStatsManager.instance.chanceDeathcrisis)
 		{
 			LevelManager.instance.duration.AddDuration("DelayHealth", 80 + RelicManager.instance.longerChanceGreenSoul);
 			SoulFragmentPool.Spawn(LevelManager.instance.soulFragment, spawnPos, 1, false, true, isBossSoul, false, true, false);
@@ -178,33 +178,33 @@ public class SoulManager : MonoBehaviour
 	// Token: 0x060009D7 RID: 2519 RVA: 0x00061108 File Offset: 0x0005F308
 	public void IncreaseSoulByType(int tipe, bool isSoulMultiply, int value = 1)
 	{
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
+		int ctrBloodEater = 0;
+		int ctrAtrocious = 0;
+		int ctrGrimhand = 0;
 		if (CharStatsManager.instance.bloodEaterSoul > 0)
 		{
-			num = ScoreManager.instance.soulsGathered % CharStatsManager.instance.bloodEaterSoul;
+			ctrBloodEater = ScoreManager.instance.soulsGathered % CharStatsManager.instance.bloodEaterSoul;
 		}
 		if (CharStatsManager.instance.atrociousSoul > 0)
 		{
-			num2 = ScoreManager.instance.soulsGathered % CharStatsManager.instance.atrociousSoul;
+			ctrAtrocious = ScoreManager.instance.soulsGathered % CharStatsManager.instance.atrociousSoul;
 		}
 		if (CharStatsManager.instance.grimhandTalentSoul > 0)
 		{
-			num3 = ScoreManager.instance.soulsGathered % CharStatsManager.instance.grimhandTalentSoul;
+			ctrGrimhand = ScoreManager.instance.soulsGathered % CharStatsManager.instance.grimhandTalentSoul;
 		}
 		if (tipe == 1)
 		{
 			this.soul += value;
-			num += value;
-			num2 += value;
-			num3 += value;
+			ctrBloodEater += value;
+			ctrAtrocious += value;
+			ctrGrimhand += value;
 			if (isSoulMultiply)
 			{
 				this.soul += value;
-				num += value;
-				num2 += value;
-				num3 += value;
+				ctrBloodEater += value;
+				ctrAtrocious += value;
+				ctrGrimhand += value;
 				ScoreManager.instance.soulsGathered += value;
 			}
 			ScoreManager.instance.soulsGathered += value;
@@ -212,15 +212,15 @@ public class SoulManager : MonoBehaviour
 		else if (tipe == 2)
 		{
 			this.soul += 2 * value;
-			num += 2 * value;
-			num2 += 2 * value;
-			num3 += 2 * value;
+			ctrBloodEater += 2 * value;
+			ctrAtrocious += 2 * value;
+			ctrGrimhand += 2 * value;
 			if (isSoulMultiply)
 			{
 				this.soul += 2 * value;
-				num += 2 * value;
-				num2 += 2 * value;
-				num3 += 2 * value;
+				ctrBloodEater += 2 * value;
+				ctrAtrocious += 2 * value;
+				ctrGrimhand += 2 * value;
 				ScoreManager.instance.soulsGathered += 2 * value;
 			}
 			ScoreManager.instance.soulsGathered += 2 * value;
@@ -228,29 +228,29 @@ public class SoulManager : MonoBehaviour
 		else if (tipe == 3)
 		{
 			this.soul += 3 * value;
-			num += 3 * value;
-			num2 += 3 * value;
-			num3 += 3 * value;
+			ctrBloodEater += 3 * value;
+			ctrAtrocious += 3 * value;
+			ctrGrimhand += 3 * value;
 			if (isSoulMultiply)
 			{
 				this.soul += 3 * value;
-				num += 3 * value;
-				num2 += 3 * value;
-				num3 += 3 * value;
+				ctrBloodEater += 3 * value;
+				ctrAtrocious += 3 * value;
+				ctrGrimhand += 3 * value;
 				ScoreManager.instance.soulsGathered += 3 * value;
 			}
 			ScoreManager.instance.soulsGathered += 3 * value;
 		}
-		if (CharStatsManager.instance.bloodEaterSoul > 0 && num >= CharStatsManager.instance.bloodEaterSoul)
+		if (CharStatsManager.instance.bloodEaterSoul > 0 && ctrBloodEater >= CharStatsManager.instance.bloodEaterSoul)
 		{
 			HPManager.instance.RestoreHp(HPManager.instance.GetFullHp() * CharStatsManager.instance.bloodEaterRestore, false);
 			LevelManager.instance.GreenFlashing(1f, 1f);
 		}
-		if (CharStatsManager.instance.atrociousSoul > 0 && num2 >= CharStatsManager.instance.atrociousSoul)
+		if (CharStatsManager.instance.atrociousSoul > 0 && ctrAtrocious >= CharStatsManager.instance.atrociousSoul)
 		{
 			CharStatsManager.instance.atrociousDmg += 0.01f;
 		}
-		if (CharStatsManager.instance.grimhandTalentSoul > 0 && num3 >= CharStatsManager.instance.grimhandTalentSoul)
+		if (CharStatsManager.instance.grimhandTalentSoul > 0 && ctrGrimhand >= CharStatsManager.instance.grimhandTalentSoul)
 		{
 			CharManager.instance.duration.AddDuration("GrimhandAtk", (float)CharStatsManager.instance.durGrimhand);
 		}
