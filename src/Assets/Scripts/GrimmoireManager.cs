@@ -128,17 +128,17 @@ public class GrimmoireManager : MonoBehaviour
     {
         if (InputGameManager.instance.action.Up)
         {
-			bool flag = false;
+			bool rollUpRepeat = false;
 
 			if (duration.OnEnded("RollUp"))
 			{
 				duration.AddDuration("RollUp", 0.1f);
-				flag = true;
+				rollUpRepeat = true;
 			}
 
 			if (!duration.IsRunning("RollUp")) duration.AddDuration("RollUp", 0.6f);
 
-			if (goButton != 3 || flag)
+			if (goButton != 3 || rollUpRepeat)
 			{
 				goButton = 3;
 				if (selectGrim > 0)
@@ -190,19 +190,19 @@ public class GrimmoireManager : MonoBehaviour
 		}
 		else if (InputGameManager.instance.action.Down)
 		{
-			bool flag = false;
+			bool rollDownRepeat = false;
 
             duration.AddDuration("IdleToVideo", 25f);
 
             if (duration.OnEnded("RollDown"))
 			{
 				duration.AddDuration("RollDown", 0.1f);
-				flag = true;
+				rollDownRepeat = true;
 			}
 
 			if (!duration.IsRunning("RollDown")) duration.AddDuration("RollDown", 0.6f);
 
-			if (goButton != 1 || flag)
+			if (goButton != 1 || rollDownRepeat)
 			{
 				goButton = 1;
 				if (selectGrim <= arrGrim.Count - 2)
