@@ -245,7 +245,7 @@ public class BoxCharUpgradeTalent : MonoBehaviour
                                     UIManager.instance.txtRerollPrice.text = rerollPrice.ToString();
                                     SaveDataGame.instance.SaveGameData();
                                     UIManager.instance.txtTotalBlight.text = SaveDataGame.instance.GetBlight().ToString();
-                                    int num = 0;
+                                    int ctrDly = 0;
                                     GameObject[] tempTalent = GameObject.FindGameObjectsWithTag("ObjTalent");
                                     TalentManager.instance.InitTalent(false);
                                     foreach (GameObject myButton in tempTalent)
@@ -262,8 +262,8 @@ public class BoxCharUpgradeTalent : MonoBehaviour
                                             }
                                         }                                     
                                         myButton.transform.DOScale(0,0);
-                                        myButton.transform.DOScale(1,0.2f).SetDelay(num * 0.1f);
-                                        num++;
+                                        myButton.transform.DOScale(1,0.2f).SetDelay(ctrDly * 0.1f);
+                                        ctrDly++;
                                     }  
                                 }else{
                                     UIManager.instance.txtTotalBlight.gameObject.transform.DOScale(2,0);

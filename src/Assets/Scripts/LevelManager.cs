@@ -1226,36 +1226,36 @@ public class LevelManager : MonoBehaviour
 		}
 
 		int index = 0;
-        foreach (GameObject item2 in arrFlyEnemySpawn)
+        foreach (GameObject spawner in arrFlyEnemySpawn)
         {
 			string[] arrRandomEnemy = enemiesFlyWorld[GameManager.instance.world, GameManager.instance.stage].Split(',');
 			int rdmEnemyProb = Random.Range(0, arrRandomEnemy.Length);
 			if (enemySpawnerPowerUp == index || enemySpawnerPowerUp2 == index || enemySpawnerPowerUp3 == index)
             {
-				Instantiate(Resources.Load("Enemies/EnemyPU"), item2.transform.position, new Quaternion(), item2.transform.parent);
+				Instantiate(Resources.Load("Enemies/EnemyPU"), spawner.transform.position, new Quaternion(), spawner.transform.parent);
 			}else
             {
-				GameObject newEnemy = Instantiate(Resources.Load("Enemies/Enemy" + arrRandomEnemy[rdmEnemyProb]), item2.transform.position, new Quaternion(), item2.transform.parent) as GameObject;
-				if (item2.GetComponent<EnemySpawner>() != null)
+				GameObject newEnemy = Instantiate(Resources.Load("Enemies/Enemy" + arrRandomEnemy[rdmEnemyProb]), spawner.transform.position, new Quaternion(), spawner.transform.parent) as GameObject;
+				if (spawner.GetComponent<EnemySpawner>() != null)
 				{
-					newEnemy.GetComponent<Enemy>().isStay = item2.GetComponent<EnemySpawner>().isStay;
-					newEnemy.GetComponent<Enemy>().isCannotAttack = item2.GetComponent<EnemySpawner>().isCannotAttack;
+					newEnemy.GetComponent<Enemy>().isStay = spawner.GetComponent<EnemySpawner>().isStay;
+					newEnemy.GetComponent<Enemy>().isCannotAttack = spawner.GetComponent<EnemySpawner>().isCannotAttack;
 				}
 			}
 		
-			Destroy(item2);
+			Destroy(spawner);
 			index++;
 		}
 		arrFlyEnemySpawn = null;
 
-		foreach (GameObject item2 in GameObject.FindGameObjectsWithTag("EnemyGround"))
+		foreach (GameObject spawner in GameObject.FindGameObjectsWithTag("EnemyGround"))
 		{
 			// random enemy spawn
 			string[] arrRandomEnemy = enemiesGroundWorld[GameManager.instance.world, GameManager.instance.stage].Split(',');
 			int rdmEnemyProb = Random.Range(0, arrRandomEnemy.Length);
 
-			Instantiate(Resources.Load("Enemies/Enemy" + arrRandomEnemy[rdmEnemyProb]), item2.transform.position, new Quaternion(), item2.transform.parent);
-			Destroy(item2);
+			Instantiate(Resources.Load("Enemies/Enemy" + arrRandomEnemy[rdmEnemyProb]), spawner.transform.position, new Quaternion(), spawner.transform.parent);
+			Destroy(spawner);
 		}
 
 		foreach (GameObject item in GameObject.FindGameObjectsWithTag("Enemies"))
