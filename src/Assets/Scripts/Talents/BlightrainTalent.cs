@@ -1,10 +1,8 @@
 using DG.Tweening;
 using UnityEngine;
 
-// Token: 0x0200015F RID: 351
 public class BlightrainTalent : ComponentTalent
 {
-	// Token: 0x06000F2E RID: 3886 RVA: 0x0007C55C File Offset: 0x0007A75C
 	private void Start()
 	{
 		this.talentName = "Blightrain";
@@ -20,7 +18,6 @@ public class BlightrainTalent : ComponentTalent
 		UIManager.instance.getBlight.GetComponent<SpriteRenderer>().DOFade(0f, 0.5f).SetDelay(3f);
 	}
 
-	// Token: 0x06000F2F RID: 3887 RVA: 0x000114B1 File Offset: 0x0000F6B1
 	private void OnDestroy()
 	{
 	}

@@ -1,9 +1,7 @@
 using UnityEngine;
 
-// Token: 0x02000161 RID: 353
 public class BloodclawTalent : ComponentTalent
 {
-	// Token: 0x06000F32 RID: 3890 RVA: 0x0007C6F9 File Offset: 0x0007A8F9
 	private void Start()
 	{
 		this.talentName = "Bloodclaw";
@@ -11,7 +9,6 @@ public class BloodclawTalent : ComponentTalent
 		CharStatsManager.instance.bloodclawHp = 0.02f;
 	}
 
-	// Token: 0x06000F33 RID: 3891 RVA: 0x0000EEB5 File Offset: 0x0000D0B5
 	private void OnDestroy()
 	{
 		CharStatsManager.instance.bloodClawHellbreak = 0;

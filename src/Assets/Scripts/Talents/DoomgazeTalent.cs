@@ -1,9 +1,7 @@
 using UnityEngine;
 
-// Token: 0x0200018C RID: 396
 public class DoomgazeTalent : ComponentTalent
 {
-	// Token: 0x06000F99 RID: 3993 RVA: 0x0007CE45 File Offset: 0x0007B045
 	private void Start()
 	{
 		this.talentName = "Doomgaze";
@@ -12,7 +10,6 @@ public class DoomgazeTalent : ComponentTalent
 		CharStatsManager.instance.ctrTimeDoomgaze = 0;
 	}
 
-	// Token: 0x06000F9A RID: 3994 RVA: 0x0000FAD8 File Offset: 0x0000DCD8
 	private void OnDestroy()
 	{
 		CharStatsManager.instance.dmgDoomgaze = 0;

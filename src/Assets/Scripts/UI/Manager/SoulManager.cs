@@ -6,10 +6,8 @@ using OPS.AntiCheat.Field;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Token: 0x020000DD RID: 221
 public class SoulManager : MonoBehaviour
 {
-	// Token: 0x060009D0 RID: 2512 RVA: 0x00060A58 File Offset: 0x0005EC58
 	private void Awake()
 	{
 		if (SoulManager.instance == null)
@@ -22,7 +20,6 @@ public class SoulManager : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060009D1 RID: 2513 RVA: 0x00060A90 File Offset: 0x0005EC90
 	private void Start()
 	{
 		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
@@ -43,7 +40,6 @@ public class SoulManager : MonoBehaviour
 		this.chanceBigHealth += Mathf.RoundToInt((float)(RelicManager.instance.addChanceGreenSoul / 2));
 	}
 
-	// Token: 0x060009D2 RID: 2514 RVA: 0x00060B70 File Offset: 0x0005ED70
 	public void SpawnGreenSoul(Vector2 spawnPos, int totMinisoul, int totBigSoul)
 	{
 		if (!GlobalCfg.instance.isChallenge || (ChallengeCfg.instance.questMode && !RelicManager.instance.noGreenSoul))
@@ -78,7 +74,6 @@ public class SoulManager : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060009D3 RID: 2515 RVA: 0x00060CAC File Offset: 0x0005EEAC
 	public void SpawnSoul(Vector2 spawnPos, int totMinisoul, int totBigSoul, bool isBossSoul = false, bool isMinion = true)
 	{
 		if (GameManager.instance.isBossStage && GameManager.instance.world != 4 && isMinion)
@@ -156,26 +151,22 @@ public class SoulManager : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060009D4 RID: 2516 RVA: 0x000610CC File Offset: 0x0005F2CC
 	public int GetSoul()
 	{
 		return this.soul;
 	}
 
-	// Token: 0x060009D5 RID: 2517 RVA: 0x000610D4 File Offset: 0x0005F2D4
 	public void SetSoul(int value)
 	{
 		this.soul = value;
 	}
 
-	// Token: 0x060009D6 RID: 2518 RVA: 0x000610E4 File Offset: 0x0005F2E4
 	public void AddSoul(int value)
 	{
 		this.soul += value;
 		TxtSoul.instance.SetText(this.GetSoul().ToString());
 	}
 
-	// Token: 0x060009D7 RID: 2519 RVA: 0x00061108 File Offset: 0x0005F308
 	public void IncreaseSoulByType(int tipe, bool isSoulMultiply, int value = 1)
 	{
 		int ctrBloodEater = 0;
@@ -263,31 +254,23 @@ public class SoulManager : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060009D8 RID: 2520 RVA: 0x00061440 File Offset: 0x0005F640
 	public void DecreaseSoul(int subtractSoul)
 	{
 		this.soul -= subtractSoul;
 		TxtSoul.instance.SetText(this.GetSoul().ToString());
 	}
 
-	// Token: 0x04000A5F RID: 2655
 	public static SoulManager instance;
 
-	// Token: 0x04000A60 RID: 2656
 	private ProtectedInt32 soul;
 
-	// Token: 0x04000A61 RID: 2657
 	public bool isMultiply;
 
-	// Token: 0x04000A62 RID: 2658
 	public bool isTimeExtend;
 
-	// Token: 0x04000A63 RID: 2659
 	public int chanceMiniHealth;
 
-	// Token: 0x04000A64 RID: 2660
 	public int chanceBigHealth;
 
-	// Token: 0x04000A65 RID: 2661
 	public int tempSoul;
 }

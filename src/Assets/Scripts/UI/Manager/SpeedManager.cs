@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 
-// Token: 0x020000F7 RID: 247
 public class SpeedManager : MonoBehaviour
 {
-	// Token: 0x0600093B RID: 2363 RVA: 0x0005AF74 File Offset: 0x00059174
 	private void Start()
 	{
 		if (SpeedManager.instance == null)
@@ -72,38 +70,27 @@ public class SpeedManager : MonoBehaviour
 		this.attackChar = this.baseAttackChar;
 	}
 
-	// Token: 0x0600093C RID: 2364 RVA: 0x000113D1 File Offset: 0x0000F5D1
 	private void Update()
 	{
 	}
 
-	// Token: 0x040009BB RID: 2491
 	public static SpeedManager instance;
 
-	// Token: 0x040009C0 RID: 2496
 	public float baseSpeedChar;
 
-	// Token: 0x040009C1 RID: 2497
 	public float baseJumpChar;
 
-	// Token: 0x040009C2 RID: 2498
 	public float baseDoubleJumpChar;
 
-	// Token: 0x040009C3 RID: 2499
 	public float baseClawJumpChar;
 
-	// Token: 0x040009C4 RID: 2500
 	public float baseAttackChar;
 
-	// Token: 0x040009C5 RID: 2501
 	public float baseWallSpeed;
 
-	// Token: 0x040009C8 RID: 2504
 	public float speedChar;
 
-	// Token: 0x040009C9 RID: 2505
 	public float jumpChar;
 
-	// Token: 0x040009CA RID: 2506
 	public float attackChar;
 }
