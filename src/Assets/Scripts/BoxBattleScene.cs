@@ -122,7 +122,7 @@ public class BoxBattleScene : MonoBehaviour
                         }
                     }
 
-                    if ((totEnemy == 0 && GlobalCfg.instance.isChallenge) || (GlobalCfg.instance.isChallenge == false || ChallengeCfg.instance.questMode == true))
+                    if (totEnemy == 0)
                     {
                         if (gateBattle1 != null)
                         {
