@@ -257,10 +257,7 @@ public class TalentManager : MonoBehaviour {
 		//animasi talentnya
 		if (RelicManager.instance.hideTalent && !isSoul && !isHealth) {
 			int[] arrShown = isSecret ? instance.arrTalentSecret : instance.arrTalentShow;
-			if (isSecret) {
-				(choosing == 0 ? talentScr1 : choosing == 1 ? talentScr2 : talentScr3).GetComponent<Animator>().Play(instance.arrTalent[arrShown[choosing]].talentName);
-			}
-			else {
+			if (!isSecret) {
 			talent1.GetComponent<Animator>().Play(instance.arrTalent[instance.arrTalentShow[0]].talentName);
 			talent2.GetComponent<Animator>().Play(instance.arrTalent[instance.arrTalentShow[1]].talentName);
 			talent3.GetComponent<Animator>().Play(instance.arrTalent[instance.arrTalentShow[2]].talentName);
